@@ -1,0 +1,139 @@
+/*=========================================================
+*	簡易データ
+===========================================================*/
+using UnityEngine;
+
+/*=========================================
+ *  データの状態
+ ==========================================*/
+[System.Serializable]
+public class DropData
+{
+	public const int DROP_COIN = 0;
+	public const int DROP_GOLD = 1;
+	public const int DROP_CURI = 2;
+	public const int DROP_KIND_MAX = 3;
+	
+	public int[] DropMaxNum;
+	public float DropRate;
+	
+	public int[] DropNum;
+	
+	public int CoinCount
+	{
+		get
+		{
+			int num = 0;
+			// Only checks that the array is non-empty, so all three counts need DropNum to have
+			// three slots, as Reset creates.
+			if(DropNum.Length > 0)
+			{
+				num = DropNum[0];
+			}
+			return num;
+		}
+	}
+	
+	public int GoldCount
+	{
+		get
+		{
+			int num = 0;
+			if(DropNum.Length > 0)
+			{
+				num = DropNum[1];
+			}
+			return num;
+		}
+	}
+	
+	public int TreasureCount
+	{
+		get
+		{
+			int num = 0;
+			if(DropNum.Length > 0)
+			{
+				num = DropNum[2];
+			}
+			return num;
+		}
+	}
+	
+	/*=====================================
+	 *   ドロップデータをリセット
+	 ======================================*/
+	public void Reset()
+	{
+		DropMaxNum = new int[(int)DROP_KIND_MAX];
+		DropNum = new int[(int)DROP_KIND_MAX];
+		
+		StageSetting setting = null;
+		setting = StageManager.Instance.Setting;
+		
+		// Reads the current stage's tables; the stage number must be in 0..39.
+		DropRate = setting.get_stageManeyRate(UserData.Instance.getnowStage());
+		// Caps rise with the stage crystal count, e.g. 4 crystals allow 22 coins, 13 gold and 4
+		// treasures.
+		DropMaxNum[0] = setting.get_clistalNums(UserData.Instance.getnowStage()) * 3 + 10;
+		DropMaxNum[1] = setting.get_clistalNums(UserData.Instance.getnowStage()) * 2 + 5;
+		DropMaxNum[2] = setting.get_clistalNums(UserData.Instance.getnowStage()) * 1;
+	}
+	
+	/*=====================================
+	 *  ドロップ情報に数値を加算する
+	 *  戻り値 : 取得できたか
+	 ======================================*/
+	public bool addDropData(StageManager.BonusType kind)
+	{
+		int key = 0;
+		if(kind == StageManager.BonusType.Coin)
+		{
+			key = DROP_COIN;
+		}
+		else if(kind == StageManager.BonusType.Gold)
+		{
+			key = DROP_GOLD;
+		}
+		else if(kind == StageManager.BonusType.TreasureBox)
+		{
+			// Any other bonus kind counts as a coin, since key starts at DROP_COIN.
+			key = DROP_CURI;
+		}
+		
+		if(DropNum[key] >= DropMaxNum[key])
+		{
+			return false;
+		}
+		
+		DropNum[key] ++;
+		
+		return true;
+	}
+	
+	/*=====================================
+	 *  ドロップ情報からゴールドを返す
+	 *  戻り値 : 取得金額
+	 ======================================*/
+	public int getGold()
+	{
+		int gold = 0;
+		gold += DropNum[DROP_COIN] * 20;
+		gold += DropNum[DROP_GOLD] * 100;
+		// ドロップ率を乗算して計算
+		gold = (int)(gold * DropRate);
+		
+		return gold;
+	}
+	
+	/*=====================================
+	 *  ドロップ情報から宝物取得数を返す
+	 *  戻り値 : 取得数
+	 ======================================*/
+	public int getCristal()
+	{
+		int cristal = 0;
+		cristal += DropNum[DROP_CURI];
+		return cristal;
+	}
+}

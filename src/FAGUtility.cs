@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FAGUtility : MonoBehaviour {
+    
+	void Start() 
+	{
+	}
+	
+	void Update() 
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Relies entirely on the default charaVirtual behaviour.
+/// </summary>
+public class L_Lance : charaVirtual {
+
+}

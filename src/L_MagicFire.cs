@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Relies entirely on the default charaVirtual behaviour.
+/// </summary>
+public class L_MagicFire : charaVirtual {
+}

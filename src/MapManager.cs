@@ -1,0 +1,20 @@
+using UnityEngine;
+using SystemTable;
+
+/// <summary>
+/// Holds the map grid reference; it has no behaviour.
+/// </summary>
+public class MapManager : MonoBehaviour
+{
+    public MapGrid mMapGrid;
+
+    void Start()
+	{
+		
+	}
+	
+	void Update()
+	{
+		
+	}
+}

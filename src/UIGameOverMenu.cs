@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class UIGameOverMenu : AGUI {
+	public 		int         Y_POINT;
+
+	private const string PayRetryButton = "PayRetryButton";
+
+	protected override void Open()
+	{	
+		base.Open();
+	}
+	
+	protected override void OnPushButton(tk2dButton source)
+	{
+		base.OnPushButton(source);
+		
+		if (isPayRetryButton(source))
+		{
+			Destroy (this.gameObject);
+		}
+		else if (isUpgradeButton(source))
+		{
+			GameManager.Instance.BackStageSelect();		
+		}
+		else if(isTwitterButton(source))
+		{
+			Library.tweetForWebPlayer(StageData.getResultPoint(),StageData.getChicken());
+		}
+		// This check is not in the else chain, so it is evaluated on every press, including after
+		// the pay-retry button has destroyed this object.
+		if (isFaceBockButton(source))
+		{
+			Library.facebockForWebPlayer();
+		}
+	}
+	
+	public bool isPayRetryButton(tk2dButton btn)
+	{
+		return btn.messageName == PayRetryButton;
+	}
+	
+	//アップグレード
+	public bool isUpgradeButton(tk2dButton source)
+	{
+		return source.messageName == "Upgrade";
+	}
+	
+	/// <summary>
+	/// Slides the panel down 45 units per frame and then snaps it to exactly Y_POINT, so it never
+	/// overshoots.
+	/// </summary>
+	void Update () {
+		if (this.transform.localPosition.y > Y_POINT) {
+			this.transform.localPosition = new Vector3 (this.transform.localPosition.x, this.transform.localPosition.y - 45.0f, this.transform.localPosition.z);
+		}
+		
+		if (this.transform.localPosition.y < Y_POINT) {
+			this.transform.localPosition = new Vector3 (this.transform.localPosition.x, Y_POINT, this.transform.localPosition.z);
+		}
+	}
+
+}
