@@ -19,7 +19,7 @@ public class M_General :charaVirtual
 		foreach(charaStatus c in nearObj)
 		{
 			if(c==null)break;
-			if( c.charaType == charaStatus.CHARATYPE.Mob)
+			if( c.charaType == charaStatus.CHARATYPE.Chara)
 			{
 				//時間を延長する
 				if(c.get_f_Status_Change_AddTimer() <=0)

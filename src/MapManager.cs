@@ -1,5 +1,4 @@
 using UnityEngine;
-using SystemTable;
 
 /// <summary>
 /// Holds the map grid reference; it has no behaviour.

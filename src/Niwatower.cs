@@ -5,6 +5,8 @@ public class Niwatower : MonoBehaviour
 	//--------------------------
 	//効果音の数
 	public const int SOUND_MAX = 3;
+	//mCharaAttrのビット（charaStatus.ATTR_*の上）
+	public enum TARGET { Bonus = 1 << 17, Giant = 1 << 18, NotStop = 1 << 19 }
 	
 	public static UnityEngine.GameObject DebugMidashText;
 	

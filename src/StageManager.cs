@@ -39,6 +39,9 @@ public class StageManager : MonoBehaviour
 		Nightmera,
 	}
 
+	//出撃枠ごとの遅延
+	public enum DelayType { Slot0, Slot1, Slot2, Slot3, Slot4, Slot5, Num }
+
 	public enum DomesticStatus
 	{
 		Traning,

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using charaBase;
+using static charaBase;
 
 public class UICharacter : AGUI {
 	

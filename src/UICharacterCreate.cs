@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-using charaBase;
+using static charaBase;
 
 /// <summary>
 /// Popup that offers one spawn button per unit type in the stage's use list, plus a close button; a

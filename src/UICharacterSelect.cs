@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-using charaBase;
+using static charaBase;
 
 /// <summary>
 /// Unit selection screen that builds a grid entry for every unlocked unit type and pauses the game

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-using charaBase;
+using static charaBase;
 
 /// <summary>
 /// Unit selection screen with a drag-and-drop list of unlocked types and a fixed number of empty

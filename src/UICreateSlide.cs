@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-using charaBase;
+using static charaBase;
 
 /// <summary>
 /// In-stage spawn panel: one button per selected unit type with its cost, the manpower that refills

@@ -2,6 +2,9 @@ using UnityEngine;
 
 public class animeBase : MonoBehaviour
 {
+	public const int ANIME_STATUS_STOP = charaStatus.ANIME_NORMAL;
+	public const int ANIME_DEAD = charaStatus.ANIME_DEAD;
+	public const int ANIME_DEAD2 = charaStatus.ANIME_DEAD_MEET;
 	/// <summary>
 	/// Switches the body clip and keeps the arm on the same clip id, both from frame 0; characters
 	/// marked no-move are left untouched.

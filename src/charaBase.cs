@@ -35,6 +35,7 @@ public class charaBase : moveBase
 
 		Num,
 		Unknown = Num,
+		nihilcore = Num,	// 空き枠
 	}
 
 	public static GameObject CreateCharacter( charaBase.NiwatoriType type )
@@ -93,7 +94,7 @@ public class charaBase : moveBase
 
 		charaStatics.objDrawPriority();
 
-		if (o_Status.get_charaType () == charaStatus.CHARATYPE.Niwa)
+		if (o_Status.get_charaType () == charaStatus.CHARATYPE.Chara)
 		{
 			charaStatics.CharaNumChange(o_Status.getisEnemy(),true);
 		}
@@ -125,8 +126,8 @@ public class charaBase : moveBase
 
 			if( o_Status.get_is_elase() )
 			{
-				// Units other than Niwa are destroyed at once; Niwa play the shrink in elaseMove.
-				if ( o_Status.charaType != charaStatus.CHARATYPE.Niwa )
+				// Units other than Chara are destroyed at once; Chara play the shrink in elaseMove.
+				if ( o_Status.charaType != charaStatus.CHARATYPE.Chara )
 				{
 					Destroy( gameObject );
 				}
@@ -150,7 +151,7 @@ public class charaBase : moveBase
 				return;
 			}
 
-			if( o_Status.charaType == charaStatus.CHARATYPE.Niwa && o_Status.getLife() <= 0)
+			if( o_Status.charaType == charaStatus.CHARATYPE.Chara && o_Status.getLife() <= 0)
 			{
 				deadMove();
 				return;
@@ -181,8 +182,8 @@ public class charaBase : moveBase
 			}
 			
 			//エリアクリアリザルト時のアニメーション停止
-			if( Singleton<GameManager>.Instance.GetFlow() == GameManager.GameFlow.AreaResult ||
-				Singleton<GameManager>.Instance.GetFlow() == GameManager.GameFlow.GameOver )
+			if( GameManager.Instance.GetFlow() == GameManager.GameFlow.AreaResult ||
+				GameManager.Instance.GetFlow() == GameManager.GameFlow.GameOver )
 			{
 				animeBase.ChangeAnimeation(gameObject,animeBase.ANIME_STATUS_STOP,o_Status);
 			}
@@ -225,7 +226,7 @@ public class charaBase : moveBase
 			}
 		}
 
-		if (o_Status.get_charaType () == charaStatus.CHARATYPE.Niwa)
+		if (o_Status.get_charaType () == charaStatus.CHARATYPE.Chara)
 		{
 			charaStatics.CharaNumChange(o_Status.getisEnemy(),false);
 		}
@@ -461,7 +462,7 @@ public class charaBase : moveBase
 
 		//---------------------------------------
 		//!< @brief ニワトリ
-		if (o_Status.charaType == charaStatus.CHARATYPE.Niwa) {
+		if (o_Status.charaType == charaStatus.CHARATYPE.Chara) {
 			chipAction( );
 		}
 
@@ -1232,7 +1233,7 @@ public class charaBase : moveBase
 						return;		// 直ぐ死ぬから攻撃しない
 				}
 		charaStatics.Static_createShot ( this , o_Status , gameObject , exMoveNo);
-		if (o_Status.get_charaType () == charaStatus.CHARATYPE.Niwa) {
+		if (o_Status.get_charaType () == charaStatus.CHARATYPE.Chara) {
 			setTargetVect(transform.localPosition,o_Status.get_move_Attack_Target());
 		}
 	}
@@ -1279,7 +1280,7 @@ public class charaBase : moveBase
 	private void orderSetting() {
 		if (o_Status.getisEnemy ())
 			return;
-		if (o_Status.get_charaType () != charaStatus.CHARATYPE.Niwa)
+		if (o_Status.get_charaType () != charaStatus.CHARATYPE.Chara)
 			return;
 
 		// A stop order on a unit with no move order sets the stop point and stops it.

@@ -283,7 +283,7 @@ public class charaStatics : charaStatus
                 if (o_Status.getPoint().x >= MapArea.Instance.mCurrentAreaRect.PositionRight) continue;
 
                 //通常キャラだけ描画の対象にする
-                if(o_Status.get_charaType() == CHARATYPE.Normal)
+                if(o_Status.get_charaType() == CHARATYPE.Chara)
                 {
                     charaS[objMax] = o_Status;
                     objMax++;
@@ -622,7 +622,7 @@ public class charaStatics : charaStatus
 
             if(nobuilding)
             {
-                if (obj.get_charaType() != CHARATYPE.Normal)
+                if (obj.get_charaType() != CHARATYPE.Chara)
                     continue;
             }
 
@@ -668,7 +668,7 @@ public class charaStatics : charaStatus
 
 
             //通常キャラ以外は近くにいるものだけ見る
-            if (obj.get_charaType() != CHARATYPE.Normal)
+            if (obj.get_charaType() != CHARATYPE.Chara)
             {
                 dent = moveBase.getDestans(obj.getPoint(), point);
 
@@ -879,7 +879,7 @@ public class charaStatics : charaStatus
 
             if (noCastle)
             {
-                if (obj.get_charaType() != CHARATYPE.Normal)
+                if (obj.get_charaType() != CHARATYPE.Chara)
                     continue;
             }
 
@@ -1001,7 +1001,7 @@ public class charaStatics : charaStatus
 
             // Type 0 selects the selectIcon0 arrow for a unit, and type 1 selects selectIcon1 for
             // a building. Type 2, used below, is the plain move icon.
-            if (search.get_charaType() == charaStatus.CHARATYPE.Normal)
+            if (search.get_charaType() == charaStatus.CHARATYPE.Chara)
             {
                 clickChara_Type = 0;
             }
@@ -1040,7 +1040,7 @@ public class charaStatics : charaStatus
                 {
                     orderAtackNum++;
 
-                    if (search.get_charaType() == charaStatus.CHARATYPE.Normal)
+                    if (search.get_charaType() == charaStatus.CHARATYPE.Chara)
                     {
                         // Attribute bit 8 selects the boss icon.
                         if ((search.get_mCharaAttr() & 8) >= 1)
@@ -1511,7 +1511,7 @@ public class charaStatics : charaStatus
         //通常キャラだけ検出処理
         for (int i = 0; i < charaStatus.Length; i++)
         {
-            if (charaStatus[i].get_charaType() == CHARATYPE.Normal)
+            if (charaStatus[i].get_charaType() == CHARATYPE.Chara)
             {
                 GameObject.Destroy(charaStatus[i].gameObject);
             }

@@ -48,6 +48,26 @@ public class charaStatus : IDUser
 
 	public const int MOVE_POINT_ORDER_ATTACK = 10;	//プレイヤーからのポイント指示でここまで動かす
 
+	//charaBaseでの呼び名（上の行動スタイルと同じ値）
+	public const int MOVETYPE_FREE = MOVE_FREE;
+	public const int MOVETYPE_ATTACK_TARGET = MOVE_ATTACK;
+	public const int MOVETYPE_ATTACK = MOVE_ATTACK_WAIT;
+	public const int MOVETYPE_STOP = MOVE_STOP_ORDER;
+	public const int MOVETYPE_ATTACK_TARGET_ONYARI = MOVE_STOP_ORDER_ATTACK;
+	public const int MOVETYPE_ATTACK_ONYARI = MOVE_STOP_ORDER_ATTACK_WAIT;
+	public const int MOVETYPE_ORDER = MOVE_POINT_ORDER;
+	public const int MOVESTYPE_ORDER_STOP = MOVE_EXIT_TURN_RUTE;
+	public const int MOVETYPE_STOP_ORDER_FREE = MOVE_ORDER_ATTACK;
+	public const int MOVETYPE_STOP_Order = MOVE_POINT_ORDER_ATTACK;
+	public const int MOVESTYPE_CASTLE = 11;	//城が無いので移動しない
+	//moveBaseでの呼び名
+	public enum MOVETYPE {
+		CASTLE_MODE = MOVE_FREE, CASTLE_START_MODE = MOVE_EXIT_TURN_RUTE, ORDER = MOVE_POINT_ORDER, FORAGING = MOVE_TARGET, SERACH = MOVE_ORDER_ATTACK
+	}
+	//attackWait()の戻り値
+	public const int ATTACK_START = 1;
+	public const int ATTACK_END = 2;
+
 	public const float NOT_OVER = 0.005f;
 
 	public float ANIME_ATTACK_TIME  = 0.32f;  //安全策　攻撃の待ち時間
@@ -225,6 +245,8 @@ public class charaStatus : IDUser
 	public const int STATUS_POIZON   = 2;       // 2:毒ステータス
 	public const int STATUS_POWER_UP   = 3;       // 3:攻撃力アップステータス
 	public const int STATUS_STOP   = 4;			// 4:STOPステータス
+	//AIMapEnemyが見る状態（STATUS_*の後ろ）
+	public static class NowStatus { public const int Dead = 5; public const int Chase = 6; }
 	private int now_status   = 0;		// 現状態
 	private float statusTime   = 0;		//状態の持続時間（毒やアイスダウン）
 	public const float powerupCheackTime_MAX   = 2.5f;		//現状態の持続時間（毒やアイスダウン）
@@ -297,12 +319,19 @@ public class charaStatus : IDUser
 	public const int DEAD_FLAME   = 1;
 	public const int DEAD_BOSS   = 2;
 	public const int DEAD_HIME   = 3;
+	//charaBaseでの呼び名
+	public const int DEADTYPE_ADD = 0;
+	public const int DEADTYPE_NOMAL = DEAD_NORMAL;
+	public const int DEADTYPE_SOUL = DEAD_FLAME;
+	public const int DEADTYPE_NOMAL_ENEMY = DEAD_BOSS;
+	public const int DEADTYPE_JUMP_CRUSH = DEAD_HIME;
 	//アニメーションのタイプ
 	public const int ANIME_NORMAL   = 0;
 	public const int ANIME_DEAD   = 1;
 	public const int ANIME_DEAD_MEET   = 2;
 	public const int ANIME_ATTACK   = 3;
 	public const int ANIME_MAX   = 4;
+	public enum charaState { WORKING = ANIME_NORMAL, DEAD = ANIME_DEAD, DEAD2 = ANIME_DEAD_MEET, ATTACK = ANIME_ATTACK }
 	
 	private StageSetting mSetting  = null;
 	private StatusTable mBaseTable  = null;
