@@ -497,7 +497,7 @@ public class AIMapEnemy : MonoBehaviour {
         int resultSize = 0;
         for (int i = 0; i < enemyDatas.Length; ++i)
         {
-            if ((enemyDataStatus[i].get_mCharaAttr() & 8) == 1 || (enemyDataStatus[i].get_mCharaAttr() & 4) == 1)
+            if ((enemyDataStatus[i].get_mCharaAttr() & 8) != 0 || (enemyDataStatus[i].get_mCharaAttr() & 4) != 0)
             { continue; }
             array[resultSize] = i;
             resultSize++;
@@ -560,15 +560,15 @@ public class AIMapEnemy : MonoBehaviour {
                 {
                     offensive  ++;
                 }
-                if ((charaStatusAll[i].get_mCharaAttr() & 2) == 1)
+                if ((charaStatusAll[i].get_mCharaAttr() & 2) != 0)
                 {
                     phylactic  ++;
                 }
-                if ((charaStatusAll[i].get_mCharaAttr() & 4) == 1)
+                if ((charaStatusAll[i].get_mCharaAttr() & 4) != 0)
                 {
                     technology  ++;
                 }
-                if ((charaStatusAll[i].get_mCharaAttr() & 8) == 1)
+                if ((charaStatusAll[i].get_mCharaAttr() & 8) != 0)
                 {
                     support  ++;
                 }
@@ -585,7 +585,7 @@ public class AIMapEnemy : MonoBehaviour {
         {
             for (int i = 0; i < enemyDatas.Length; i++)
             {
-                if ((enemyDataStatus[i].get_mCharaAttr() & 4) == 1 || (enemyDataStatus[i].get_mCharaAttr() & 8) == 1)
+                if ((enemyDataStatus[i].get_mCharaAttr() & 4) != 0 || (enemyDataStatus[i].get_mCharaAttr() & 8) != 0)
                 {
                     createCharacter(i);
                 }

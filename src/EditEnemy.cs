@@ -18,14 +18,14 @@ public class EditEnemy : Editter
 		    Input.GetKeyDown(KeyCode.Escape)) {
 
 			//デバッグ停止解除
-			if(EnemyDebugStop == true)
+			if(DebugCommand.DebugStop == true)
 			{
-				EnemyDebugStop = false;
+				DebugCommand.DebugStop = false;
 				Destroy (drawObj);
 				EndEdit();
 
 			}else{
-				EnemyDebugStop = true;
+				DebugCommand.DebugStop = true;
 				drawObj = (GameObject)Instantiate(EnemyText);
 				// Assumes an object named CenterAnchor exists; if it does not, this throws.
 				GameObject canvas = GameObject.Find("CenterAnchor");

@@ -137,6 +137,17 @@ public class Editter : MonoBehaviour
 	////////////////////////////////////////////////////////////
 	protected void BeginEdit()
 	{
+		if (!mbEditMode)
+		{
+			Library.LogTrade("[" + jpName + "]を開始します。");
+			Pad.Instance.setCallbackTouchEditter(callbackTouchEditter);
+			Pad.Instance.setCallbackTouchEditterDebug(callbackTouchEditterDebug);
+			Pad.Instance.setCallbackTouchEditterMove(callbackTouchEditterMoveDebug);
+			mbEditMode = true;
+			Editter.LaunchEditter = this;
+			OnBegin();
+			CommitText();
+		}
 	}
 
 	//編集モードを終了します

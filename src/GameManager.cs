@@ -338,7 +338,7 @@ public class GameManager : MonoBehaviour
 
     private void InitializeWebMenu()
     {
-
+        UIManager.Instance.CreateUIWebMenu();
     }
 
     //ステージ選択初期化

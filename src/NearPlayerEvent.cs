@@ -40,7 +40,7 @@ public class NearPlayerEvent : MonoBehaviour
                 Destroy(this.gameObject);
             }
         }
-        else if (TutoPicturName == "TutoFlag_Poison")
+        else if (TutoPicturName == "Tuto_Poison")
         {
             if (Niwatower.tutoClass.Poison_Tuto == true)
             {

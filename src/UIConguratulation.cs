@@ -38,13 +38,6 @@ public class UIConguratulation : AGUI {
 		{
 			Close();
 		}
-        else if (isTwitterButton(source))
-        {
-            Library.tweetForWebPlayer(StageData.getResultPoint(),StageData.getChicken());
-        }
-        if (isFaceBockButton(source)) {
-            Library.facebockForWebPlayer();
-        }
 		if (isExitButton(source))
 		{
             GameManager.Instance.BackStageSelect();

@@ -22,16 +22,6 @@ public class UIGameOverMenu : AGUI {
 		{
 			GameManager.Instance.BackStageSelect();		
 		}
-		else if(isTwitterButton(source))
-		{
-			Library.tweetForWebPlayer(StageData.getResultPoint(),StageData.getChicken());
-		}
-		// This check is not in the else chain, so it is evaluated on every press, including after
-		// the pay-retry button has destroyed this object.
-		if (isFaceBockButton(source))
-		{
-			Library.facebockForWebPlayer();
-		}
 	}
 	
 	public bool isPayRetryButton(tk2dButton btn)

@@ -143,8 +143,7 @@ public class VirtualTouchScreen : MonoBehaviour
 		MapGrid.Instance.showCursor(getScreenPositionX(Input.mousePosition.x), getScreenPositionY(Input.mousePosition.y));
 		
 		
-		// OnKey returns at once while the editor is launched, so this only dispatches when a key
-		// is down and no editor is running.
+		// A running editor gets the keys itself; otherwise OnKey boots the editor whose key is down.
 		if (Input.anyKey || Editter.isLaunchEditter ())
 		{
 			OnKey();
@@ -168,6 +167,7 @@ public class VirtualTouchScreen : MonoBehaviour
 	{
 		if (Editter.isLaunchEditter ())
 		{
+			Editter.RunningEditer.MoveKey();
 			return;
 		}
 		

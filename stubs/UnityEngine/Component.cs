@@ -41,6 +41,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal MonoBehaviour owner;
         internal float waitUntil;
+        internal int frame;   // the frame it last ran in
         internal Coroutine waitFor;
         internal bool done;
     }

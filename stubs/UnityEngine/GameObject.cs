@@ -37,6 +37,8 @@ namespace UnityEngine
             }
         }
 
+        internal bool ActiveFlagQuiet { set { activeFlag = value; } }
+
         public void SetActiveRecursively(bool state)
         {
             SetFlags(state);
