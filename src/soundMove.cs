@@ -57,9 +57,10 @@ public class soundMove : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Runs on every removal path: SE off, SE finished and fade-out end.
+	/// Runs on every removal path: SE off, SE finished and fade-out end; only SEs were counted.
 	/// </summary>
 	protected void OnDestroy(){
+		if (type == TYPE_START_SE)
 			Niwatower.SoundNumChange(false);
 	}
 	

@@ -11,7 +11,6 @@ namespace UnityEngine
         bool activeFlag = true;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool asset)
         {

@@ -48,6 +48,7 @@ namespace StandIn
             foreach (GameObject g in scene) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             scene.Clear(); pendingDestroy.Clear(); coroutines.Clear(); opened.Clear(); sounds.Clear(); touching.Clear(); Errors.Clear();
             Resources.cache.Clear();
+            PluginState.Reset();
             Input.Clear();
             Time.now = 0f;
             FrameCount = 0;
@@ -106,6 +107,9 @@ namespace StandIn
         // What was opened (URLs, external calls) and which sounds started since the last read.
         public static List<string> TakeOpened() { var l = new List<string>(opened); opened.Clear(); return l; }
         public static List<string> TakeSounds() { var l = new List<string>(sounds); sounds.Clear(); return l; }
+
+        // The clip a source is playing (started on awake), or null; for the player's screen.
+        public static string Playing(AudioSource a) { return a.playing && a.clip != null ? a.clip.name : null; }
 
         internal static void Opened(string what) { opened.Add(what); Debug.Log("open " + what); }
         internal static void Sound(string clip) { sounds.Add(clip); }

@@ -24,7 +24,6 @@ namespace UnityEngine
         internal Vector2 pos;
         public TouchPhase phase { get { return ph; } }
         public Vector2 position { get { return pos; } }
-        public int fingerId { get { return id; } }
     }
 
     public static class Input

@@ -3,6 +3,7 @@
 // (spriteId), colour and scale; nothing is drawn, the player prints CurrentSpriteName.
 using UnityEngine;
 
+[RequireComponent(typeof(Renderer))]
 public class tk2dBaseSprite : MonoBehaviour
 {
     public string[] sprites;                 // the sprite names of this sprite's collection

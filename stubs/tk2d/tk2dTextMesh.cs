@@ -2,6 +2,7 @@
 // only after Commit(). The player prints ShownText.
 using UnityEngine;
 
+[RequireComponent(typeof(Renderer))]
 public class tk2dTextMesh : MonoBehaviour
 {
     public string text = "";
