@@ -260,10 +260,10 @@ public class StageData : SaveBase
 	public static void InitStageData(){
 		
 		//unit情報
-		unit_lv = new int[ 50 ];
+		unit_lv = new int[ StageManager.Instance.CharaDesc.mDescList.Length ];
 		
 		//建物情報
-		build_lv = new int[5];
+		build_lv = new int[ StageManager.Instance.DomesticDesc.mDescList.Length ];
 		
 		//キャラ情報
 		SelectedCharacter = new int[6];

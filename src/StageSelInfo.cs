@@ -45,12 +45,15 @@ public class StageSelInfo : MonoBehaviour {
 		updateStr ();
 	}
 	
+	private int mSeenStage = -1;
+
 	// Update is called once per frame
 	void Update () {
-		// Redraws every frame while StageNo differs from the current stage.
-		if (StageNo != UserData.Instance.getnowStage()) {
+		// Redraws once each time the current stage changes to another page.
+		if (StageNo != UserData.Instance.getnowStage() && mSeenStage != UserData.Instance.getnowStage()) {
 			updateStr();
 		}
+		mSeenStage = UserData.Instance.getnowStage();
 	}
 
 	private void updateStr(){

@@ -49,6 +49,13 @@ public class UIStageSelect	: AGUI
 		SetStage(UserData.Instance.GetLastSelectStageNo());
 	}
 
+	//ストーリーから戻ったとき（全部アクティブに戻されるのでページを作り直す）
+	public override void Show()
+	{
+		Library.BgmPlay("bgm_Menu");
+		foreach(StagePage page in ListStagePage) page.Setup();
+	}
+
 	public override void Close ()
 	{
 		UserData.Instance.SetLastSelectStageNo(PageNo);

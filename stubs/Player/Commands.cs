@@ -130,10 +130,10 @@ public static class Commands
     {
         tk2dButton found = null;
         foreach (GameObject g in Host.Objects)
-            if (g.active && g.name == name && g.GetComponent<tk2dButton>() != null) found = g.GetComponent<tk2dButton>();
+            if (g.active && g.name == name && g.GetComponent<tk2dButton>() != null && (found == null || Visible(g))) found = g.GetComponent<tk2dButton>();
         if (found == null)
             foreach (GameObject g in Host.Objects)
-                if (g.active) foreach (tk2dButton b in g.GetComponents<tk2dButton>()) if (b.messageName == name) found = b;
+                if (g.active) foreach (tk2dButton b in g.GetComponents<tk2dButton>()) if (b.messageName == name && (found == null || Visible(g))) found = b;
         if (found == null) return "no button " + name;
         found.HostPress();
         Frames(PressFrames);
@@ -157,8 +157,14 @@ public static class Commands
         shown = now;
         foreach (string u in Host.TakeOpened()) sb.Append("open: ").Append(u).Append('\n');
         foreach (string s in Host.TakeSounds()) sb.Append("sound: ").Append(s).Append('\n');
+        var errors = new List<string>();   // each distinct error once, with its count
+        var counts = new Dictionary<string, int>();
         for (; errorsShown < Host.Errors.Count; errorsShown++)
-            sb.Append("error: ").Append(Host.Errors[errorsShown].Split('\n')[0]).Append('\n');
+        {
+            string e = Host.Errors[errorsShown].Split('\n')[0];
+            if (counts.ContainsKey(e)) counts[e]++; else { counts[e] = 1; errors.Add(e); }
+        }
+        foreach (string e in errors) sb.Append("error: ").Append(e).Append(counts[e] > 1 ? " (x" + counts[e] + ")" : "").Append('\n');
         if (errorsShown > Host.Errors.Count) errorsShown = Host.Errors.Count;
         return sb.ToString();
     }
@@ -171,6 +177,7 @@ public static class Commands
             if (!g.active) continue;
             Renderer r = g.renderer;
             if (r != null && !r.enabled) continue;
+            if (g.GetComponent<charaStatus>() == null && !Visible(g)) continue;
             string line = Describe(g);
             if (line != null) lines.Add(line);
         }
@@ -178,6 +185,19 @@ public static class Commands
         lines.Add("flow: " + (gm ? gm.mFlow.ToString() : "-"));
         lines.Add("ad: " + AdvertisementHandler.State);
         return lines;
+    }
+
+    // On screen: no zero scale on it or a parent, and its position inside the main camera's view.
+    static bool Visible(GameObject g)
+    {
+        for (Transform t = g.transform; t != null; t = t.parent)
+            if (t.localScale.x == 0f || t.localScale.y == 0f) return false;
+        Camera cam = Camera.main;
+        if (cam == null) return true;
+        Vector3 lo = cam.ScreenPointToRay(Vector3.zero).origin;
+        Vector3 hi = cam.ScreenPointToRay(new Vector3(cam.GetScreenWidth(), cam.GetScreenHeight(), 0f)).origin;
+        Vector3 p = g.transform.position;
+        return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y;
     }
 
     static string Describe(GameObject g)
@@ -188,6 +208,7 @@ public static class Commands
             if (c is Behaviour bh && !bh.enabled) continue;
             if (c is tk2dTextMesh tm) parts.Add("text \"" + tm.ShownText.Replace("\n", "\\n") + "\"");
             else if (c is tk2dButton b) parts.Add("button " + b.messageName);
+            else if (c is tk2dBaseSprite bs && (bs.scale.x == 0f || bs.scale.y == 0f || bs.color.a == 0f)) continue;   // drawn at no size or clear
             else if (c is tk2dAnimatedSprite an) parts.Add("anim " + an.CurrentClipName);
             else if (c is tk2dBaseSprite sp && sp.CurrentSpriteName != "") parts.Add("sprite " + sp.CurrentSpriteName);
             else if (c is charaStatus u) parts.Add(Unit(u));

@@ -138,12 +138,13 @@ namespace StandIn
             System.Type type = target.GetType();
             foreach (JsonProperty prop in d.EnumerateObject())
             {
-                if (prop.Name == "type") continue;
-                FieldInfo f = System.Array.Find(Serializer.Fields(type), x => x.Name == prop.Name);
+                if (prop.Name == "type" && target is Component) continue;   // the component's class
+                string name = prop.Name.StartsWith("@") ? prop.Name.Substring(1) : prop.Name;   // "@type": a field named type
+                FieldInfo f = System.Array.Find(Serializer.Fields(type), x => x.Name == name);
                 try
                 {
                     if (f != null) { f.SetValue(target, Convert(prop.Value, f.FieldType, ctx)); continue; }
-                    PropertyInfo pi = type.GetProperty(prop.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    PropertyInfo pi = type.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (pi != null && pi.CanWrite) { pi.SetValue(target, Convert(prop.Value, pi.PropertyType, ctx)); continue; }
                     Host.Error(type.Name + ": no serialized field " + prop.Name);
                 }
