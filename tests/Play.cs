@@ -1,6 +1,8 @@
 // Drives the game as the player program does (stubs/Player Commands), in a fresh save folder.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using Xunit;
 
@@ -13,7 +15,26 @@ static class Play
     {
         Environment.SetEnvironmentVariable("LANG", lang);
         Environment.SetEnvironmentVariable("SAVE_DIR", saveDir ?? NewSaveDir());
+        FreshStatics();
         return Commands.Start();
+    }
+
+    // Each start is as in a new process: the game's static fields get back their first values.
+    static List<(FieldInfo, object)> statics;
+    static void FreshStatics()
+    {
+        if (statics == null)
+        {
+            statics = new List<(FieldInfo, object)>();
+            foreach (Type t in typeof(GameManager).Assembly.GetTypes())
+            {
+                if (t.IsGenericTypeDefinition) continue;
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!f.IsLiteral && !f.IsInitOnly) statics.Add((f, f.GetValue(null)));
+            }
+        }
+        foreach (var (f, v) in statics) f.SetValue(null, v is Array a ? a.Clone() : v);
     }
 
     public static string NewSaveDir()
