@@ -59,9 +59,10 @@ public static class Commands
                     KeyCode k = (KeyCode)System.Enum.Parse(typeof(KeyCode), w[1], true);
                     Host.KeyDown(k);
                     Frames(PressFrames);
+                    string held = Changes(false);   // what shows while the key is held
                     Host.KeyUp(k);
                     Frames(1);
-                    break;
+                    return held + Changes(false);
                 case "wait":
                     Host.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture));
                     break;

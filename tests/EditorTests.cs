@@ -1,0 +1,47 @@
+// J21: the debug editors on "EditTool", booted by their keys through VirtualTouchScreen.
+using Xunit;
+
+public class EditorTests
+{
+    const string Default = "debug_Midashi: text \"DebugMenu960,640\\n[1]Console [TAB]SortcutList\"";
+
+    [Fact]
+    public void EditorsBootOnTheirKeysShowTheirHeadingAndQuitOnEscape()
+    {
+        Assert.Contains(Default, Play.Start());
+        Play.Do("tap Play", "wait 3");
+
+        string screen = Play.Do("key F");
+        Assert.Contains("Mode<Flow> [Esc]Quit", screen);
+        Assert.Contains(Default, Play.Do("key Escape"));
+        Play.Do("key F", "key Alpha1");
+        Assert.Equal(GameManager.GameFlow.WebMenu, Play.Flow);
+
+        Play.Do("key W");
+        UserData.AddCristal(5);
+        int saved = UserData.Cristal;
+        Play.Do("key S");
+        UserData.AddCristal(7);
+        Play.Do("key L");
+        Assert.Equal(saved, UserData.Cristal);
+        Play.Do("key Escape");
+
+        screen = Play.Do("key Tab");
+        Assert.Contains("ShotcutList\\n[F]Flow [W]World [E]Enemy", screen);
+        Assert.True(screen.IndexOf("ShotcutList") < screen.LastIndexOf(Default));   // shown while held, gone after
+    }
+
+    [Fact]
+    public void TheEnemyEditorStopsEveryUnitAndResumes()
+    {
+        Play.Start();
+        Play.Do("tap Play", "wait 3");
+        string screen = Play.Do("key E");
+        Assert.Contains("EnemyText(Clone): text \"ENEMY STOP\"", screen);
+        Assert.True(DebugCommand.DebugStop);
+        screen = Play.Do("key E");
+        Assert.Contains("- EnemyText(Clone)", screen);
+        Assert.False(DebugCommand.DebugStop);
+        Assert.Contains(Default, screen);
+    }
+}
