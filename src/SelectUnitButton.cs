@@ -560,7 +560,7 @@ public class SelectUnitButton : MonoBehaviour
 		if (type != charaBase.NiwatoriType.Num)
 		{
 			// The stored level is zero-based, so a stored 0 shows as "Lv1".
-			int num = StageData.getunit_lv((int)Type) + 1;
+			int num = StageManager.Instance.Setting.GetNiwatoriLevel(Type) + 1;
 			result = "Lv" + num.ToString();
 		}
 		return result;

@@ -716,8 +716,9 @@ public class UIUpgrade : AGUI
 		// Turns the 1-based displayed level into the table index; aary+1 is the next level.
 		int aary = level - 1;
 		
-		// From level 9 on, any stat type other than specal falls through to the attack figures.
-		if(level >= 9 && type != StatusTable.StatusType.Attack)
+		// From level 9 on, a chicken's stat type falls through to the attack figures; a facility
+		// has no chicken status to read (its figures come from DrawDomesticBaseStatus).
+		if(level >= 9 && type != StatusTable.StatusType.Attack && Datatype == DetailData.DataType.Character)
 		{
 			
 			type = StatusTable.StatusType.Attack;
