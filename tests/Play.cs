@@ -52,5 +52,19 @@ static class Play
         return sb.ToString();
     }
 
+    // From the start to the squad pick of stage 2 (not a tutorial stage).
+    public static string ToSquadPick(string lang = "en_US.UTF-8", string saveDir = null)
+    {
+        Start(lang, saveDir);
+        return Do("tap Play", "wait 4", "tap Right", "wait 1", "tap NewGame", "wait 3");
+    }
+
+    // On to the battle with Sword and Bow chickens in the first two slots.
+    public static string ToBattle(string lang = "en_US.UTF-8", string saveDir = null)
+    {
+        ToSquadPick(lang, saveDir);
+        return Do("drag 243 443 242 562", "tap RightPage", "drag 243 443 310 562", "tap Start", "wait 1");
+    }
+
     public static GameManager.GameFlow Flow { get { return GameManager.Instance.GetFlow(); } }
 }

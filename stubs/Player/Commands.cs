@@ -223,6 +223,6 @@ public static class Commands
         Vector3 p = u.transform.position;
         float chip = Niwatower.MapChipSize;
         string cell = (int)(p.x / chip) + "," + (int)(p.y / chip);
-        return "unit " + u.s_name + " " + (u.getisEnemy() ? "enemy" : "player") + " cell " + cell + " life " + u.i_life + "/" + u.i_lifeMax;
+        return "unit " + u.s_name + " " + (u.getisEnemy() ? "enemy" : "player") + " cell " + cell + " life " + u.i_life + "/" + u.getLifeMAX();
     }
 }
