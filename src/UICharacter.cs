@@ -881,7 +881,7 @@ public class UICharacter : AGUI {
 				
 				if(b_hit) {
 					// 解放したいってポップアップ出す
-					UIManager.Instance.CreateUIYesNoForShop (StrOpenFrame, extendID);
+					UIManager.Instance.CreateUIYesNoForShop (Language.Get(StrOpenFrame), extendID);
 				}
 			}
 			else {

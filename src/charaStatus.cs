@@ -678,7 +678,7 @@ public class charaStatus : IDUser
 		if(this.gameObject.tag == "PlayerCastle" || this.gameObject.tag == "PlayerTrap" || this.gameObject.tag == "Player")
 			{//味方
 			setisEnemy(false);
-		}else if(this.gameObject.tag == "EnemyCastle" || this.gameObject.tag == "EnemyTrap"|| this.gameObject.tag == "enemy"){
+		}else if(this.gameObject.tag == "EnemyCastle" || this.gameObject.tag == "EnemyTrap"|| this.gameObject.tag == "EnemyBuilding"|| this.gameObject.tag == "enemy"){
 			//敵
 			setisEnemy(true);
 		}

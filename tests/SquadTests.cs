@@ -24,7 +24,7 @@ public class SquadTests
         Play.ToSquadPick();
         Play.Do("tap Start", "wait 1");
         Assert.DoesNotContain("TextManpower", Play.Do("screen"));
-        Play.Do("drag 243 443 514 562");   // slot 5 is locked until bought
+        Play.Do("drag 243 443 514 562", "tap No");   // slot 5 is locked until bought
         Assert.DoesNotContain("button Start", Play.Do("screen"));
     }
 

@@ -84,6 +84,7 @@ public class StartTests
         Play.Do("tap NewGame", "wait 2");
         Assert.Equal(GameManager.GameFlow.Story, Play.Flow);
         Play.Do("touch 480 320", "wait 1.5", "touch 480 320", "wait 1.5", "touch 480 320", "wait 2");
-        Assert.Equal(GameManager.GameFlow.GameInit, Play.Flow);
+        Assert.Equal(GameManager.GameFlow.GamePlay, Play.Flow);   // GameInit loaded stage 1 and began it
+        Assert.Equal(1, UserData.Instance.getnowStageNumber());
     }
 }
