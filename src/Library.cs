@@ -254,7 +254,7 @@ public class Library : MonoBehaviour
 	{
 		string txtFacebook = "";
 		
-		txtFacebook = txtFacebook + " " + ANDROID_URL;
+		txtFacebook = txtFacebook + ANDROID_URL;
 		
 		openWebSite ("http://www.facebook.com/sharer/sharer.php?u=" + txtFacebook);
 	}

@@ -578,6 +578,8 @@ public class UIManager : MonoBehaviour
 			if(oldWindow != null)
 			{
 				Destroy(oldWindow);
+				// 消したウィンドウが止めていたゲームを戻す
+				GameManager.TutoStop = false;
 			}
 			
 			GameObject window = (GameObject)Instantiate(prefab);

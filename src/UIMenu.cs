@@ -57,8 +57,8 @@ public class UIMenu : AGUI
 		else
 		if (isPayCloseButton(source))
 		{
-			// The close button resumes play and saves settings, but does not call Close, so the
-			// window stays open.
+			// The base handler above has already closed the window (Close resumes play); this
+			// resumes again and saves the settings.
 			GameManager.setGameStop(false);
 
 			UserData.Instance.SaveTo(SaveBase.SaveLocation.SaveData);

@@ -231,8 +231,8 @@ public class UIYesNo : AGUI
 					// Nope
 				}
 			}else if( UI_Type == UI_GOTYPE.GO_STAGE_RETRY){
-				GameManager.Instance.SetNextFlowAndPlay(GameManager.GameFlow.GameOver);
 				Close();
+				GameManager.Instance.SetNextFlowAndPlay(GameManager.GameFlow.GameOver);
 			} else { // to Stage
 
 				// Stage select starts a fade-in effect; feedEndMove then waits 1.5 seconds before
