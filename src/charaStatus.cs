@@ -346,7 +346,8 @@ public class charaStatus : IDUser
 		Point = this.gameObject.transform.localPosition;
 		//城は最初の設定の計算
 		if(charaType == CHARATYPE.Castle && !getisEnemy()){
-			getCastleFirstLife();
+			i_lifeMax = getCastleFirstLife();
+			i_life = getLifeMAX();
 		}
 		firstElmentSet();
 		Color setColor = new Color (1.0f, 1.0f, 1.0f);

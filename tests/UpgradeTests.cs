@@ -43,6 +43,15 @@ public class UpgradeTests
     }
 
     [Fact]
+    public void DefenseRaisesThePlayerCastlesLifeWhenTheAreaBegins()
+    {
+        ToUpgrade();
+        Play.Do("tap Domestic", "tap Defense", "tap PayMoney", "tap PayMoney", "tap CloseButton", "wait 0.5", "tap Start", "wait 1");
+        string screen = Play.Do("tap Setting", "tap Retry", "tap Yes", "wait 1", "tap PayRetryButton", "wait 2");
+        Assert.Contains("castle(Clone): anim Castle, unit castle player cell 2,3 life 1700/1700", screen);   // 1500 + 2000 x 10%
+    }
+
+    [Fact]
     public void BarracksRiseStepByStepToTheirMaximumAndThenThePayButtonsRefuse()
     {
         ToUpgrade();
