@@ -32,16 +32,20 @@ public class EditorTests
     }
 
     [Fact]
-    public void TheEnemyEditorStopsEveryUnitAndResumes()
+    public void TheEnemyEditorStopsEveryUnitAndTheFlowEditorJumpsToGameOver()
     {
-        Play.Start();
-        Play.Do("tap Play", "wait 3");
+        Play.ToBattle();
+        Play.Do("wait 5", "tap L_Sword", "wait 1");
         string screen = Play.Do("key E");
         Assert.Contains("EnemyText(Clone): text \"ENEMY STOP\"", screen);
-        Assert.True(DebugCommand.DebugStop);
+        Assert.DoesNotContain("L_Sword(Clone)", Play.Do("wait 2"));   // stands still
         screen = Play.Do("key E");
         Assert.Contains("- EnemyText(Clone)", screen);
-        Assert.False(DebugCommand.DebugStop);
         Assert.Contains(Default, screen);
+        Assert.Contains("L_Sword(Clone)", Play.Do("wait 2"));          // walks again
+
+        Play.Do("key F", "key Alpha5");
+        Assert.Equal(GameManager.GameFlow.GameOver, Play.Flow);
+        Assert.Contains("button PayRetryButton", Play.Do("wait 1", "screen"));
     }
 }
