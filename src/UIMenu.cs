@@ -57,8 +57,8 @@ public class UIMenu : AGUI
 		else
 		if (isPayCloseButton(source))
 		{
-			// The base handler above has already closed the window (Close resumes play); this
-			// resumes again and saves the settings.
+			// The close button resumes play and saves settings, but does not call Close, so the
+			// window stays open.
 			GameManager.setGameStop(false);
 
 			UserData.Instance.SaveTo(SaveBase.SaveLocation.SaveData);
