@@ -42,23 +42,27 @@ public class StartTests
     }
 
     [Fact]
-    public void ContinueShowsOnlyWithASaveAndRestoresIt()
+    public void ContinueShowsOnlyWithASaveAndRestoresThatStagesSave()
     {
         string save = Play.NewSaveDir();
         Play.Start(saveDir: save);
         Play.Do("tap Play", "wait 3");
         Assert.DoesNotContain("Continue", Play.Do("tap Right", "screen"));
         StageData.InitStageData();
+        StageData.setNowArea(1);
+        StageData.Instance.SaveStage(0);
+        StageData.InitStageData();
         StageData.setNowArea(2);
         StageData.Instance.SaveStage(1);
-        Assert.True(File.Exists(Path.Combine(save, "StData1")) || Directory.GetFiles(save, "StData1*").Length > 0);
 
         Play.Start(saveDir: save);
         Play.Do("tap Play", "wait 3");
-        Assert.DoesNotContain("button Continue", Play.Do("screen"));
-        Assert.Contains("button Continue", Play.Do("tap Right", "screen"));
-        Play.Do("tap Continue", "wait 2");
-        Assert.Equal(2, StageData.getNowArea());
+        Play.Do("tap Right");
+        Assert.Contains("button Continue", Play.Do("screen"));
+        Play.Do("tap Right");
+        Assert.DoesNotContain("button Continue", Play.Do("screen"));   // stage 3 has no save
+        Play.Do("tap Left", "tap Continue", "wait 2");
+        Assert.Equal(2, StageData.getNowArea());   // not stage 1's save, which its page reads
         Assert.Equal(1, UserData.Instance.getnowStage());
     }
 
