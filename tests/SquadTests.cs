@@ -42,8 +42,8 @@ public class SquadTests
         Assert.Contains("L_Sword(Clone): anim walk, unit L_Sword player cell 3,4", screen);
         Assert.Contains("TextManpower: text \"39(+9)\"", screen);
         Assert.Contains("TextCount: text \"1/10\"", screen);
-        screen = Play.Do("tap L_Sword");   // cooling down
-        Assert.Contains("sound: sound_cancell", screen);
+        screen = Play.Do("tap L_Sword");   // cooling down: the button takes no touch
+        Assert.Contains("no button L_Sword", screen);
         Assert.Equal(1, Units("L_Sword"));
         Play.Do("tap L_Bow");              // 39 -> 9
         Assert.Equal(1, Units("L_Bow"));

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's player (Unity engine): the commands of DESIGN.md "The player"
+// Stand-in for the Unity engine's player (Unity engine): the commands of the README's "Commands"
 // (tap, touch, drag, key, wait, screen, quit) driving the stand-in engine (StandIn.Host), and the
 // screen printed as text. Public so the tests drive the game the same way.
 using System.Collections.Generic;
@@ -126,15 +126,16 @@ public static class Commands
         return hits;
     }
 
-    // The active button on an object named NAME, else one whose messageName is NAME; the newest wins.
+    // A button the screen prints (enabled, its object shown) on an object named NAME,
+    // else one whose messageName is NAME; the newest wins. 2D Toolkit gives no touch to the others.
     static string Tap(string name)
     {
         tk2dButton found = null;
         foreach (GameObject g in Host.Objects)
-            if (g.active && g.name == name && g.GetComponent<tk2dButton>() != null && (found == null || Visible(g))) found = g.GetComponent<tk2dButton>();
+            if (Shown(g)) foreach (tk2dButton b in g.GetComponents<tk2dButton>()) if (b.enabled && g.name == name) found = b;
         if (found == null)
             foreach (GameObject g in Host.Objects)
-                if (g.active) foreach (tk2dButton b in g.GetComponents<tk2dButton>()) if (b.messageName == name && (found == null || Visible(g))) found = b;
+                if (Shown(g)) foreach (tk2dButton b in g.GetComponents<tk2dButton>()) if (b.enabled && b.messageName == name) found = b;
         if (found == null) return "no button " + name;
         found.HostPress();
         Frames(PressFrames);
@@ -175,10 +176,7 @@ public static class Commands
         var lines = new List<string>();
         foreach (GameObject g in Host.Objects)
         {
-            if (!g.active) continue;
-            Renderer r = g.renderer;
-            if (r != null && !r.enabled) continue;
-            if (g.GetComponent<charaStatus>() == null && !Visible(g)) continue;
+            if (!Shown(g)) continue;
             string line = Describe(g);
             if (line != null) lines.Add(line);
         }
@@ -186,6 +184,13 @@ public static class Commands
         lines.Add("flow: " + (gm ? gm.mFlow.ToString() : "-"));
         lines.Add("ad: " + AdvertisementHandler.State);
         return lines;
+    }
+
+    // Printed on the screen: active, its renderer on, and on screen (a unit always).
+    static bool Shown(GameObject g)
+    {
+        Renderer r = g.renderer;
+        return g.active && (r == null || r.enabled) && (g.GetComponent<charaStatus>() != null || Visible(g));
     }
 
     // On screen: no zero scale on it or a parent, and its position inside the main camera's view.

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player (Unity engine): starts the scene, then runs one command a
-// line from standard input and prints what changed on the text screen. See DESIGN.md "The player".
+// line from standard input and prints what changed on the text screen. Commands: README "Commands".
 public static class Program
 {
     public static int Main()

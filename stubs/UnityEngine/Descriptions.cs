@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's scene and prefab loading: builds GameObjects from the JSON
 // descriptions in Assets (Scene.json, Resources/<path>.json), and loads text assets and blank
-// placeholders for Resources.Load. See DESIGN.md "Descriptions".
+// placeholders for Resources.Load.
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
