@@ -9,7 +9,6 @@ public static class AdvertisementHandler
     public enum AnimationOutType { FADE_OUT }
     public enum LevelOfDebug { LOW }
 
-    public static string UnitId { get; private set; }
     public static bool IsInstantiated { get; private set; }
     public static bool IsEnabled { get; private set; }
     public static bool IsShown { get; private set; }
@@ -20,7 +19,6 @@ public static class AdvertisementHandler
     public static void Instantiate(string unitId, AdvSize size, AdvOrientation orientation, Position vertical, Position horizontal,
                                    bool testMode, AnimationInType animIn, AnimationOutType animOut, LevelOfDebug debugLevel)
     {
-        UnitId = unitId;
         IsInstantiated = true;
     }
 
@@ -28,5 +26,5 @@ public static class AdvertisementHandler
     public static void ShowAds() { if (IsEnabled) IsShown = true; }
     public static void HideAds() { IsShown = false; }
 
-    internal static void Reset() { UnitId = null; IsInstantiated = IsEnabled = IsShown = false; }
+    internal static void Reset() { IsInstantiated = IsEnabled = IsShown = false; }
 }

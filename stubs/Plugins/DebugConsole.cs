@@ -19,9 +19,6 @@ namespace SystemLibrary3
         static readonly List<WatchVar> watches = new List<WatchVar>();
         static bool open;
 
-        public static IList<Message> Lines { get { return lines.AsReadOnly(); } }
-        public static IList<WatchVar> Watches { get { return watches.AsReadOnly(); } }
-
         public static bool IsOpen
         {
             get { return open; }

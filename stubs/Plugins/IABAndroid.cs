@@ -7,21 +7,15 @@ public static class IABAndroid
 {
     static readonly List<string> requests = new List<string>();
 
-    public static string PublicKey { get; private set; }
-    public static bool BillingRunning { get; private set; }
     public static IList<string> Requests { get { return requests.AsReadOnly(); } }
 
-    public static void init(string publicKey)
-    {
-        PublicKey = publicKey;
-        BillingRunning = true;
-    }
+    public static void init(string publicKey) { }
 
     public static void purchaseProduct(string productId) { requests.Add(productId); }
 
-    public static void stopBillingService() { BillingRunning = false; }
+    public static void stopBillingService() { }
 
-    internal static void Reset() { requests.Clear(); PublicKey = null; BillingRunning = false; IABAndroidEventListener.SetResult(""); }
+    internal static void Reset() { requests.Clear(); IABAndroidEventListener.SetResult(""); }
 }
 
 public static class IABAndroidEventListener

@@ -1,16 +1,11 @@
 // Stand-in for SpriteManager and Sprite (the SpriteManager plugin): the map chips as data. Each
 // Sprite is a quad on a client object (offset, size, atlas UV, draw layer, hidden, colour); nothing
 // is drawn. The atlas size comes from the "texture" field (a blank placeholder when not given).
-using System.Collections.Generic;
 using UnityEngine;
 
 public class SpriteManager : MonoBehaviour
 {
     public Texture texture;
-
-    readonly List<Sprite> sprites = new List<Sprite>();
-
-    public IList<Sprite> Sprites { get { return sprites.AsReadOnly(); } }
 
     Texture Atlas
     {
@@ -27,11 +22,10 @@ public class SpriteManager : MonoBehaviour
         sprite.SetSizeXY(width, height);
         sprite.lowerLeftUV = PixelCoordToUVCoord(left, bottom);
         sprite.uvDimensions = new Vector2(pixelWidth / (float)Atlas.width, pixelHeight / (float)Atlas.height);
-        sprites.Add(sprite);
         return sprite;
     }
 
-    public void RemoveSprite(Sprite sprite) { sprites.Remove(sprite); }
+    public void RemoveSprite(Sprite sprite) { }
     public void HideSprite(Sprite sprite) { sprite.hidden = true; }
     public void ShowSprite(Sprite sprite) { sprite.hidden = false; }
 

@@ -13,7 +13,7 @@ namespace StandIn
         static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<string> opened = new List<string>(), sounds = new List<string>();
-        static readonly Dictionary<(Collider, Collider), bool> touching = new Dictionary<(Collider, Collider), bool>();
+        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static string assets;
 
         public static readonly List<string> Errors = new List<string>();   // exceptions thrown by game messages
@@ -37,7 +37,6 @@ namespace StandIn
                             return assets = System.IO.Path.Combine(d.FullName, "Assets");
                 throw new System.IO.DirectoryNotFoundException("no Assets/Scene.json above " + System.IO.Directory.GetCurrentDirectory() + "; set ASSETS");
             }
-            set { assets = value; }
         }
 
         public static IReadOnlyList<GameObject> Objects { get { return scene.FindAll(g => !g.destroyed); } }
@@ -250,7 +249,7 @@ namespace StandIn
                     if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y) continue;
                     now.Add((a, b));
                 }
-            foreach (var pair in new List<(Collider, Collider)>(touching.Keys))
+            foreach (var pair in new List<(Collider, Collider)>(touching))
                 if (!now.Contains(pair))
                 {
                     touching.Remove(pair);
@@ -259,7 +258,7 @@ namespace StandIn
                 }
             foreach (var pair in now)
             {
-                touching[pair] = true;
+                touching.Add(pair);
                 SendTo(pair.Item1, "OnTriggerStay", pair.Item2);
                 SendTo(pair.Item2, "OnTriggerStay", pair.Item1);
             }

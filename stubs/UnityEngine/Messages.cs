@@ -26,8 +26,6 @@ namespace StandIn
             return m;
         }
 
-        internal static bool Has(Component c, string name) { return c is MonoBehaviour && Find(c.GetType(), name, 0) != null; }
-
         // Calls the message on one component; false when it has no such method.
         internal static bool Send(Component c, string name, params object[] args)
         {

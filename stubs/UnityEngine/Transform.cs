@@ -74,8 +74,7 @@ namespace UnityEngine
             set { localEulerAngles = parentT == null ? value : value - parentT.eulerAngles; }
         }
 
-        static Vector3 Wrap(Vector3 v) { return new Vector3(Wrap(v.x), Wrap(v.y), Wrap(v.z)); }
-        static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a; }
+        static Vector3 Wrap(Vector3 v) { return new Vector3(Quaternion.Wrap(v.x), Quaternion.Wrap(v.y), Quaternion.Wrap(v.z)); }
 
         public Quaternion localRotation
         {

@@ -74,6 +74,6 @@ namespace UnityEngine
                 return new Vector3(Wrap(ax), Wrap(Mathf.Atan2(m02, m22) * d), Wrap(Mathf.Atan2(m10, m11) * d));
             }
         }
-        static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a; }
+        internal static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a; }
     }
 }

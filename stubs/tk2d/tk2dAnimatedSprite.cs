@@ -53,7 +53,6 @@ public class tk2dAnimatedSprite : tk2dSprite
     }
 
     public string CurrentClipName { get { tk2dSpriteAnimationClip c = CurrentClip; return c != null ? c.name : ""; } }
-    public bool IsPlaying { get { return playing; } }
 
     public int GetClipIdByName(string name)
     {

@@ -28,9 +28,7 @@ public class tk2dButton : MonoBehaviour
     float pressedLeft;
 
     public static void Set_NOSound(bool flag) { noSound = flag; }
-    public static bool NoSound { get { return noSound; } }
     internal static void ResetSound() { noSound = false; }
-    public bool IsHeld { get { return held; } }
 
     void Start()
     {

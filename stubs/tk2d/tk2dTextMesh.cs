@@ -10,17 +10,14 @@ public class tk2dTextMesh : MonoBehaviour
 
     bool built;
     string shownText = "";
-    Color shownColor = Color.white;
 
     public string ShownText { get { return built ? shownText : text ?? ""; } }
-    public Color ShownColor { get { return built ? shownColor : color; } }
 
     void Awake() { Commit(); }
 
     public void Commit()
     {
         shownText = text ?? "";
-        shownColor = color;
         built = true;
     }
 }
