@@ -5,16 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AGUITest : AGUI
 {
-	void Start() 
-	{
-	
-	}
-	
-	void Update()
-	{
-	
-	}
-	
 	protected override void OnPushButton (tk2dButton source)
 	{
 		base.OnPushButton (source);

@@ -568,7 +568,8 @@ public class CreateUI : MonoBehaviour {
 		
 		charaStatusObject = GameObject.Find( "ui_charaStatus" );
 		GameObject obj = null;
-		if(charaStatusObject != null)
+		// A trap's pop-up (UI_CANCEL) buys and builds nothing; it only removes the trap below.
+		if(charaStatusObject != null && UI_type != UI_CANCEL)
 		{
 			charaStatusList charaStatus = (charaStatusList)charaStatusObject.GetComponent(typeof(charaStatusList));
 			// If the player cannot afford it, the cancel sound plays and no money is taken.

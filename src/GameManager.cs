@@ -709,14 +709,15 @@ public class GameManager : MonoBehaviour
 
         MapArea.Instance.Init();
         StageData.InitStageData();
-        // The coroutine reinitialises the area a second later and requests StageSelect again;
-        // since the flow is already StageSelect by then, that second change does nothing.
+        // The coroutine reinitialises the area a second later and requests StageSelect again,
+        // unless a stage was picked meanwhile and the flow has moved on.
         StartCoroutine(BackStageSelect2());
         SetNextFlowAndPlay(GameFlow.StageSelect);
     }
     IEnumerator BackStageSelect2()
     {
         yield return new WaitForSeconds(1.0f);
+        if (mFlow != GameFlow.StageSelect) yield break;
         areaInit(true);
         SetNextFlow(GameFlow.StageSelect);
         GameManager.Instance.FlowToNext();

@@ -155,6 +155,10 @@ public class SelectUnitDesc : MonoBehaviour {
             LockCost  = cost;
             LockState = locked;
 
+            // Set before the unlock button's state, since activating the hierarchy would show the
+            // button again.
+            Visible = true;
+
             if( LockState ){
                 ShowUnlockButton();
             }
@@ -172,10 +176,6 @@ public class SelectUnitDesc : MonoBehaviour {
                     mPreviewCharacter = newgame;
                 }
             }
-
-            // Set last, so Visible reads false while the panel is being filled, keeping the
-            // rebuild condition consistent.
-            Visible = true;
         }
     }
 

@@ -61,9 +61,7 @@ public class SelectUnitSelected : MonoBehaviour {
                 
                 //ジョブアイコン
                 if( JobIcon ){
-                    // The returned sprite id is not assigned here; the button sprite below is the
-                    // one that gets updated.
-                    UICreateSlide.GetSpriteIdByNiwatoriType( JobIcon, type );
+                    JobIcon.spriteId = UICreateSlide.GetSpriteIdByNiwatoriType( JobIcon, type );
                 }
                 
                 //ジョブ名

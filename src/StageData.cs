@@ -42,6 +42,7 @@ public class StageData : SaveBase
 			mInstance = this;
 		}else{
 			Destroy( this );
+			return;
 		}
 
 		// Needs StageManager.Instance to exist before this Awake runs.

@@ -595,11 +595,10 @@ public class UICharacter : AGUI {
 				// for the first step of tutorial
 				if (Niwatower.tutoClass.getNowTutoRialType() == Tutorial.Tutorial_CharaSelType.CHARASEL_SLIDE) {
 					// During the slide step, only placing unit type 0 advances the tutorial to the
-					// category step. Any other selected unit returns early and skips the decided
-					// marking for the rest of the list.
+					// category step. Any other selected unit is marked like the rest of the list.
 					if ((int)mListUnit[i].Type ==0 ) {
 						Niwatower.tutoClass.SetNowTutoRialType(Tutorial.Tutorial_CharaSelType.CHARASEL_CATEGORY);
-					}else return;
+					}
 				}
 
 				

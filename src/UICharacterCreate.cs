@@ -18,8 +18,6 @@ public class UICharacterCreate : AGUI {
 	{
         StageSetting setting = StageManager.Instance.Setting;
 
-        // Each pass of this loop also restarts the route animation and calls base.Open, so both
-        // run once per listed unit type, and never when the list is empty.
         for (int i = 0; i < setting.mListUseNiwatori.Count; ++i)
         {
             GameObject createButton = CreateCharacterButton();
@@ -47,11 +45,11 @@ public class UICharacterCreate : AGUI {
                     button.name = type.ToString();
                 }
             }
-
-            MapRouteGuid.Instance.PlayRouteAnimation();
-
-            base.Open();
         }
+
+        MapRouteGuid.Instance.PlayRouteAnimation();
+
+        base.Open();
 
         GameObject closeButton = CreateCloseButton();
         if (closeButton)
@@ -143,13 +141,11 @@ public class UICharacterCreate : AGUI {
                 // Three buttons go at x -96, 0 and 96, with the middle one raised to y 96.
                 position = new Vector3(centerPosition.x - 96 + (96 * index), (index%2)*96, 0);
                 break;
-            // Four and five buttons keep the passed centre position, so they all overlap.
             case 4:
-                break;
             case 5:
-                break;
             case 6:
-                // Six buttons form a hexagon; an index above 5 throws IndexOutOfRangeException.
+                // Four to six buttons take places on a hexagon; an index above 5 throws
+                // IndexOutOfRangeException.
                 position = new Vector2[]
                 {
                     new Vector2(- 48,  64),

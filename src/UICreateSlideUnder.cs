@@ -129,18 +129,16 @@ public class UICreateSlideUnder : AGUI
 				}
 
 			}
-
-			// These resets sit inside the loop, so with an empty unit list they never run and the
-			// fields keep their defaults.
-			mOldManpower = -1;
-			mOldCount = -1;
-			mHideTimer = 0.0f;
-			mHide = false;
-			mPlayHideAnimation = false;
-			
-			// One refill tick every 5 seconds of unpaused play.
-			mOneAddTime=5.0f;
 		}
+
+		mOldManpower = -1;
+		mOldCount = -1;
+		mHideTimer = 0.0f;
+		mHide = false;
+		mPlayHideAnimation = false;
+		
+		// One refill tick every 5 seconds of unpaused play.
+		mOneAddTime=5.0f;
 
 		// Save flag 3 marks the spawn tutorial as done, so the hint object is removed on later
 		// visits.
@@ -328,8 +326,8 @@ public class UICreateSlideUnder : AGUI
 			// Any other button is taken as a unit button, and its name must parse as a
 			// NiwatoriType. Otherwise Enum.Parse throws.
 			charaBase.NiwatoriType type = (charaBase.NiwatoriType)Enum.Parse(typeof(charaBase.NiwatoriType),source.name );
-			// All checks run before any manpower is spent. CreateNiwatori runs before UseManpower,
-			// so the cost is deducted even if no player base is found and no unit is spawned.
+			// All checks run before any manpower is spent. The cost is deducted only when
+			// CreateNiwatori found a player base to spawn from.
 			if (CheckNiwaNum() && CheckDelay(type) && tryUseManpower(type)
 			   && !Niwatower.Get_BattleEnd())
 			{
@@ -343,7 +341,7 @@ public class UICreateSlideUnder : AGUI
 
 				Library.soundPlay("sound_create");
 				CreateNiwatori(type);
-				UseManpower(type);
+				if (mRouteStart) UseManpower(type);
 			}
 			else
 			{

@@ -373,10 +373,9 @@ public class UIUpgrade : AGUI
 					if(ItemCursor)
 					{
 						ItemCursor.renderer.enabled = true;
+						// The cursor sits 30 units above the chosen item.
+						ItemCursor.transform.position = new Vector3(mListStatus[index].gameObject.transform.position.x, mListStatus[index].gameObject.transform.position.y + 30, mListStatus[index].gameObject.transform.position.z);
 					}
-					// The cursor sits 30 units above the chosen item. This line runs even when
-					// ItemCursor is unset.
-					ItemCursor.transform.position = new Vector3(mListStatus[index].gameObject.transform.position.x, mListStatus[index].gameObject.transform.position.y + 30, mListStatus[index].gameObject.transform.position.z);
 
 					UpdateDetail(GetNiwatoriData(index, mListStatus[index]));
 					mLastSelectCharacterIndex = index;

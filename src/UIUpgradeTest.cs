@@ -257,10 +257,12 @@ public class UIUpgradeTest : AGUI
 			// mismatched index from reading past mListStatus; a negative number would still pass
 			// the check.
 			if (int.TryParse(source.messageName, out index) && index < this.mListStatus.Length) {
-				if (ItemCursor) ItemCursor.renderer.enabled = true;
-				// The cursor sits 30 units above the chosen list item, keeping the item's own x
-				// and z.
-				this.ItemCursor.transform.position = new Vector3(this.mListStatus[index].gameObject.transform.position.x, this.mListStatus[index].gameObject.transform.position.y + 30.0F, this.mListStatus[index].gameObject.transform.position.z);
+				if (ItemCursor) {
+					ItemCursor.renderer.enabled = true;
+					// The cursor sits 30 units above the chosen list item, keeping the item's own x
+					// and z.
+					this.ItemCursor.transform.position = new Vector3(this.mListStatus[index].gameObject.transform.position.x, this.mListStatus[index].gameObject.transform.position.y + 30.0F, this.mListStatus[index].gameObject.transform.position.z);
+				}
 				this.UpdateDetail(this.GetNiwatoriData(index, this.mListStatus[index]));
 				mLastSelectCharacterIndex = index;
 			}
@@ -286,6 +288,7 @@ public class UIUpgradeTest : AGUI
 			}
 			// An unknown building name leaves dete null, so the Domestic buttons must use only the
 			// five names matched here.
+			if (dete != null) mLastSelectDomesticIndex = dete.Domeype;
 			UpdateDetail(dete);
 		}
 		if(seCancell) Library.soundPlay("sound_cancell");

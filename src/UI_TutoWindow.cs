@@ -174,8 +174,9 @@ public class UI_TutoWindow : AGUI {
 				if( sprite.color.a <= 0 ){
 					DestroyObject(gameObject);
 				}
-				// The icon's alpha follows the panel's, so both fade together.
-				Qsprite.color = new Color(1,1,1, sprite.color.a - Time.deltaTime);
+				// The icon's alpha follows the panel's, so both fade together, unless the ok tap
+				// already destroyed the icon.
+				if (Qsprite != null) Qsprite.color = new Color(1,1,1, sprite.color.a - Time.deltaTime);
 			break;
 		}
 		

@@ -385,9 +385,8 @@ public class UserData : SaveBase
 			
 		}
 		
-		// Any array under FLAG_MAX is rebuilt with only VALUE_MAX slots, so indexes 20 and above
-		// then throw in getSaveValueIdx and setSaveValueIdx.
-		if (this.SaveValue == null || this.SaveValue.Length < FLAG_MAX) {
+		// A shorter array is replaced, not grown, so its existing values are dropped.
+		if (this.SaveValue == null || this.SaveValue.Length < VALUE_MAX) {
 			
 			this.SaveValue = new string[VALUE_MAX];
 			

@@ -115,6 +115,27 @@ public class TutorialSaveLinkTests
     }
 
     [Fact]
+    public void AnotherUnitSlidUpDuringThePickTutorialLeavesTheRestOfTheListInPlace()
+    {
+        Play.Start();
+        UserData.Instance.AllUnlockDebug();   // the Axe and the Ninja too
+        Play.Do("tap Play", "wait 4", "tap NewGame", "wait 2", "touch 480 320", "wait 1.5", "touch 480 320", "wait 1.5",
+            "touch 480 320", "wait 3", "tap QIcon", "wait 2", "tap ok", "wait 2", "touch 480 320", "wait 1");
+        Assert.Contains("Msg: text \"Slide it up into a squad slot!\"", Play.Do("drag 243 443 243 300", "wait 1"));
+        string screen = Play.Do("drag 310 443 242 562", "wait 1");   // the Axe, not the Sword
+        Assert.Contains("Start: sprite Button_Start, button Start", screen);
+        Assert.DoesNotContain("- M_Ninja", screen);
+    }
+
+    [Fact]
+    public void ASecondStageDataLeavesTheSquadAsItWas()
+    {
+        Play.ToBattle();
+        new UnityEngine.GameObject("StageData").AddComponent<StageData>();
+        Assert.Equal(new[] { 0, 1 }, StageData.SelectedCharacter.Take(2));
+    }
+
+    [Fact]
     public void TutorialWindowsOpenOnlyOnATutorialStageExceptTheMaxLevelOne()
     {
         Play.Start();
