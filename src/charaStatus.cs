@@ -904,13 +904,12 @@ public class charaStatus : IDUser
 			//ダメージ時
 			float weekType = WeekSaport(attckType);
 			
-			// The second check also matches every value at or above RAT_VAL, so a weak-point hit
-			// ends up at 100, the same as a neutral hit. Only hits with a multiplier below 1.0
-			// leave the red tint untouched.
+			// A weak-point hit tints 200 and a neutral hit 100. Only hits with a multiplier below
+			// 1.0 leave the red tint untouched.
 			if(weekType >= RAT_VAL){
 				colorDamageRed = 200;
 			}
-			if(weekType >= 1.0f){
+			else if(weekType >= 1.0f){
 				colorDamageRed = 100;
 				
 			}
@@ -1951,7 +1950,7 @@ public class charaStatus : IDUser
 			BoddyUp = (BaseTable.GetLife(get_LevelNature()) * GetBaseValue(StageManager.DomesticStatus.Defense) / 100);
 			BoddyUp = PlayerPowerUp(BoddyUp);
 		}else{
-			BoddyUp = (int)EnemyPowerUp(BaseTable.GetLife(get_LevelNature()));
+			BoddyUp = (int)EnemyPowerUp(BaseTable.GetLife(get_LevelNature())) - BaseTable.GetLife(get_LevelNature());
 		}
 			
 		return (BaseTable.GetLife(get_LevelNature()) + (int)BoddyUp);

@@ -127,6 +127,7 @@ public class moveBase : IDUser
 					// Each blocked call counts one wall hit. From the 350th the move is allowed
 					// even onto keepout.
 					if (my.get_wallHitNum () >= 350) {
+						transform.localPosition = vec;
 						return true;
 					}
 					int n_my_c_x = 0;
@@ -263,7 +264,7 @@ public class moveBase : IDUser
 		return true;
 	}
 	public static Transform setAngleZ(Transform transform, float z){
-		transform.eulerAngles = new Vector3(transform.localRotation.x,transform.localRotation.y,z);
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x,transform.eulerAngles.y,z);
 		return transform;
 	}
 	public void setScale(float x,float y){
@@ -415,7 +416,7 @@ public class moveBase : IDUser
 	}
 	
 	/// <summary>
-	/// castleNo skips castles and deadCharaNo skips units with life ≤ 0 in the first pass.
+	/// castleNo skips castles and deadCharaNo skips units with life ≤ 0.
 	/// </summary>
 	public GameObject getNearObjectTag(string tag , int myId , bool castleNo , bool deadCharaNo){
 		
@@ -458,6 +459,10 @@ public class moveBase : IDUser
 
 			//死亡した味方の場合は無効
 			if( deadCharaNo && c_CheckChara.getLife() <= 0 ){
+				continue;
+			}
+			//城が無効指定の場合は無効
+			if( castleNo && c_CheckChara.get_charaType() == charaStatus.CHARATYPE.Castle ){
 				continue;
 			}
 			

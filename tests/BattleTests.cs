@@ -52,12 +52,12 @@ public class BattleTests
         var sb = new StringBuilder(screen);
         for (int t = 0; t < 120 && !(sb.ToString().Contains("house_noEnemy(Clone): anim gareki") && sb.ToString().Contains("gobu(Clone): anim dead")
                                        && Camera.main.transform.position.x > 0f); t += 5)
-            sb.Append(Play.Do("tap L_Sword", "tap L_Bow", "wait 5"));
+            sb.Append(Play.Do("tap L_Sword", "tap L_Bow", "wait 1", "wait 1", "wait 1", "wait 1", "wait 1"));   // a look each second
         screen = sb.ToString();
         Assert.Contains("gobu(Clone): anim walk, unit gobu enemy cell 12,", screen);          // out of the enemy castle
-        Assert.Matches(@"unit gobu enemy cell \d+,\d+ life (1?\d?\d|2[01]\d|22[0-4])/225", screen);  // hit
+        Assert.Matches(@"unit gobu enemy cell \d+,\d+ life \d\d?/100", screen);                   // hit; 80% of its table life 125 at clear level 0
         Assert.Matches(@"unit L_Sword player cell \d+,\d+ life \d\d?/100", screen);               // hit back
-        Assert.Matches(@"gobu\(Clone\): anim dead, unit gobu enemy cell \d+,\d+ life (0|-\d+)/225", screen);   // a goblin fell
+        Assert.Matches(@"gobu\(Clone\): anim dead, unit gobu enemy cell \d+,\d+ life (0|-\d+)/100", screen);   // a goblin fell
         Assert.Contains("house_noEnemy(Clone): anim gareki, unit house_noEnemy enemy cell 7,5", screen);
         Assert.Matches(@"(Coin|Gold|TresureBox)\(Clone\): sprite (Coin|Gold|TresureBox)", screen);
         Assert.Contains("StatusIcon: sprite IconPowerup", screen);                               // swords side by side, a bow by its castle
@@ -96,6 +96,20 @@ public class BattleTests
         Assert.Equal("house_noEnemy(Clone)", GameObject.Find("Arrow").transform.parent.name);
         Play.Do("wait 8");
         Assert.True(house.getLife() < 300, "the house is hit");
+    }
+
+    [Fact]
+    public void AChickenBlockedByAWallGetsOntoItAtThe350thTryAndItsSearchCanLeaveCastlesOut()
+    {
+        Play.ToBattle();
+        Play.Do("wait 5", "tap L_Sword", "wait 0.5");
+        charaStatus chick = Units("L_Sword").Single();
+        charaBase mover = chick.GetComponent<charaBase>();
+        bool moved = false;
+        for (int i = 0; i < 350; i++) moved = mover.setXYZ(chick.transform, 280f, 60f, chick.transform.localPosition.z);   // cell 4,0 keeps out
+        Assert.True(moved);
+        Assert.Equal(new Vector2(280f, 60f), (Vector2)chick.transform.localPosition);
+        Assert.Null(mover.getNearObjectTag("PlayerCastle", chick.get_i_ID(), true, false));
     }
 
     [Fact]
@@ -138,7 +152,7 @@ public class BattleTests
         Play.ToBattle(saveDir: save);
         string screen = ClearStage2();
         Assert.Contains("CongraTitle: sprite Result_StageClear", screen);
-        Assert.Contains("NewClear: sprite NewClear", screen);
+        Assert.Contains("NewClear: sprite NewClear", screen + Play.Do("wait 0.5"));   // it blinks every 0.4 s
         Assert.Contains("sound: sound_victory", screen);
         Assert.True(UserData.Instance.get_ClearStage(1));
         Assert.Equal(10, UserData.Cristal);                                  // first clear of stage 2
