@@ -109,11 +109,11 @@ public class AIMapEnemy : MonoBehaviour {
 		for (int i = 0; i < enemyDatas.Length; i++)
 		{
 			string instanceText = "chara/" + enemyDatas[i];
-			// Loaded from Resources/chara/<name>. A missing prefab is logged, but the GetComponent
-			// call below still runs on it.
+			// Loaded from Resources/chara/<name>. A missing prefab is logged and its entry left
+			// null, so the spawn rolls skip it.
 			GameObject pivotChild = (GameObject)Resources.Load(instanceText);
 			if (pivotChild == null)
-			{ Library.LogTrade("AIChara " + instanceText); }
+			{ Library.LogTrade("AIChara " + instanceText); continue; }
 			enemyDataStatus[i] = pivotChild.GetComponent<charaStatus>();
 		}
 		//クールタイムの初期化
@@ -497,14 +497,14 @@ public class AIMapEnemy : MonoBehaviour {
         int resultSize = 0;
         for (int i = 0; i < enemyDatas.Length; ++i)
         {
-            if ((enemyDataStatus[i].get_mCharaAttr() & 8) != 0 || (enemyDataStatus[i].get_mCharaAttr() & 4) != 0)
+            if (enemyDataStatus[i] == null || (enemyDataStatus[i].get_mCharaAttr() & 8) != 0 || (enemyDataStatus[i].get_mCharaAttr() & 4) != 0)
             { continue; }
             array[resultSize] = i;
             resultSize++;
         }
         if (resultSize == 0) { return; }
         int iterator = 100 / (resultSize + 1);
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < resultSize; i++)
 		{
 			if (rand < (iterator + iterator * i))
             {
@@ -585,7 +585,7 @@ public class AIMapEnemy : MonoBehaviour {
         {
             for (int i = 0; i < enemyDatas.Length; i++)
             {
-                if ((enemyDataStatus[i].get_mCharaAttr() & 4) != 0 || (enemyDataStatus[i].get_mCharaAttr() & 8) != 0)
+                if (enemyDataStatus[i] != null && ((enemyDataStatus[i].get_mCharaAttr() & 4) != 0 || (enemyDataStatus[i].get_mCharaAttr() & 8) != 0))
                 {
                     createCharacter(i);
                 }

@@ -414,8 +414,9 @@ public class StageCasher : MonoBehaviour
 	public GameObject[] GetObjectsFromTag (string tag)
 	{
 		CashDataType type = ConvertTagToType(tag);
-		// Tags other than the two castle tags fall through to the default branch, which ignores
-		// the given tag.
+		// Tags other than the two castle tags are not cached, so they are searched directly.
+		if (type == CashDataType.Unknown)
+			return GameObject.FindGameObjectsWithTag (tag);
 		return GetObjects (type);
 	}
 

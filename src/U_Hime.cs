@@ -21,9 +21,8 @@ public class U_Hime :charaVirtual{
 				//ここから回復処理
 				c.setLife(c.getLifeMAX());
 				charaStatics.createEffect("kaihukuEf",c.getPoint());
-				// Damage value = own life minus cost, which leaves life equal to the cost,
-				// provided Damage subtracts.
-				status.Damage(status.getLife() - c.BaseTable.i_CreateCost,0,0);
+				// Each revival costs the healer about the ally's creation cost in life.
+				status.Damage(c.BaseTable.i_CreateCost,0,0);
 			}
 		}
 	}

@@ -826,7 +826,7 @@ public class charaBase : moveBase
 		Vector3 targetLocal = o_Status.get_move_Attack_Target();
 
 		// 対象の座標までの距離
-		float length = getDestans (targetLocal,base.transform.position);
+		float length = getDestans (targetLocal,base.transform.localPosition);
 			
 		
 		// 攻撃範囲最小ｘ

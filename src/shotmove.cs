@@ -101,8 +101,13 @@ public class shotmove : moveBase
         }
         else if (this.type == ShotType.TYPE_THUNDER)
         {
-            // No null check, so the target must still exist when a thunder shot starts.
+            // A target gone before the bolt starts removes it, as a gone target does a shot.
             charaStatus hitData = charaStatics.getIdObject_charaStatusCastam(this.Target_Id);
+            if (hitData == null)
+            {
+                DestroyObject(base.gameObject);
+                return;
+            }
 
             // Offsets of up to one and a half cells from the target centre; with a CellSize of 100
             // that is ±150.
@@ -228,6 +233,13 @@ public class shotmove : moveBase
             charaStatus hitData = charaStatics.getIdObject_charaStatusCastam(this.Target_Id);
 
             this.shotFirst = true;
+
+            // A target gone before the cloud starts removes it, as a gone target does a shot.
+            if (hitData == null)
+            {
+                DestroyObject(base.gameObject);
+                return;
+            }
 
             float rang = (float)(Niwatower.CellSize / 4);
             // Drops the cloud within a quarter cell of the target centre, starting at zero scale
