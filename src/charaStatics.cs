@@ -846,9 +846,8 @@ public class charaStatics : charaStatus
 
         foreach (charaStatus obj in all)
         {
-            // Stops at the first null entry instead of skipping it, so a null unit hides
-            // everything after it, including buildings.
-            if (obj == null) break;
+            // Skips a null entry, such as a map object without a status.
+            if (obj == null) continue;
 
             if (!addNoLife)
             {
@@ -1364,8 +1363,8 @@ public class charaStatics : charaStatus
 
             if (charaStatus == null || charaStatus.Length == 0)
             {
-                // An empty unit list returns here, which also skips the building pass.
-                return;
+                // An empty list skips only its own pass.
+                continue;
             }
 
             //キャラ廻して最初の判定にまわす
@@ -1373,8 +1372,8 @@ public class charaStatics : charaStatus
             {
                 if (charaStatus[i] == null)
                 {
-                    // Stops at the first null entry rather than skipping it.
-                    break;
+                    // Skips a null entry, such as a map object without a status.
+                    continue;
                 }
 
                 Vector3 vec = new Vector3(charaStatus[i].getPoint().x / Niwatower.CellSize, charaStatus[i].getPoint().y / Niwatower.CellSize, 0);

@@ -215,9 +215,9 @@ public class life : MonoBehaviour
         }
         else
         {
-            if (down_par <= par)
+            if (down_par <= parVal)
             {
-                down_par = par;
+                down_par = parVal;
             }
         }
 
