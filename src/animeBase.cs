@@ -131,7 +131,7 @@ public class animeBase : MonoBehaviour
 		
 		Vector3 pos = new Vector3(px, py, o_Wepon.transform.localPosition.z);
 		o_Wepon.transform.localPosition = pos;
-		o_Wepon.transform.eulerAngles = new Vector3(o_Wepon.transform.localRotation.x, o_Wepon.transform.localRotation.y, pa);
+		o_Wepon.transform.eulerAngles = new Vector3(o_Wepon.transform.eulerAngles.x, o_Wepon.transform.eulerAngles.y, pa);
 		
 		Vector3 scl = new Vector3(o_Wepon.transform.localScale.x, o_Wepon.transform.localScale.y, o_Wepon.transform.localScale.z);
 		o_Wepon.transform.localScale = scl;
