@@ -114,7 +114,7 @@ public class AreaRect
 			if ((x >= left) && 
 			    (x <  right) &&
 			    (y >= bottom) && 
-			    (y <  top + AreaHeight)) {
+			    (y <  top)) {
 				
 				return true;
 				
@@ -125,9 +125,9 @@ public class AreaRect
 		} else {
 			
 			if ((x >= left) && 
-			    (x <  right + AreaWidth) &&
+			    (x <  right) &&
 			    (y >= bottom) && 
-			    (y <  top + AreaHeight)) {
+			    (y <  top)) {
 				
 				return true;
 				

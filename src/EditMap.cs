@@ -170,8 +170,6 @@ public class EditMap : Editter
 		mChipPreviewPage = 0;
 		mbChipPreviewUpdate = false;
         mListButton = new List<tk2dButton>(PreviewNum);
-        // The component destroys its own GameObject on start.
-        Object.Destroy( this.gameObject );
     }
 
     // Update is called once per frame

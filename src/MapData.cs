@@ -347,10 +347,11 @@ public class MapData : MonoBehaviour
 		/// </summary>
 		public void Clear() {
 			Library.LogConsole("CellEnd "+x+","+y); 
-			// The ground sprite is only hidden and kept for reuse by setupChip, while the overlay
-			// sprite is removed and nulled and rebuilt on demand.
+			// Both sprites are removed and nulled, and setupChip and setupOnChip rebuild them on
+			// demand.
 			if(mMapChip[IndexChip] != null) {
-				Cell.MapManager.HideSprite(mMapChip[IndexChip]);
+				Cell.MapManager.RemoveSprite(mMapChip[IndexChip]);
+				mMapChip[IndexChip] = null;
 			}
 	
 			if(mMapChip[IndexOnChip] != null) {
@@ -444,7 +445,7 @@ public class MapData : MonoBehaviour
 						// mAttr is recomputed from the ground type, never from the overlay, so
 						// overlay blocking and damage are only seen through getAttributeOnChip in
 						// the is* queries.
-						mAttr = getAttribute(type);
+						mAttr = getAttribute(mType);
 						
 						mCellX = (short)x;
 						mCellY = (short)y;
@@ -455,11 +456,11 @@ public class MapData : MonoBehaviour
 						mMapChip[IndexOnChip].SetSizeXY(size,size);
 					}
 				}else{
-					// Passing OnChipType.None removes an existing overlay sprite; mOnType is only
-					// reset when a sprite was there to remove.
+					// Passing OnChipType.None removes an existing overlay sprite and always
+					// resets mOnType.
+					mOnType = ontype;
 					if(mMapChip[IndexOnChip] != null) {
-						mOnType = ontype;
-						mAttr = getAttribute(type);
+						mAttr = getAttribute(mType);
 		
 						Cell.OnManager.RemoveSprite(mMapChip[IndexOnChip]);
 						mMapChip[IndexOnChip] = null;
@@ -625,6 +626,7 @@ public class MapData : MonoBehaviour
 			case ChipType.S_N_RC:
 			case ChipType.S_N_LB:
 			case ChipType.S_N_CB:
+			case ChipType.S_N_RB:
 			case ChipType.S_N_T:
 			case ChipType.S_N_Y:
 				attr = (uint)(Cell.Attr.DAMAGE|Cell.Attr.MOVE_DOWN2);

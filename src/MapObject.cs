@@ -618,13 +618,16 @@ public class MapObject : IDUser
 	/// </summary>
 	public Pad.TouchResult checkHitTouch(MapObject map, int touchX, int touchY)
 	{
-		// Every call builds a result with type MAPOBJECT, whatever the touch point is, so the
-		// caller decides whether the touch counts.
+		// A touch outside the bounds rectangle returns an empty result, which the caller sees as
+		// a miss; a touch inside gets type MAPOBJECT.
 		Pad.TouchResult result = new Pad.TouchResult();
 		Rect rect = new Rect(transform.localPosition.x,
 		                     transform.localPosition.y,
 		                     mSprite.GetBounds().size.x,
 		                     mSprite.GetBounds().size.y);
+		if( !rect.Contains(new Vector2(touchX, touchY)) ) {
+			return result;
+		}
 		// The code is the enum's integer value, which setObjectCode reads back when restoring.
 		result.code = getObjectCode();
 		result.type = Pad.TouchResult.Type.MAPOBJECT;

@@ -148,6 +148,7 @@ public class MapRouteGuid : MonoBehaviour
 						
 						//フロンティアを設定
 						LinkCell newcell = new LinkCell( bx, by );
+						newcell.LinkedCell = cell;
 						newcell.setPrev( nowcell );
 						buffer.Enqueue( newcell );
 						
@@ -359,8 +360,7 @@ public class MapRouteGuid : MonoBehaviour
 	{
 		//指定したルートのみにアニメーションさせる
 		int no = (int)type;
-		// This reads mDisplayRoutes without checking Play.
-		if(  no < mDisplayRoutes.Length ){
+		if( Play && no < mDisplayRoutes.Length ){
 			mDisplayRoutes[no].ResetAnimation();
 		}
 		mAnimationRouteNo = type;
@@ -401,8 +401,8 @@ public class MapRouteGuid : MonoBehaviour
 		bool bIn = true;
 		int x = MapGrid.GetCellXFromScreen( vPos.x );
 		int y = MapGrid.GetCellYFromScreen( vPos.y );
-		if( (x >= 0 && x >= MapGrid.Instance.GridWidth) ||  
-			(y >= 0 && y >= MapGrid.Instance.GridHeight) ){
+		if( (x < 0 || x >= MapGrid.Instance.GridWidth) ||  
+			(y < 0 || y >= MapGrid.Instance.GridHeight) ){
 			bIn = false;
 		}
 

@@ -137,9 +137,11 @@ public class Pad : VirtualTouchScreen
 	//タッチ後に呼ばれるイベント
    	protected override void OnTouch( float x, float y )
     {
-		// While an editor callback is set, UI and map callbacks are skipped, and nothing is
-		// invoked for the editor here.
+		// While an editor callback is set, UI and map callbacks are skipped and the touch goes to
+		// the editor.
 		if( mCallbackTouchEditter != null ){
+			mCallbackTouchEditter( x, y );
+			mCallbackTouchEditterDebug( x, y );
 		}
 		else if( mCallbackTouchUI != null ){
 			mCallbackTouchUI( x, y );

@@ -110,6 +110,7 @@ public class StageScroller : MonoBehaviour {
 				// The vertical position is always fixed. Only x and scale are interpolated.
 				mRealScrollY = ConstScrollY;
 				mRealScale = Mathf.Lerp( mScale, TargetScale, mCompTimer/mCompEndTime );
+				SetUpdate( true );
 			}
 		}
 		

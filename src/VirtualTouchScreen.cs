@@ -132,6 +132,8 @@ public class VirtualTouchScreen : MonoBehaviour
 			break;
 			case TouchPhase.Ended:
 				//--- 離した
+				screen_x = getScreenPositionX(Input.GetTouch(0).position.x);
+				screen_y = getScreenPositionY(Input.GetTouch(0).position.y);
 				mScrollNowPos.x = screen_x;
 				mScrollNowPos.y = screen_y;
 				OnReleaseTouch(screen_x, screen_y);

@@ -113,6 +113,36 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheCameraGlidesFrameByFrameAfterTheFront()
+    {
+        Play.ToBattle();
+        StageScroller scroller = StageScroller.Instance;
+        for (int t = 0; t < 1800 && !(scroller.mbCompletion && scroller.TargetPoint.x - Camera.main.transform.position.x > 32f); t++)
+            Play.Do(t % 50 == 0 ? "tap L_Sword" : "screen", "wait 0.1");     // a chicken every 5 s, until the view is sent on
+        float from = Camera.main.transform.position.x;
+        Assert.True(scroller.TargetPoint.x - from > 32f, "the front drew the camera on");
+        Play.Do("wait 0.4");                                                     // half the glide
+        float x = Camera.main.transform.position.x;
+        Assert.True(x > from && x < scroller.TargetPoint.x, "on its way: " + from + " " + x + " " + scroller.TargetPoint.x);
+    }
+
+    [Fact]
+    public void MapQueriesAnswerForThePointAsked()
+    {
+        Play.ToBattle();
+        AreaRect area = MapArea.Instance.CurrentAreaRect;
+        Assert.True(area.Intersect(area.left, area.top - 1));
+        Assert.False(area.Intersect(area.left, area.top));                                   // just above the area
+        Assert.Equal(Pad.TouchResult.Type.MAPOBJECT, MapGrid.Instance.getTouchInstance(128, 152).type);   // the castle
+        Assert.Equal(Pad.TouchResult.Type.MAPCHIP, MapGrid.Instance.getTouchInstance(480, 100).type);     // open ground
+        MapRoute retreat = MapRouteGuid.Instance.GetRouteToNearRoute1st(new Vector3(352, 96, 0));         // cell 5,1 below the road
+        Assert.Equal("5,1 5,2", string.Join(" ", retreat.List.Select(c => c.x + "," + c.y)));
+        MapRouteGuid.Instance.StopRouteAnimation();
+        MapRouteGuid.Instance.ChangeRouteAnimation(MapRouteGuid.RouteType.B);                  // with no route shown
+        Assert.Equal(MapRouteGuid.RouteType.B, MapRouteGuid.Instance.mAnimationRouteNo);
+    }
+
+    [Fact]
     public void TheEnemyCastleFallsToAnAreaResultThatPaysAndNextStartsArea2()
     {
         string save = Play.NewSaveDir();

@@ -1,4 +1,5 @@
 // J21: the debug editors on "EditTool", booted by their keys through VirtualTouchScreen.
+using UnityEngine;
 using Xunit;
 
 public class EditorTests
@@ -47,5 +48,24 @@ public class EditorTests
         Play.Do("key F", "key Alpha5");
         Assert.Equal(GameManager.GameFlow.GameOver, Play.Flow);
         Assert.Contains("button PayRetryButton", Play.Do("wait 1", "screen"));
+    }
+
+    [Fact]
+    public void TheMapEditorOnTheToolTakesTouchesKeepsTheGroundAndANewMapDropsEveryOverlay()
+    {
+        Play.ToBattle();
+        GameObject.Find("EditTool").AddComponent<EditMap>().bootkey = KeyCode.M;   // as a scene would hold it
+        MapData.Cell tree = MapGrid.Instance.getCellFromCellPos(1, 7), rock = MapGrid.Instance.getCellFromCellPos(4, 0);
+        Assert.Equal(MapData.Cell.OnChipType.Ki0, tree.OnChip);
+        Assert.True(tree.isMoveDownFloor());                                         // grass
+
+        Play.Do("key M", "key E", "key DownArrow", "touch 96 520");                  // overlays; None is picked
+        Assert.Equal(MapData.Cell.OnChipType.None, tree.OnChip);
+        Assert.True(tree.isMoveDownFloor());                                         // still grass under it
+
+        Play.Do("key C", "key N");
+        Assert.Equal(MapData.Cell.OnChipType.None, rock.OnChip);
+        Assert.False(rock.isKeepout());
+        Assert.Empty(StandIn.Host.Errors);
     }
 }
