@@ -1,4 +1,4 @@
-// J7 the battle, J8 orders by touch, J10 area clear, J11 stage clear, J12 game over, and the rules
+// The battle, orders by touch, area clear, stage clear, game over, and the rules
 // they rest on: damage and status, the fall of a castle, the area change, the rewards. All on
 // stage 2 ("Chicken Pass": castle, a house, an enemy castle in area 1; a house and the boss
 // castle in area 2) with Sword and Bow chickens.

@@ -1,4 +1,4 @@
-// J21: the debug editors on "EditTool", booted by their keys through VirtualTouchScreen.
+// The debug editors on "EditTool", booted by their keys through VirtualTouchScreen.
 using UnityEngine;
 using Xunit;
 

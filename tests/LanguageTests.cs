@@ -1,4 +1,4 @@
-// J17: text in the device language, through Language.Get over the scene's Localize containers.
+// Text in the device language, through Language.Get over the scene's Localize containers.
 using Xunit;
 
 public class LanguageTests

@@ -1,4 +1,4 @@
-// J9 time stop and pause menu, J19 the ads banner, J20 sound: in a stage 2 battle as the player reaches it.
+// Time stop and pause menu, the ads banner, sound: in a stage 2 battle as the player reaches it.
 using System.Linq;
 using StandIn;
 using Xunit;

@@ -1,4 +1,4 @@
-// J4 picking the squad, J6 the battle bar and spawning.
+// Picking the squad, the battle bar and spawning.
 using System.Linq;
 using Xunit;
 

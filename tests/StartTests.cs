@@ -1,4 +1,4 @@
-// J1 boot, J2 stage select, J3 story: through GameManager as the player starts it.
+// Boot, stage select, story: through GameManager as the player starts it.
 using System.IO;
 using Xunit;
 

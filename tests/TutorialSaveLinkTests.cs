@@ -1,4 +1,4 @@
-// J15 save and continue, J16 tutorials, J18 share links: as the player reaches them, plus the rules
+// Save and continue, tutorials, share links: as the player reaches them, plus the rules
 // they rest on (the saved values, where tutorial windows open, a replaced window's stop).
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// J5 unlocking units and slots, J13 upgrades, J14 the crystal shop: through UICharacter, UIUpgrade,
+// Unlocking units and slots, upgrades, the crystal shop: through UICharacter, UIUpgrade,
 // UIYesNo and UIShop as the player reaches them (stage 2, the squad pick's Upgrade button).
 using System.IO;
 using Xunit;
