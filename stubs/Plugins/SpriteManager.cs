@@ -26,7 +26,6 @@ public class SpriteManager : MonoBehaviour
     }
 
     public void RemoveSprite(Sprite sprite) { }
-    public void HideSprite(Sprite sprite) { sprite.hidden = true; }
     public void ShowSprite(Sprite sprite) { sprite.hidden = false; }
 
     // Pixel coordinates (origin at the atlas' top-left) to UV coordinates (origin at bottom-left).

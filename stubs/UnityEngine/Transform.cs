@@ -75,11 +75,5 @@ namespace UnityEngine
         }
 
         static Vector3 Wrap(Vector3 v) { return new Vector3(Quaternion.Wrap(v.x), Quaternion.Wrap(v.y), Quaternion.Wrap(v.z)); }
-
-        public Quaternion localRotation
-        {
-            get { return Quaternion.Euler(localEulerAngles); }
-            set { localEulerAngles = value.eulerAngles; }
-        }
     }
 }

@@ -62,18 +62,6 @@ namespace UnityEngine
                 cy * cx * sz - sy * sx * cz,
                 cy * cx * cz + sy * sx * sz);
         }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float m12 = 2f * (y * z - w * x), m02 = 2f * (x * z + w * y), m22 = 1f - 2f * (x * x + y * y);
-                float m10 = 2f * (x * y + w * z), m11 = 1f - 2f * (x * x + z * z);
-                float d = 180f / Mathf.PI;
-                float ax = (float)System.Math.Asin(Mathf.Clamp(-m12, -1f, 1f)) * d;
-                return new Vector3(Wrap(ax), Wrap(Mathf.Atan2(m02, m22) * d), Wrap(Mathf.Atan2(m10, m11) * d));
-            }
-        }
         internal static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a; }
     }
 }
