@@ -56,22 +56,22 @@ public class Library : MonoBehaviour
 	/// </summary>
 	public static bool getToush()
 	{
-		bool f_res = false;
+		bool pressed = false;
 		
 		// The mouse check wins; on devices that emulate the mouse from touch, the touch branch is
 		// not reached while the button reads as down.
 		if(Input.GetMouseButton(0))
 		{
-			f_res = true;
+			pressed = true;
 		}else if(Input.touchCount >= 1)
 		{
 			if(Input.GetTouch(0).phase == TouchPhase.Began)
 			{
-				f_res = true;
+				pressed = true;
 			}
 		}
 		
-		return f_res;
+		return pressed;
 	}
 	
 	public static void OnPushDebug()

@@ -100,7 +100,7 @@ public class NearPlayerEvent : MonoBehaviour
             // during the fade.
             return;
         }
-        bool flag = false;
+        bool unitNear = false;
         // Any unit within 64 of the marker counts. A null list means nothing is near.
         charaStatus[] targetList = charaStatics.nearObjLarge(false, gameObject.transform.localPosition, -1, 64, false, true);
         if (targetList == null)
@@ -108,17 +108,17 @@ public class NearPlayerEvent : MonoBehaviour
             return;
         }
 
-        // Only the first entry matters. If it is null, the scan stops with flag still false.
+        // Only the first entry matters. If it is null, the scan stops with unitNear still false.
         foreach (charaStatus target in targetList)
         {
             if (target == null)
             {
                 break;
             }
-            flag = true;
+            unitNear = true;
             break;
         }
-        if (flag == true)
+        if (unitNear == true)
         {
             // Each name opens its window only while its flag is false and then sets the flag, so
             // each window shows once.
