@@ -199,8 +199,7 @@ public class LevelTable {
 	}
 	public int GetCreateCostMoney()
 	{
-		int value=i_CreateCost;
-		return value;
+		return i_CreateCost;
 	}
 	public int GetUpdateCostMoney(int level)
 	{
@@ -215,7 +214,7 @@ public class LevelTable {
 	public int GetupdateCostCristal(int level)
 	{
 		// Integer division, so any cost under 450 gives 0 here. For example, 115 / 450 = 0.
-		int value=GetUpdateCostMoney(level)/450;
+		int value=GetUpdateCostMoney(level)/Niwatower.Cristal2Money;
 		// The crystal cost is never below 1.
 		if(value<1){value=1;}
 		return value;

@@ -181,8 +181,7 @@ public class StageSetting
 	======================================*/
 	public void updateUnitMax()
 	{
-		StatusTable statusTable = null;
-		statusTable = StageManager.Instance.BaseTable;
+		StatusTable statusTable = StageManager.Instance.BaseTable;
 		int level = GetDomesticLevels(StageManager.DomesticStatus.Soldier);
 		int max = statusTable.GetValue(StageManager.DomesticStatus.Soldier, (StatusTable.BaseIndex)level);
 		// Unit cap is the base 6 plus the Soldier room value at its current level, e.g. a table
@@ -355,12 +354,9 @@ public class StageSetting
 	// *=====================================/
 	public int GetManpowerOneTurn()
 	{
-		StatusTable statusTable = null;
-		statusTable = StageManager.Instance.BaseTable;
-		// Slot 3 is read directly as the Farming level; this holds only while Farming is the
-		// fourth DomesticStatus value. Recovery is 6 plus the Farming table value.
-		int wang = 6 + statusTable.GetValue(StageManager.DomesticStatus.Farming, (StatusTable.BaseIndex)mDomesticLevels[3]);
-		return wang;
+		StatusTable statusTable = StageManager.Instance.BaseTable;
+		// Recovery is 6 plus the Farming table value at the Farming level.
+		return 6 + statusTable.GetValue(StageManager.DomesticStatus.Farming, (StatusTable.BaseIndex)mDomesticLevels[(int)StageManager.DomesticStatus.Farming]);
 	}
 	
 	/*=====================================

@@ -405,7 +405,7 @@ public class StatusTable
 	public int GetUpdateCostCristal(StageManager.DomesticStatus type, StatusTable.BaseIndex index)
 	{
 		// Crystal cost is the money cost divided by 450, never below 1, e.g. money 1000 gives 2.
-		int value = GetUpdateCostMoney(type, index) / 450;
+		int value = GetUpdateCostMoney(type, index) / Niwatower.Cristal2Money;
 		if(value <= 0) value = 1;
 		return value;
 	}
