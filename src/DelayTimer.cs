@@ -155,7 +155,7 @@ public class DelayTimer
 			if(mSetupTime[index] > 0.0f)
 			{
 				// Elapsed fraction, not remaining: setup 4 with 1 left gives 0.75.
-				rate =  (float)(mSetupTime[index] - mDelayTimer[index]) / (float)mSetupTime[index];
+				rate =  (mSetupTime[index] - mDelayTimer[index]) / mSetupTime[index];
 			}
 		}
 		

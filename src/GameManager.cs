@@ -570,7 +570,7 @@ public class GameManager : MonoBehaviour
             Vector3 pos = new Vector3(0, 0, 0);
             // The fade-out effect starts before the flow changes, covering the switch to story or
             // battle.
-            GameObject obj = charaStatics.createEffect("FeedOut", pos, true);
+            charaStatics.createEffect("FeedOut", pos, true);
             //ストーリーへ行く場合
             if (StageData.getNowArea() == 0 && UserData.Instance.getnowStageCuto())
             {
@@ -687,7 +687,7 @@ public class GameManager : MonoBehaviour
 
         areaInit();
         Vector3 pos = new Vector3(0, 0, 0);
-        GameObject obj = charaStatics.createEffect("FeedOut", pos, true);
+        charaStatics.createEffect("FeedOut", pos, true);
 
         saveGame();
     }

@@ -84,8 +84,7 @@ public class StageData : SaveBase
 	
 	public void SaveStage(int no)
 	{
-		StageSetting setting = null;
-		setting = StageManager.Instance.Setting;
+		StageSetting setting = StageManager.Instance.Setting;
 		// Stage character data is gathered before FileName is set and the save runs.
 		setting.setSaveCharactersData();
 		
@@ -99,8 +98,7 @@ public class StageData : SaveBase
 		FileName = getStageFilePath(no);
 		LoadFrom( SaveLocation.SaveData );
 
-		StageSetting setting = null;
-		setting = StageManager.Instance.Setting;
+		StageSetting setting = StageManager.Instance.Setting;
 		// Runs even when the file did not exist and nothing was loaded.
 		setting.setLoadingCharactersData();
 	}
@@ -279,8 +277,7 @@ public class StageData : SaveBase
 		}
 		
 		
-		StageSetting setting = null;
-		setting = StageManager.Instance.Setting;
+		StageSetting setting = StageManager.Instance.Setting;
 		setting.StageDataInit();
 
 		//初期所持金の反映

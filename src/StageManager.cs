@@ -155,9 +155,7 @@ public class StageManager : MonoBehaviour
 			// A missing resource also returns null after the drop was counted.
 			if (res)
 			{
-				GameObject obj_instance;
-				obj_instance = (GameObject)Object.Instantiate(res);
-				return obj_instance;
+				return (GameObject)Object.Instantiate(res);
 			}
 		}
 

@@ -457,15 +457,15 @@ public class UserData : SaveBase
 	public static bool TryUseCristal (int use)
 	{
 		
-		bool f = false;
+		bool enough = false;
 		
 		if (i_Cristal >= use) {
 			
-			f = true;
+			enough = true;
 			
 		}
 		
-		return f;
+		return enough;
 		
 	}
 
@@ -474,11 +474,11 @@ public class UserData : SaveBase
 	/// </summary>
 	public static int getNowId ()
 	{
-		int i = NowId;
+		int id = NowId;
 		
 		NowId++;
 		
-		return i;
+		return id;
 	}
 
 		//キャラのアンロック情報を返します
@@ -515,9 +515,7 @@ public class UserData : SaveBase
 	public int getnowStageNumber ()
 	{
 		
-		StageSetting stageSetting = null;
-		
-		stageSetting=StageManager.Instance.Setting;
+		StageSetting stageSetting = StageManager.Instance.Setting;
 		
 		return stageSetting.get_stageNumbers (Niwatower.SelectNowStage);
 	}
@@ -525,9 +523,7 @@ public class UserData : SaveBase
 	public bool getnowStageCuto ()
 	{
 		
-		StageSetting stageSetting = null;
-		
-		stageSetting=StageManager.Instance.Setting;
+		StageSetting stageSetting = StageManager.Instance.Setting;
 		
 		return stageSetting.get_CutoFlag (Niwatower.SelectNowStage);
 	}
