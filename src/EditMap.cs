@@ -61,7 +61,7 @@ public class EditMap : Editter
         get { return mDataNo; }
         // Slot numbers are held to 0..1000, so Left/Right step by 100 and stop at the ends instead
         // of wrapping.
-        set { mDataNo = (int)Mathf.Clamp(value, 0, 1000); }
+        set { mDataNo = Mathf.Clamp(value, 0, 1000); }
     }
 
     public EditMap.Category CategoryType
@@ -139,7 +139,7 @@ public class EditMap : Editter
 			}
 			// Integer division, so 128 chips / 16 gives MaxPage 8 (pages 0..8) and 21 / 16 gives
 			// 1. Going past MaxPage wraps to 0, while going below 0 stays at 0.
-			int            MaxPage  = (int)(num_Item / PreviewNum);
+			int            MaxPage  = num_Item / PreviewNum;
 
 			mChipPreviewPage = value;
 			if( mChipPreviewPage < 0 )
@@ -331,16 +331,16 @@ public class EditMap : Editter
                     // UpdatePreview then swaps them for page 0 of the custom palette.
                     for( int i = 0; i < PreviewNum; i++ )
                     {
-                        GameObject obj = CreatePreviewPanel(mode);
-                        if( obj )
+                        GameObject panel = CreatePreviewPanel(mode);
+                        if( panel )
                         {
-                            obj.transform.parent = this.transform;
-                            tk2dButton b   = obj.GetComponent<tk2dButton>();
-                            if( b )
+                            panel.transform.parent = this.transform;
+                            tk2dButton button   = panel.GetComponent<tk2dButton>();
+                            if( button )
                             {
-                                mListButton.Add(b);
-                                b.ButtonDownEvent += OnPreviewTouch;
-                                SetShowChip( b , i,  (MapData.Cell.ChipType)i );
+                                mListButton.Add(button);
+                                button.ButtonDownEvent += OnPreviewTouch;
+                                SetShowChip( button , i,  (MapData.Cell.ChipType)i );
                             }
                         }
                     }
@@ -350,16 +350,16 @@ public class EditMap : Editter
                 {
                     for (int i = 0; i < PreviewNum; i++)
                     {
-                        GameObject obj = CreatePreviewPanel(mode);
-                        if (obj)
+                        GameObject panel = CreatePreviewPanel(mode);
+                        if (panel)
                         {
-                            obj.transform.parent = this.transform;
-                            tk2dButton b = obj.GetComponent<tk2dButton>();
-                            if (b)
+                            panel.transform.parent = this.transform;
+                            tk2dButton button = panel.GetComponent<tk2dButton>();
+                            if (button)
                             {
-                                mListButton.Add(b);
-                                b.ButtonDownEvent += OnPreviewTouch;
-                                SetShowChip(b, i, (MapData.Cell.OnChipType)i);
+                                mListButton.Add(button);
+                                button.ButtonDownEvent += OnPreviewTouch;
+                                SetShowChip(button, i, (MapData.Cell.OnChipType)i);
                             }
                         }
                     }
@@ -369,16 +369,16 @@ public class EditMap : Editter
                 {
                     for (int i = 0; i < PreviewNum; i++)
                     {
-                        GameObject obj = CreatePreviewPanel(mode);
-                        if (obj)
+                        GameObject panel = CreatePreviewPanel(mode);
+                        if (panel)
                         {
-                            obj.transform.parent = this.transform;
-                            tk2dButton b = obj.GetComponent<tk2dButton>();
-                            if (b)
+                            panel.transform.parent = this.transform;
+                            tk2dButton button = panel.GetComponent<tk2dButton>();
+                            if (button)
                             {
-                                mListButton.Add(b);
-                                b.ButtonDownEvent += OnPreviewTouch;
-                                SetShowChip(b, i, (MapData.Cell.ObjectType)i);
+                                mListButton.Add(button);
+                                button.ButtonDownEvent += OnPreviewTouch;
+                                SetShowChip(button, i, (MapData.Cell.ObjectType)i);
                             }
                         }
                     }
@@ -394,11 +394,11 @@ public class EditMap : Editter
     }
     private void EndPreview()
     {
-        foreach (tk2dButton b in mListButton)
+        foreach (tk2dButton button in mListButton)
         {
             // The buttons are destroyed rather than hidden, so each BeginPreview instantiates a
             // fresh set.
-            Object.DestroyObject(b.gameObject);
+            Object.DestroyObject(button.gameObject);
         }
         mListButton.Clear();
 
@@ -444,11 +444,11 @@ public class EditMap : Editter
 					// The table's first row is drawn at the top, but SetShowChip puts index 0..3
 					// at y=0, the bottom. Flipping the row keeps the table's layout on screen: i=0
 					// reads table[3,0] and i=12 reads table[0,0].
-					int		kaisout	= 4 -( (i/4) + 1 );
+					int		tableRow	= 4 -( (i/4) + 1 );
 					
                     switch (mPreviewMode)
                     {
-					case Category.MapChip:		SetShowChip(mListButton[i], i, mTableChipPallet[kaisout, column]); break;
+					case Category.MapChip:		SetShowChip(mListButton[i], i, mTableChipPallet[tableRow, column]); break;
 					case Category.MapOnChip:	SetShowChip(mListButton[i], i, (MapData.Cell.OnChipType)(i + ChipPreviewPage * PreviewNum)); break;
 					case Category.MapObject:	SetShowChip(mListButton[i], i, (MapData.Cell.ObjectType)(i + ChipPreviewPage * PreviewNum)); break;
 					}
@@ -674,10 +674,10 @@ public class EditMap : Editter
         {
             // Prefabs are loaded by Resources path. A missing asset returns null, and that button
             // is then skipped by the caller.
-            GameObject obj = (GameObject)Resources.Load(path);
-            if( obj )
+            GameObject prefab = (GameObject)Resources.Load(path);
+            if( prefab )
             { 
-                return (GameObject)Object.Instantiate(obj);
+                return (GameObject)Object.Instantiate(prefab);
             }
         }
 

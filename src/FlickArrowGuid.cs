@@ -87,8 +87,7 @@ public class FlickArrowGuid : MonoBehaviour
 	/// </summary>
 	public Vector2 getvTargetPositionBase()
 	{
-		Vector2 vector2 = new Vector2( this.transform.localPosition.x, this.transform.localPosition.y );
-		return vector2;
+		return new Vector2( this.transform.localPosition.x, this.transform.localPosition.y );
 	}
 
 }

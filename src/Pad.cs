@@ -121,14 +121,14 @@ public class Pad : VirtualTouchScreen
 	{
 		//タッチ座標の取得
 		if( GameManager.Instance.GetFlow() ==  GameManager.GameFlow.GamePlay && !GameManager.isGameStop()){
-			Ray hit = Camera.mainCamera.ScreenPointToRay (new Vector3 (x, y));
-			Vector2 p = new Vector2 (hit.origin.x, hit.origin.y);
-			bool ret = UIManager.Instance.isTouchUIRegion(hit);
-			if (!ret) {
+			Ray ray = Camera.mainCamera.ScreenPointToRay (new Vector3 (x, y));
+			Vector2 point = new Vector2 (ray.origin.x, ray.origin.y);
+			bool onUI = UIManager.Instance.isTouchUIRegion(ray);
+			if (!onUI) {
 				// A release first tries to give a move order. Only if that fails is a stop order
 				// issued at the same world point.
-				if (charaStatics.setMoveOrderCharacterPoint (p) == false) {
-					charaStatics.setStopCharacterPoint (p);
+				if (charaStatics.setMoveOrderCharacterPoint (point) == false) {
+					charaStatics.setStopCharacterPoint (point);
 				}
 			}
 		}
@@ -159,12 +159,12 @@ public class Pad : VirtualTouchScreen
 		// The move-order base point is set on every gameplay touch outside UI, whichever callback
 		// branch ran above.
 		if( GameManager.Instance.GetFlow() ==  GameManager.GameFlow.GamePlay && !GameManager.isGameStop()){
-			Ray hit = Camera.mainCamera.ScreenPointToRay (new Vector3 (x, y));
-			bool ret = UIManager.Instance.isTouchUIRegion(hit);
-			if (!ret) {
-				Vector2 p = new Vector2 (hit.origin.x, hit.origin.y);
+			Ray ray = Camera.mainCamera.ScreenPointToRay (new Vector3 (x, y));
+			bool onUI = UIManager.Instance.isTouchUIRegion(ray);
+			if (!onUI) {
+				Vector2 point = new Vector2 (ray.origin.x, ray.origin.y);
 
-				charaStatics.setMoveOrderCharacterPointBase (p);
+				charaStatics.setMoveOrderCharacterPointBase (point);
 			}
 		}
     }

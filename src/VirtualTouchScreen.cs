@@ -173,10 +173,10 @@ public class VirtualTouchScreen : MonoBehaviour
 			return;
 		}
 		
-		GameObject obj = GameObject.Find(Niwatower.EditToolObjectName);
-		if(obj)
+		GameObject editTool = GameObject.Find(Niwatower.EditToolObjectName);
+		if(editTool)
 		{
-			Editter[] editList = obj.GetComponents<Editter>();
+			Editter[] editList = editTool.GetComponents<Editter>();
 			// Only the first Editter whose boot key is pressed gets the key; the rest are skipped.
 			foreach(Editter edit in editList)
 			{
