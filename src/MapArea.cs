@@ -459,12 +459,12 @@ public class MapArea: MonoBehaviour {
 			uint width = MapGrid.Instance.GridWidth;
 			uint height = MapGrid.Instance.GridHeight;
 
-			uint areaPrevLeft = (uint)Mathf.Max((int)prevAreaRect.left - 4 ,0);
-			uint areaPrevRight = (uint)Mathf.Min((int)AreaCellRight + 8 , (int)width);
+			uint areaPrevLeft = (uint)Mathf.Max(prevAreaRect.left - 4 ,0);
+			uint areaPrevRight = (uint)Mathf.Min(AreaCellRight + 8 , (int)width);
 			//前のエリアより左側をカリングする、レフトは前のエリア引く４
 			for (uint i = 0; i < areaPrevLeft; i++) {
 							for (uint j = 0; j < height; j++) {
-								MapData.Cell cell =  MapGrid.Instance.getCellFromCellPos((uint)i,(uint)j);
+								MapData.Cell cell =  MapGrid.Instance.getCellFromCellPos(i, j);
 								if(cell != null)
 								{
 									cell.Hide();
@@ -475,7 +475,7 @@ public class MapArea: MonoBehaviour {
 			//エリアを表示する
 			for (uint i = areaPrevLeft; i < areaPrevRight; i++) {
 							for (uint j = 0; j < height; j++) {
-									MapData.Cell cell = MapGrid.Instance.getCellFromCellPos((uint)i, (uint)j);
+									MapData.Cell cell = MapGrid.Instance.getCellFromCellPos(i, j);
 										if (cell != null) {
 										cell.Show();
 										}
@@ -485,7 +485,7 @@ public class MapArea: MonoBehaviour {
 			//エリアを超えた部分をカリングする
 			for (uint i = areaPrevRight; i < width; i++) {
 							for (uint j = 0; j < height; j++) {
-									MapData.Cell cell = MapGrid.Instance.getCellFromCellPos((uint)i, (uint)j);
+									MapData.Cell cell = MapGrid.Instance.getCellFromCellPos(i, j);
 										if (cell != null) {
 											cell.Hide();
 										}
@@ -667,8 +667,8 @@ public class MapTable{
 
         bool LoadFromAsset(string id)
         {
-            string pass = "lib/TestFile" + id;
-            TextAsset info = (TextAsset)Resources.Load(pass, typeof(TextAsset));
+            string path = "lib/TestFile" + id;
+            TextAsset info = (TextAsset)Resources.Load(path, typeof(TextAsset));
             if (info != null)
             {
                 StringReader sr = new StringReader(info.text);
@@ -678,22 +678,22 @@ public class MapTable{
                 mColumn = uint.Parse(parameter[0]);
                 mRow = uint.Parse(parameter[1]);
 
-                uint[,] brank = getBrankTable();
+                uint[,] table = getBrankTable();
 
-                uint rot = 0;
+                uint index = 0;
                 for (int x = 0; x < Column; x++)
                 {
                     for (int y = 0; y < Row; y++)
                     {
-                        brank[y, x] = uint.Parse(data[rot++]);
+                        table[y, x] = uint.Parse(data[index++]);
                     }
                 }
-                Data = brank;
+                Data = table;
                 return true;
             }
             else
             {
-                Library.LogError("Asset [" + pass + "] が見つかりません");
+                Library.LogError("Asset [" + path + "] が見つかりません");
                 return false;
             }
         }
@@ -708,17 +708,17 @@ public class MapTable{
             mColumn = ES2.Load<uint>(id + "?tag=column");
             mRow = ES2.Load<uint>(id + "?tag=row");
             
-            int rot = 0;
-            uint[,] brank = getBrankTable();
+            int index = 0;
+            uint[,] table = getBrankTable();
 
             for (int y = 0; y < Row; y++)
             {
                 for (int x = 0; x < Column; x++)
                 {
-                    brank[y, x] = data[rot++];
+                    table[y, x] = data[index++];
                 }
             }
-            Data = brank;
+            Data = table;
             return true;
    }
         bool LoadFromWeb(string id)

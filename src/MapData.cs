@@ -841,13 +841,13 @@ public class MapData : MonoBehaviour
 	void Awake(){
 
 		// 各ダブリスプライト生成用コンポーネント取得
-		var f1 = (GameObject)GameObject.Find("MapChipSpriteManager");
+		var chipManagerObject = GameObject.Find("MapChipSpriteManager");
 		// Both sprite managers are looked up by scene object name and shared through static fields
 		// by every Cell.
-		Cell.MapManager = (SpriteManager)f1.GetComponent(typeof(SpriteManager));
+		Cell.MapManager = (SpriteManager)chipManagerObject.GetComponent(typeof(SpriteManager));
 		
-		var f2 = (GameObject)GameObject.Find("MapOnChipSpriteManager");
-		Cell.OnManager = (SpriteManager)f2.GetComponent(typeof(SpriteManager));
+		var onChipManagerObject = GameObject.Find("MapOnChipSpriteManager");
+		Cell.OnManager = (SpriteManager)onChipManagerObject.GetComponent(typeof(SpriteManager));
 		// マップチップ アトラステクスチャ取得
 		Cell.MapCollection = mMapCollection;
 		Cell.OnCollection  = mOnCollection;
@@ -893,8 +893,7 @@ public class MapData : MonoBehaviour
 	/// マップファイルパスの作成
 	/// </summary>
 	public static string BuildFilePath(int no) {
-		string filepath = "test" + no;
-		return filepath;
+		return "test" + no;
 	}
 
 	/// <summary>
@@ -1165,8 +1164,8 @@ public class MapData : MonoBehaviour
 	{
 		Cell result = null;
 	
-		int	hit_x = (int)(vPosition.x / (float)Niwatower.MapChipSize);
-		int	hit_y = (int)(vPosition.y / (float)Niwatower.MapChipSize);
+		int	hit_x = (int)(vPosition.x / Niwatower.MapChipSize);
+		int	hit_y = (int)(vPosition.y / Niwatower.MapChipSize);
 		if(hit_x <= -1 || hit_y <= -1) {
 			return null;
 		}
@@ -1179,13 +1178,13 @@ public class MapData : MonoBehaviour
 	/*建物を追加する*/
 	public void AddMapObject(int x, int y, Cell.ObjectType type) {
 		if(type != Cell.ObjectType.None) {
-			GameObject g = MapObject.ObjectInitiate(type);
-			if(g){
-				GameObject obj = (GameObject)GameObject.Instantiate(g);
-				if(obj) {
-					obj.transform.parent = transform;
+			GameObject prefab = MapObject.ObjectInitiate(type);
+			if(prefab){
+				GameObject instance = (GameObject)GameObject.Instantiate(prefab);
+				if(instance) {
+					instance.transform.parent = transform;
 					
-					MapObject mo = obj.GetComponent<MapObject>();
+					MapObject mo = instance.GetComponent<MapObject>();
 					if(mo) {
 						mo.setup(type, x, y);
 						mo.Rebuild();

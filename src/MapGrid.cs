@@ -202,9 +202,9 @@ public class MapGrid : MonoBehaviour
 		int x, y;
 		// Touches are given in screen space and are shifted by the current scroll before any hit
 		// test.
-		Vector2 result = StageScroller.Instance.GetScrolledPosition( new Vector2(touchX, touchY)  );
-        x = (int)result.x;
-        y = (int)result.y;
+		Vector2 scrolled = StageScroller.Instance.GetScrolledPosition( new Vector2(touchX, touchY)  );
+        x = (int)scrolled.x;
+        y = (int)scrolled.y;
 		
 		Pad.TouchResult ret = mMapData.getTouchMapObject(x, y);
 		// Objects take priority over cells; the cell is tried only when no object was hit.
@@ -213,9 +213,9 @@ public class MapGrid : MonoBehaviour
 	}
     public Pad.TouchResult getTouchMapObject(int touchX, int touchY)
     {
-        Vector2 result = StageScroller.Instance.GetScrolledPosition(new Vector2(touchX, touchY));
+        Vector2 scrolled = StageScroller.Instance.GetScrolledPosition(new Vector2(touchX, touchY));
 
-        return mMapData.getTouchMapObject((int)result.x, (int)result.y);
+        return mMapData.getTouchMapObject((int)scrolled.x, (int)scrolled.y);
 
     }
 
@@ -228,9 +228,9 @@ public class MapGrid : MonoBehaviour
 	{
 		if (mSpriteMapCursor) {
 
-            Vector2 result = StageScroller.Instance.GetScrolledPosition(new Vector2(touchX, touchY));
+            Vector2 scrolled = StageScroller.Instance.GetScrolledPosition(new Vector2(touchX, touchY));
             // Snaps the cursor to the lower-left corner of the touched cell.
-            Vector2 screen = new Vector2(GetScreenFromCellX(GetCellXFromScreen(result.x)), GetScreenFromCellY(GetCellYFromScreen(result.y)));
+            Vector2 screen = new Vector2(GetScreenFromCellX(GetCellXFromScreen(scrolled.x)), GetScreenFromCellY(GetCellYFromScreen(scrolled.y)));
 
             mSpriteMapCursor.enabled = true;
 			mSpriteMapCursor.transform.localPosition = new Vector3(screen.x, screen.y);

@@ -687,14 +687,12 @@ public class MapObject : IDUser
 		if (erase)
 		{
 			// 0に縮小
-			var tmpSsale = new Vector3(0, 0, 0);
-			tkObject.scale = tmpSsale;
+			tkObject.scale = new Vector3(0, 0, 0);
 		}
 		else
 		{
 			// 1に元に戻す
-			var tmpSsale = new Vector3(1, 1, 1);
-			tkObject.scale = tmpSsale;
+			tkObject.scale = new Vector3(1, 1, 1);
 		}
 	}
 
