@@ -101,9 +101,7 @@ public class MapLine : MonoBehaviour
         {
             get
             {
-                float cameraScale = 1.0f;
-
-                return cameraScale ;
+                return 1.0f;
             }
         }
     }
@@ -170,15 +168,15 @@ public class MapLine : MonoBehaviour
             FrontLineRect EnemyFrontLine = SearchEnemyFrontLine();
 
             // Puts the enemy front a third of the screen in from the left edge.
-            float ToX = EnemyFrontLine.Left - Niwatower.ScreenWidth / 3;
+            float enemyTargetX = EnemyFrontLine.Left - Niwatower.ScreenWidth / 3;
             float ToY = EnemyFrontLine.Top - Niwatower.ScreenHeight / 3;
-            if (ToX < this.Area.xMin) ToX = this.Area.xMin;
+            if (enemyTargetX < this.Area.xMin) enemyTargetX = this.Area.xMin;
             if (ToY < this.Area.yMin) ToY = this.Area.yMin;
             // Puts the player front three quarters of the way across the screen.
-            float ToX2 = PlayerFrontLine.Right - Niwatower.ScreenWidth * 3/ 4;
+            float playerTargetX = PlayerFrontLine.Right - Niwatower.ScreenWidth * 3/ 4;
             float ToY2 = PlayerFrontLine.Top- 30;
             float ToY3 = PlayerFrontLine.Bottom - 80f;
-            if (ToX2 < this.Area.xMin) ToX2 = this.Area.xMin;
+            if (playerTargetX < this.Area.xMin) playerTargetX = this.Area.xMin;
 
 
             tk2dCamera.inst.ReqForceScale = PlayerFrontLine.CameraScale;
@@ -187,13 +185,13 @@ public class MapLine : MonoBehaviour
             float ResultY = 40;
             // The camera goes to whichever target is further left, so both fronts tend to stay in
             // view.
-            if (ToX < ToX2)
+            if (enemyTargetX < playerTargetX)
             {
-                ResultX = ToX;
+                ResultX = enemyTargetX;
             }
             else
             {
-                ResultX = ToX2;
+                ResultX = playerTargetX;
             }
             // Example: with Area.xMax 2000 and width 960, x stays in 0..1680.
             ResultX = Mathf.Clamp(ResultX, 0, this.Area.xMax - Niwatower.ScreenWidth / 3);

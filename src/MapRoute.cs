@@ -66,7 +66,7 @@ public class MapRoute
 		受け取った座標情報から一番近いRootリスト内のマップチップを返す
 		*/
 		bool bFirst = true;
-		float lenght = 0f;
+		float nearestLength = 0f;
 		MapData.Cell target1st = null;
 		foreach( RouteCell rc in loadlist )
 		{
@@ -74,13 +74,13 @@ public class MapRoute
 			float comparedLength = Vector2.Distance(vPosition,posLoadlist);
 			if( bFirst )
 			{
-				lenght = comparedLength;
+				nearestLength = comparedLength;
 				bFirst = false;
 				target1st = MapGrid.Instance.getCellFromCellPos( posLoadlist );
 			}
 			else{
-				if( comparedLength < lenght ){
-					lenght = comparedLength;
+				if( comparedLength < nearestLength ){
+					nearestLength = comparedLength;
 					target1st = MapGrid.Instance.getCellFromCellPos( posLoadlist );
 				}
 			}
@@ -94,7 +94,7 @@ public class MapRoute
 		受け取った座標情報から一番近いRootリスト内のマップチップを返す
 		*/
 		bool bFirst = true;
-		float lenght = 0f;
+		float nearestLength = 0f;
 		MapData.Cell target = null;
 		// The last cell is never a candidate, so the result is always the cell after the nearest
 		// one. With fewer than two cells this returns null.
@@ -113,12 +113,12 @@ public class MapRoute
 				bEnter = true;
 			}
 			else{
-				if( comparedLength < lenght ) {
+				if( comparedLength < nearestLength ) {
 					bEnter = true;
 				}
 			}
 			if( bEnter ){
-				lenght = comparedLength;
+				nearestLength = comparedLength;
 				target = GetCell( (uint)(i+1) );
 			}
 		}
@@ -131,9 +131,9 @@ public class MapRoute
 		受け取った座標がルート上にあるかどうかを返す
 		*/
 		bool bFirst = true;
-		float lenght = 0f;
+		float nearestLength = 0f;
 		// As with GetTheNearestNextCell, the last cell is skipped. With fewer than two cells
-		// lenght stays 0 and the method returns true.
+		// nearestLength stays 0 and the method returns true.
 		for( int i=0; i<loadlist.Count-1; i++ )
 		{
 			RouteCell rc = loadlist[i];
@@ -147,17 +147,17 @@ public class MapRoute
 				bEnter = true;
 			}
 			else{
-				if( comparedLength < lenght ) {
+				if( comparedLength < nearestLength ) {
 					bEnter = true;
 				}
 			}
 			if( bEnter ){
-				lenght = comparedLength;
+				nearestLength = comparedLength;
 			}
 		}
 		// A point counts as on the route when it is within 1.5 cells of a cell, e.g. under 48
 		// units when CellSize is 32.
-		if( lenght >= (Niwatower.CellSize*3)/2 ){
+		if( nearestLength >= (Niwatower.CellSize*3)/2 ){
 			return false;
 		}
 		return true;
@@ -239,11 +239,11 @@ public class MapRoute
 		}
 	}
 	
-	public void CopyTo( MapRoute dist )
+	public void CopyTo( MapRoute dest )
 	{
 		// GetRange makes a shallow copy. The list is new, but the RouteCell objects are shared
-		// with dist. Start and terminal objects are not copied.
-		dist.loadlist = loadlist.GetRange( 0, loadlist.Count );
+		// with dest. Start and terminal objects are not copied.
+		dest.loadlist = loadlist.GetRange( 0, loadlist.Count );
 	}
 	
 	

@@ -53,9 +53,9 @@ public class MapRouteGuid : MonoBehaviour
 		if( Play )
 		{
 			// Only the route chosen by mAnimationRouteNo is updated each frame.
-			int route_int = (int)mAnimationRouteNo;
-			if( route_int < mDisplayRoutes.Length && mAnimationShow ){
-				mDisplayRoutes[route_int].UpdateAnimation();
+			int routeNo = (int)mAnimationRouteNo;
+			if( routeNo < mDisplayRoutes.Length && mAnimationShow ){
+				mDisplayRoutes[routeNo].UpdateAnimation();
 			}
 		}
 	}
@@ -88,19 +88,19 @@ public class MapRouteGuid : MonoBehaviour
 			// from one side. Each LinkObject call adds both directions.
 			if( MapArea.Instance.isExistInCurrentArea( objs[i] ) && objs[i].FirstStatus.get_charaType()==charaStatus.CHARATYPE.Castle )
 			{
-				List<MapObject>	dists = new List<MapObject>(10);
+				List<MapObject>	targets = new List<MapObject>(10);
 				for( int j=i+1; j<objs.Length; j++ ){
 					if( MapArea.Instance.isExistInCurrentArea( objs[j] ) && objs[j].FirstStatus.get_charaType()==charaStatus.CHARATYPE.Castle ){
-						dists.Add( objs[j] );
+						targets.Add( objs[j] );
 					}
 				}
-				LinkObject( objs[i], dists.ToArray() );
+				LinkObject( objs[i], targets.ToArray() );
 			}
 		}
 	}
 	
 	//指定の城ともうひとつの城までのルートを割り出す
-	private void LinkObject( MapObject left, MapObject[] dist )
+	private void LinkObject( MapObject left, MapObject[] targets )
 	{
 		//リンクオブジェクトとの座標が交差する点を探索してルートを登録する
 		int startx = ClampX( left.x );
@@ -112,12 +112,12 @@ public class MapRouteGuid : MonoBehaviour
 		List<LinkCell> LinkedObjectCells = new List<LinkCell>(10);
 		// Marks are written into the table from getBrankTable. Whether a second search starts from
 		// a cleared table depends on what that call returns.
-		uint[,] brank = mTable.getBrankTable();
+		uint[,] visited = mTable.getBrankTable();
 		LinkCell start = new LinkCell( startx, starty );
 		buffer.Enqueue( start );
 		
 		// The start is marked before the loop so it is never enqueued a second time.
-		brank[starty,startx] = 1;
+		visited[starty,startx] = 1;
 		bool bEnd = false;
 		while( !bEnd )
 		{
@@ -136,25 +136,25 @@ public class MapRouteGuid : MonoBehaviour
 				}
 				// Clamping keeps a neighbour inside the current area. At an edge, the clamped cell
 				// is the current cell, which is already marked, so it is skipped.
-				int bx = ClampX( nowcell.x+offX );
-				int by = ClampY( nowcell.y+offY );
+				int nextX = ClampX( nowcell.x+offX );
+				int nextY = ClampY( nowcell.y+offY );
 				
-				if( brank[by,bx] == 0 )
+				if( visited[nextY,nextX] == 0 )
 				{
-					MapData.Cell cell = mMapGrid.getCellFromCellPos( (uint)bx, (uint)by );
+					MapData.Cell cell = mMapGrid.getCellFromCellPos( (uint)nextX, (uint)nextY );
 					if( cell != null && !cell.isKeepout() ){
 						//探査済みの印
-						brank[by,bx] = 1;
+						visited[nextY,nextX] = 1;
 						
 						//フロンティアを設定
-						LinkCell newcell = new LinkCell( bx, by );
+						LinkCell newcell = new LinkCell( nextX, nextY );
 						newcell.LinkedCell = cell;
 						newcell.setPrev( nowcell );
 						buffer.Enqueue( newcell );
 						
 						//リンクオブジェクトとぶっかるの持ってたらLinkListに追加
-						foreach( MapObject other in dist ){
-							if( other.isExist( bx, by ) ){
+						foreach( MapObject other in targets ){
+							if( other.isExist( nextX, nextY ) ){
 								newcell.LinkedCell = cell;
 								newcell.LinkedObject = other;
 								// Every cell that touches a destination object is recorded, so an
@@ -172,11 +172,11 @@ public class MapRouteGuid : MonoBehaviour
 		}
 		
 		//route調整
-		foreach( LinkCell mcell in LinkedObjectCells )
+		foreach( LinkCell endCell in LinkedObjectCells )
 		{
 			//リンクリストからマップルートを作る
 			List<LinkCell> list = new List<LinkCell>( LinkedObjectCells.Count );
-			LinkCell currentCell = mcell;
+			LinkCell currentCell = endCell;
 			// The Prev chain is walked back to the start, which is the only cell with no Prev.
 			// This gives the path from destination to start.
 			while( currentCell.Prev != null )
@@ -187,21 +187,21 @@ public class MapRouteGuid : MonoBehaviour
 			list.Add( currentCell );
 			// The same list is added twice, reversed in between, so the routes come in pairs:
 			// first toward left, then away from left.
-			mRouteList.Add( BuildMapRoute( list, mcell.LinkedObject, left ) );
+			mRouteList.Add( BuildMapRoute( list, endCell.LinkedObject, left ) );
 			
 			list.Reverse();
-			mRouteList.Add( BuildMapRoute( list, left, mcell.LinkedObject ) );
+			mRouteList.Add( BuildMapRoute( list, left, endCell.LinkedObject ) );
 		}
 	}
 	
-	private MapRoute BuildMapRoute( List<LinkCell> list, MapObject start, MapObject tarminal )
+	private MapRoute BuildMapRoute( List<LinkCell> list, MapObject start, MapObject terminal )
 	{
 		MapRoute route = new MapRoute();
 		foreach( LinkCell cell in list ){
 			route.Append( cell.LinkedCell, cell.x, cell.y );
 		}
 		route.StartObject = start;
-		route.TerminalObject = tarminal;
+		route.TerminalObject = terminal;
 		return route;
 	}
 	

@@ -160,9 +160,9 @@ public class RouteAnimation
 
 
 				// The effect may come back null, and in that case no angle is applied.
-				GameObject eff = charaStatics.createEffect("RouteEffect",mAnimation.transform.localPosition,true);
-				if(eff!=null){effectRoute statuseffRoute = eff.GetComponent<effectRoute>();
-					statuseffRoute.SetAngle(angle);
+				GameObject effect = charaStatics.createEffect("RouteEffect",mAnimation.transform.localPosition,true);
+				if(effect!=null){effectRoute routeEffect = effect.GetComponent<effectRoute>();
+					routeEffect.SetAngle(angle);
 				}
 
 				fAnimationCount = 0;

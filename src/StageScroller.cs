@@ -202,11 +202,11 @@ public class StageScroller : MonoBehaviour {
 		TargetScale = scale;
 		
 		Vector2 real = new Vector2( mRealScrollX, mRealScrollY );
-		Vector2 sub = real - target;
-		float m = sub.magnitude;
+		Vector2 offset = real - target;
+		float distance = offset.magnitude;
 		// Jumps of 64 units or less do not start a new interpolation. The current interpolation
 		// continues toward the new target.
-		if( m>64.0f ){
+		if( distance>64.0f ){
 			mCompTimer = 0;
 			mbCompletion = true;
 			
