@@ -30,8 +30,8 @@ public class EditDispInfo : Editter
 		if (isEditMode ()) {
 			GameObject editor = GameObject.Find (Niwatower.EditToolObjectName);
 			if (editor) {
-				Component[] compo = editor.GetComponents<Editter> ();
-				foreach(Editter c in compo) {
+				Component[] editters = editor.GetComponents<Editter> ();
+				foreach(Editter c in editters) {
 					// While editing, pressing another editor's boot key ends this one and hands
 					// the press to that editor, stopping at the first match.
 					if (c.isPushBootKey ()) {
@@ -63,8 +63,8 @@ public class EditDispInfo : Editter
 		string linestring = string.Empty;
 		//自分のコンポーネントをさがして
 		//本クラス以外のショートカットキーだけ一覧に並べます（一覧表示が即更新されるわけではない）
-		Component[] compo = GetComponents<Editter> ();
-		foreach(Editter c in compo) {
+		Component[] editters = GetComponents<Editter> ();
+		foreach(Editter c in editters) {
 			//自分じゃない
 			if(c.Equals(this) == true)
 			{

@@ -1309,13 +1309,13 @@ public class MapData : MonoBehaviour
 	public Pad.TouchResult  getTouchMapObject(int touchX, int touchY)
 	{
 		MapObject[] mapobjs = getMapObjects();
-		foreach(MapObject obj in mapobjs) {	
+		foreach(MapObject mapObject in mapobjs) {	
 			// The first object that reports a hit wins, in the order GetComponentsInChildren
 			// returns them.
-			Pad.TouchResult	result = obj.checkHitTouch(obj, touchX, touchY);
+			Pad.TouchResult	result = mapObject.checkHitTouch(mapObject, touchX, touchY);
 			if(result.isSuccess()) {
-				result.cell = GetCell((uint)obj.x, (uint)obj.y);
-				result.name	= obj.tag;
+				result.cell = GetCell((uint)mapObject.x, (uint)mapObject.y);
+				result.name	= mapObject.tag;
 				return result;
 			}
 		}

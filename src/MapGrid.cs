@@ -206,10 +206,10 @@ public class MapGrid : MonoBehaviour
         x = (int)scrolled.x;
         y = (int)scrolled.y;
 		
-		Pad.TouchResult ret = mMapData.getTouchMapObject(x, y);
+		Pad.TouchResult result = mMapData.getTouchMapObject(x, y);
 		// Objects take priority over cells; the cell is tried only when no object was hit.
-		if (ret.isFailed()) ret = mMapData.getTouchMapData (x, y);
-		return ret;
+		if (result.isFailed()) result = mMapData.getTouchMapData (x, y);
+		return result;
 	}
     public Pad.TouchResult getTouchMapObject(int touchX, int touchY)
     {
@@ -292,16 +292,16 @@ public class MapGrid : MonoBehaviour
 	/// </summary>
 	public uint SearchMapObjectCount(SearchObjectType type)
 	{
-		uint ret = 0;
+		uint count = 0;
 		switch (type)
 		{
 		case SearchObjectType.PlayerBase:
 			break;
 		case SearchObjectType.EnemyBase:
-			ret = mMapData.GetEnemyBaseCount();
+			count = mMapData.GetEnemyBaseCount();
 			break;
 		}
-		return ret;
+		return count;
 	}
 	
 	public int GetnowMapDataIndex()

@@ -298,9 +298,9 @@ public class MapRoute
 	public int GetStartId()
 	{
 		if( StartObject ){
-			MapObject obj = StartObject.GetComponent<MapObject>();
-			if( obj ){
-				return obj.ID;
+			MapObject mapObject = StartObject.GetComponent<MapObject>();
+			if( mapObject ){
+				return mapObject.ID;
 			}
 		}
 		return -1;
@@ -308,9 +308,9 @@ public class MapRoute
 	public int GetTarminalId()
 	{
 		if( TerminalObject ){
-			MapObject obj = TerminalObject.GetComponent<MapObject>();
-			if( obj ){
-				return obj.ID;
+			MapObject mapObject = TerminalObject.GetComponent<MapObject>();
+			if( mapObject ){
+				return mapObject.ID;
 			}
 		}
 		return -1;

@@ -82,19 +82,19 @@ public class MapRouteGuid : MonoBehaviour
 	{
 		//マップ内の城を探す
 		mRouteList.Clear();
-		MapObject[] objs = mMapGrid.getMapObjects();
-		for( int i=0; i<objs.Length; i++ ){
+		MapObject[] mapObjects = mMapGrid.getMapObjects();
+		for( int i=0; i<mapObjects.Length; i++ ){
 			// Castles are paired only with later castles in the array, so each pair is searched
 			// from one side. Each LinkObject call adds both directions.
-			if( MapArea.Instance.isExistInCurrentArea( objs[i] ) && objs[i].FirstStatus.get_charaType()==charaStatus.CHARATYPE.Castle )
+			if( MapArea.Instance.isExistInCurrentArea( mapObjects[i] ) && mapObjects[i].FirstStatus.get_charaType()==charaStatus.CHARATYPE.Castle )
 			{
 				List<MapObject>	targets = new List<MapObject>(10);
-				for( int j=i+1; j<objs.Length; j++ ){
-					if( MapArea.Instance.isExistInCurrentArea( objs[j] ) && objs[j].FirstStatus.get_charaType()==charaStatus.CHARATYPE.Castle ){
-						targets.Add( objs[j] );
+				for( int j=i+1; j<mapObjects.Length; j++ ){
+					if( MapArea.Instance.isExistInCurrentArea( mapObjects[j] ) && mapObjects[j].FirstStatus.get_charaType()==charaStatus.CHARATYPE.Castle ){
+						targets.Add( mapObjects[j] );
 					}
 				}
-				LinkObject( objs[i], targets.ToArray() );
+				LinkObject( mapObjects[i], targets.ToArray() );
 			}
 		}
 	}
@@ -272,21 +272,21 @@ public class MapRouteGuid : MonoBehaviour
 		foreach( MapRoute route in mRouteList )
 		{
 			//フィルタ適用
-			bool bLoad = true;
+			bool bMatch = true;
 			switch( filter ){
 			case SearchFilter.PlayerBase:
 				// Filters compare the terminal object's Unity tag with these exact strings.
-				bLoad = route.isSameTagTarminal( "PlayerCastle" );
+				bMatch = route.isSameTagTarminal( "PlayerCastle" );
 				break;
 			case SearchFilter.EnemyBase:
-				bLoad = route.isSameTagTarminal( "EnemyCastle" );
+				bMatch = route.isSameTagTarminal( "EnemyCastle" );
 				break;
 			case SearchFilter.EnemyTrap:
-				bLoad = route.isSameTagTarminal( "EnemyTrap" );
+				bMatch = route.isSameTagTarminal( "EnemyTrap" );
 				break;
 			}
 			
-			if( bLoad && route.sameStart( startobj ) ){
+			if( bMatch && route.sameStart( startobj ) ){
 				mapStarts.Add( route );
 			}
 		}
