@@ -497,7 +497,7 @@ public class AIMapEnemy : MonoBehaviour {
         int resultSize = 0;
         for (int i = 0; i < enemyDatas.Length; ++i)
         {
-            if (enemyDataStatus[i] == null || (enemyDataStatus[i].get_mCharaAttr() & 8) != 0 || (enemyDataStatus[i].get_mCharaAttr() & 4) != 0)
+            if (enemyDataStatus[i] == null || (enemyDataStatus[i].get_mCharaAttr() & charaStatus.ATTR_BOSS) != 0 || (enemyDataStatus[i].get_mCharaAttr() & charaStatus.ATTR_STRONG) != 0)
             { continue; }
             array[resultSize] = i;
             resultSize++;
@@ -556,19 +556,19 @@ public class AIMapEnemy : MonoBehaviour {
             if (!charaStatusAll[i].getisEnemy())
             {
                 mintsRate ++;
-                if ((charaStatusAll[i].get_mCharaAttr() & 1) == 1)
+                if ((charaStatusAll[i].get_mCharaAttr() & charaStatus.ATTR_LONG_RENG) == 1)
                 {
                     offensive  ++;
                 }
-                if ((charaStatusAll[i].get_mCharaAttr() & 2) != 0)
+                if ((charaStatusAll[i].get_mCharaAttr() & charaStatus.ATTR_RARGE) != 0)
                 {
                     phylactic  ++;
                 }
-                if ((charaStatusAll[i].get_mCharaAttr() & 4) != 0)
+                if ((charaStatusAll[i].get_mCharaAttr() & charaStatus.ATTR_STRONG) != 0)
                 {
                     technology  ++;
                 }
-                if ((charaStatusAll[i].get_mCharaAttr() & 8) != 0)
+                if ((charaStatusAll[i].get_mCharaAttr() & charaStatus.ATTR_BOSS) != 0)
                 {
                     support  ++;
                 }
@@ -585,7 +585,7 @@ public class AIMapEnemy : MonoBehaviour {
         {
             for (int i = 0; i < enemyDatas.Length; i++)
             {
-                if (enemyDataStatus[i] != null && ((enemyDataStatus[i].get_mCharaAttr() & 4) != 0 || (enemyDataStatus[i].get_mCharaAttr() & 8) != 0))
+                if (enemyDataStatus[i] != null && ((enemyDataStatus[i].get_mCharaAttr() & charaStatus.ATTR_STRONG) != 0 || (enemyDataStatus[i].get_mCharaAttr() & charaStatus.ATTR_BOSS) != 0))
                 {
                     createCharacter(i);
                 }

@@ -8,18 +8,18 @@ public class L_Axe : charaVirtual
 {
 	public override float getAttackWeak(charaStatus o_Status, int charaStatusVal)
 	{	//ステータスによって倍率が変わる
-		int Amber = charaStatusVal & 8;
-		int Amber2 = charaStatusVal & 4;
+		int boss = charaStatusVal & charaStatus.ATTR_BOSS;
+		int strong = charaStatusVal & charaStatus.ATTR_STRONG;
 
 		float rate = 1.0f;
 		//倍率判定
-		if( Amber2 >= 1)
+		if( strong >= 1)
 		{
 			// Both branches apply the same table value once, so having both bits set still
 			// multiplies only once.
 			rate *= (float)o_Status.BaseTable.specialPowerValue[o_Status.get_Level()] / 100 ;
 		}
-		else if( Amber >= 1)
+		else if( boss >= 1)
 		{
 			rate *= (float)o_Status.BaseTable.specialPowerValue[o_Status.get_Level()] / 100 ;
 		}
@@ -30,9 +30,9 @@ public class L_Axe : charaVirtual
 
 	public override float DeffenseWeek (charaStatus status,int type)
 	{	//暗くされると（ダメージが0になる）
-		int Amber = type & 8;
-		int Amber2 = type & 4;
-		if( Amber >= 1 || Amber2 >= 1)
+		int boss = type & charaStatus.ATTR_BOSS;
+		int strong = type & charaStatus.ATTR_STRONG;
+		if( boss >= 1 || strong >= 1)
 		{
 			// Random.Range(0,100) gives 0 to 99, so at level 17 the chance reaches 101 and the hit
 			// is always cancelled.

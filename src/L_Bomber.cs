@@ -30,12 +30,12 @@ public class L_Bomber : charaVirtual
 			}
 		if(isTrap)
 		{
-			int[] num = new int[1];
-			num[0] = 16;
-			float[] m = new float[1];
-			m[0]=0.35f;
+			int[] weakTypes = new int[1];
+			weakTypes[0] = charaStatus.ATTR_BUILDING;
+			float[] weakRates = new float[1];
+			weakRates[0]=0.35f;
 			// The power is taken from the table, e.g. 150 gives a rate of 1.5.
-			StatusBox box = new StatusBox((float)status.BaseTable.specialPowerValue[status.get_Level()] / 100,string.Empty,2.0f,1.4f,1.5f, 0 , num , m);
+			StatusBox box = new StatusBox((float)status.BaseTable.specialPowerValue[status.get_Level()] / 100,string.Empty,2.0f,1.4f,1.5f, 0 , weakTypes , weakRates);
 			return box;
 		}
 		return null;

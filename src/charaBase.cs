@@ -175,7 +175,7 @@ public class charaBase : moveBase
 			}
 
 			// gotoメソッドを使ったら、もとに戻すの忘れないようにstopアニメをかける
-			if(o_Status.get_now_status() == 4)
+			if(o_Status.get_now_status() == charaStatus.STATUS_STOP)
 			{
 				charaStatics.charaAnimeStop(gameObject,o_Status);
 				return;

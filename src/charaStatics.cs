@@ -456,7 +456,7 @@ public class charaStatics : charaStatus
             // Defenders use move type 4 and hold their spawn position as the stop point. The wait
             // is 1 to 39 (the upper bound of the int Range is excluded) plus twice the prefab's
             // default wait, which staggers them.
-            o_charaStatus.setmoveType(4);
+            o_charaStatus.setmoveType(MOVE_STOP_ORDER);
             o_charaStatus.set_OrderStopPoint(pos);
             o_charaStatus.set_waitStopTimer(Random.Range(1, 40) + o_charaStatus.get_waitStopTimer() * 2);
         }
@@ -1020,9 +1020,9 @@ public class charaStatics : charaStatus
 
                 // Re-issuing the same order to a unit already in move type 9 leaves its state
                 // untouched. Clearing attack_TargetId makes it pick the ordered target afresh.
-                if (clickCharaStatus[i].get_orderAttack_TargetId() != search.get_i_ID() || clickCharaStatus[i].getmoveType() != 9)
+                if (clickCharaStatus[i].get_orderAttack_TargetId() != search.get_i_ID() || clickCharaStatus[i].getmoveType() != MOVE_ORDER_ATTACK)
                 {
-                    clickCharaStatus[i].setmoveType(9);
+                    clickCharaStatus[i].setmoveType(MOVE_ORDER_ATTACK);
 
                     clickCharaStatus[i].set_orderAttack_TargetId(search.get_i_ID());
                     clickCharaStatus[i].set_attack_TargetId(0);
@@ -1096,7 +1096,7 @@ public class charaStatics : charaStatus
 
                 //漂うようにさせる
 
-                clickCharaStatus[i].setmoveType(7);
+                clickCharaStatus[i].setmoveType(MOVE_POINT_ORDER);
                 clickCharaStatus[i].set_orderStop(true);
                 clickCharaStatus[i].set_orderAttack(false);
 
