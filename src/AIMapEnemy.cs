@@ -108,13 +108,13 @@ public class AIMapEnemy : MonoBehaviour {
 		enemyDataStatus = new charaStatus[enemyDatas.Length];
 		for (int i = 0; i < enemyDatas.Length; i++)
 		{
-			string instanceText = "chara/" + enemyDatas[i];
+			string prefabPath = "chara/" + enemyDatas[i];
 			// Loaded from Resources/chara/<name>. A missing prefab is logged and its entry left
 			// null, so the spawn rolls skip it.
-			GameObject pivotChild = (GameObject)Resources.Load(instanceText);
-			if (pivotChild == null)
-			{ Library.LogTrade("AIChara " + instanceText); continue; }
-			enemyDataStatus[i] = pivotChild.GetComponent<charaStatus>();
+			GameObject prefab = (GameObject)Resources.Load(prefabPath);
+			if (prefab == null)
+			{ Library.LogTrade("AIChara " + prefabPath); continue; }
+			enemyDataStatus[i] = prefab.GetComponent<charaStatus>();
 		}
 		//クールタイムの初期化
 		enemyCrateTimer = new float[enemyDatas.Length];
@@ -348,13 +348,13 @@ public class AIMapEnemy : MonoBehaviour {
 		generateObject.transform.localPosition = new Vector3(generateObject.transform.localPosition.x + Random.Range(-4, 4),
 			generateObject.transform.localPosition.y + Random.Range(-4, 4),
 			generateObject.transform.localPosition.z);
-		charaStatus charaBase = generateObject.GetComponent<charaStatus>();
+		charaStatus spawned = generateObject.GetComponent<charaStatus>();
 		//コストを徴収
 
         setCreateIntrVal(index);
         // The cost is taken from the spawned instance's table, not from the prefab entry checked
         // above. setManPower caps only at the top, not at zero.
-        setManPower(getManPower() - charaBase.BaseTable.GetCreateCostMoney());
+        setManPower(getManPower() - spawned.BaseTable.GetCreateCostMoney());
 		enem_num++;
 		return true;
 	}
@@ -380,22 +380,22 @@ public class AIMapEnemy : MonoBehaviour {
         int life = o_Status.getLife();
         int lifemax = o_Status.getLifeMAX();
         // The 0.0001 offset keeps the divisions below from dividing by zero at zero life.
-        float temp = (float)life / (float)lifemax + 0.0001f;
+        float lifeRatio = (float)life / (float)lifemax + 0.0001f;
         Vector3 playerpos = new Vector3(gameObject.transform.localPosition.x + o_Status.pointCenterX,
                                         gameObject.transform.localPosition.y + o_Status.pointCenterY, 
                                         gameObject.transform.localPosition.z);
         // Counts non-null entries up to the first null within a 180 radius of the body centre.
         charaStatus[] result = charaStatics.nearObjLarge(false, playerpos, o_Status.get_i_ID(), 180.0f);
         int resultMaxEnemy = 0;
-        foreach (charaStatus charaBase in result)
+        foreach (charaStatus near in result)
         {
-            if (charaBase == null){ break; }
+            if (near == null){ break; }
             resultMaxEnemy++;
         }
 
         //敵にねらわれてないため回復
-        float rest_f = 90 - (ThinkingLv + 1)*10 / temp;
-        if (rest_f >= 1.0f && temp >= 0.9f && resultMaxEnemy <= 0)
+        float rest_f = 90 - (ThinkingLv + 1)*10 / lifeRatio;
+        if (rest_f >= 1.0f && lifeRatio >= 0.9f && resultMaxEnemy <= 0)
         {
 	        float rand = Random.Range(100, 0);
 	        if (rest_f > rand)
@@ -405,7 +405,7 @@ public class AIMapEnemy : MonoBehaviour {
 		    }
         }
         //病原が多くて体力少ない時は防御
-        float Deffence_f = (1 + resultMaxEnemy * 8) / temp;
+        float Deffence_f = (1 + resultMaxEnemy * 8) / lifeRatio;
         if (Deffence_f >= 1.0f)
         {
 	        float rand = Random.Range(100, 0);
@@ -445,10 +445,10 @@ public class AIMapEnemy : MonoBehaviour {
             {
                 int life = o_Status.getLife();
                 int lifemax = o_Status.getLifeMAX();
-                float temp = (float)life / (float)lifemax + 0.0001f;
+                float lifeRatio = (float)life / (float)lifemax + 0.0001f;
                 // A rest tactic ends early once life is at or below 90%, because a new tactic is
                 // chosen.
-                if( temp <= 0.9f )
+                if( lifeRatio <= 0.9f )
                 {
 					TurnAI();
                 }
@@ -493,22 +493,22 @@ public class AIMapEnemy : MonoBehaviour {
 	{
 		int rand = Random.Range(0, 100);//率
 		// 度数分配列を作成する
-		int[] array = new int[enemyDatas.Length];
+		int[] eligible = new int[enemyDatas.Length];
         int resultSize = 0;
         for (int i = 0; i < enemyDatas.Length; ++i)
         {
             if (enemyDataStatus[i] == null || (enemyDataStatus[i].get_mCharaAttr() & charaStatus.ATTR_BOSS) != 0 || (enemyDataStatus[i].get_mCharaAttr() & charaStatus.ATTR_STRONG) != 0)
             { continue; }
-            array[resultSize] = i;
+            eligible[resultSize] = i;
             resultSize++;
         }
         if (resultSize == 0) { return; }
-        int iterator = 100 / (resultSize + 1);
+        int step = 100 / (resultSize + 1);
 		for (int i = 0; i < resultSize; i++)
 		{
-			if (rand < (iterator + iterator * i))
+			if (rand < (step + step * i))
             {
-                createCharacter(array[i]);
+                createCharacter(eligible[i]);
 				break;
 			}
 		}
@@ -543,19 +543,19 @@ public class AIMapEnemy : MonoBehaviour {
     void techonoCreate()
     {
         charaStatus[] charaStatusAll = charaStatics.getCharaStatus();
-        int mintsRate = 0;
+        int playerCount = 0;
         int offensive = 0;
         int phylactic = 0;
         int technology = 0;
         int support = 0;
         int life = o_Status.getLife();
         int lifemax = o_Status.getLifeMAX();
-        float temp = (float)life / (float)lifemax + 0.0001f;
+        float lifeRatio = (float)life / (float)lifemax + 0.0001f;
         for (int i = 0; i < charaStatusAll.Length; i++)
         {
             if (!charaStatusAll[i].getisEnemy())
             {
-                mintsRate ++;
+                playerCount ++;
                 if ((charaStatusAll[i].get_mCharaAttr() & charaStatus.ATTR_LONG_RENG) == 1)
                 {
                     offensive  ++;
@@ -575,13 +575,13 @@ public class AIMapEnemy : MonoBehaviour {
             }
         }
         // Integer division by 4 happens before the division by life ratio.
-        int random = (int)(ThinkingLv / 4 / temp);
-        int result = Random.Range(0, 100);
-        if (temp <= 0.3f)
+        int chance = (int)(ThinkingLv / 4 / lifeRatio);
+        int roll = Random.Range(0, 100);
+        if (lifeRatio <= 0.3f)
         {
-            random += 30;
+            chance += 30;
         }
-        if (result < random)
+        if (roll < chance)
         {
             for (int i = 0; i < enemyDatas.Length; i++)
             {
@@ -591,17 +591,17 @@ public class AIMapEnemy : MonoBehaviour {
                 }
             }
         }
-        random = mintsRate * 10;
+        chance = playerCount * 10;
         if (enem_num <= 1)
         {
-            random *= 2;
+            chance *= 2;
         }
-        if (temp <= 0.5f)
+        if (lifeRatio <= 0.5f)
         {
-            random += 30;
+            chance += 30;
         }
-        result = Random.Range(0, 100);
-        if (result < random)
+        roll = Random.Range(0, 100);
+        if (roll < chance)
         {       
             normalCreate();
         }
