@@ -84,9 +84,8 @@ public class charaBase : moveBase
 	//!< @brief	初期化
 	//------------------------------------------------------------------------------
 	void Start () {
-		charaStatus o_setStatus = gameObject.GetComponent(typeof(charaStatus)) as charaStatus;
-		o_setStatus.firstLifeSet ();
-		o_Status = o_setStatus;
+		o_Status = gameObject.GetComponent(typeof(charaStatus)) as charaStatus;
+		o_Status.firstLifeSet ();
 
 		// The ID is registered after the first life set so the status is ready before lookups find
 		// it.
@@ -270,17 +269,17 @@ public class charaBase : moveBase
 		if (o_Status.getNockBack () > 0) {
 
 			// ウインド毒キャラ硬直無し
-			float kakko = 0;
+			float moved = 0;
 			if (charaStatics.getNomove(o_Status.charaType)) {
 
 				//大砲もふっとばない
 			} else {
 				float back = o_Status.getNockBackVal ();
-				kakko = RotMove (o_Status.get_f_nockAngle (), back);
+				moved = RotMove (o_Status.get_f_nockAngle (), back);
 			}
 			
 			// Reduces knockback by the distance moved; units that cannot move pass 0.
-			o_Status.nockBackMainus (kakko);
+			o_Status.nockBackMainus (moved);
 		}
 
 		if (o_Status.getLife () <= 0) {
@@ -345,18 +344,18 @@ public class charaBase : moveBase
 				// negative.
 				if( o_Status.get_waitStopTimer() >= 0 )
 				{
-					float miNus = Time.deltaTime;
+					float waitStep = Time.deltaTime;
 					if( StageData.getClearLv() == 0 )
 					{
 						// At clear level 0 the timer runs at half speed, and Bonus units at level
 						// 1 or below run a further three times slower.
-						miNus /= 2;
+						waitStep /= 2;
 					}
 					if( (o_Status.get_mCharaAttr() & (int)Niwatower.TARGET.Bonus) >= 1 && StageData.getClearLv() <= 1 )
 					{
-						miNus /= 3;
+						waitStep /= 3;
 					}
-					o_Status.set_waitStopTimer( o_Status.get_waitStopTimer() - miNus );
+					o_Status.set_waitStopTimer( o_Status.get_waitStopTimer() - waitStep );
 				}
 				else
 				{
@@ -412,8 +411,8 @@ public class charaBase : moveBase
 			gotoTarget(transform.localPosition , o_Status.get_OrderMovePoint(), o_Status.get_move_speed() );
 
 
-			bool Root= true;
-			Root = o_Status.getchara_route().GetisRoot( transform.localPosition );
+			bool onRoute= true;
+			onRoute = o_Status.getchara_route().GetisRoot( transform.localPosition );
 			o_Status.add_MoveOrderTime();
 			float length = getDestans(transform.localPosition , o_Status.get_OrderMovePoint());
 			bool timeOutFlag = false;
@@ -435,7 +434,7 @@ public class charaBase : moveBase
 				o_Status.init_MoveOrderTime();
 				// Returns to free movement only when no stop was ordered and the unit is on a
 				// route; otherwise it holds position at this point.
-				if( !o_Status.get_orderStop() && Root )
+				if( !o_Status.get_orderStop() && onRoute )
 				{
 					o_Status.setmoveType(charaStatics.MOVETYPE_FREE);
 				}
@@ -445,8 +444,8 @@ public class charaBase : moveBase
 					o_Status.set_orderStop(false);
 					// Holds the stop state for 0.5 s before the stop branch can break out.
 					stopNoTargetTimer = Target_INTER;
-					Vector2 test = new Vector2(transform.transform.localPosition.x , transform.transform.localPosition.y);
-					o_Status.set_OrderStopPoint( test );
+					Vector2 stopPoint = new Vector2(transform.transform.localPosition.x , transform.transform.localPosition.y);
+					o_Status.set_OrderStopPoint( stopPoint );
 				}
 
 
@@ -604,7 +603,7 @@ public class charaBase : moveBase
 				if( ChipPoisonTimer > 0.2f )
 				{
 					ChipPoisonTimer = 0;
-					o_Status.Damage( (int)o_Status.getLife()/25,0,0 );
+					o_Status.Damage( o_Status.getLife()/25,0,0 );
 				}
 			}
 			//IceFloor(猛毒床)
@@ -614,7 +613,7 @@ public class charaBase : moveBase
 				if( ChipPoisonTimer > 0.7f )
 				{
 					ChipPoisonTimer = 0;
-					o_Status.Damage( (int)o_Status.getLife()/25,0,0 );
+					o_Status.Damage( o_Status.getLife()/25,0,0 );
 				}
 			}
 			else 
@@ -650,40 +649,39 @@ public class charaBase : moveBase
 		castle_Search_Time = 0;
 
 		// ターゲットがいるか
-		var obj = charaStatics.getIdObject_MapObject( o_Status.i_Target_CastleId );
+		var targetCastle = charaStatics.getIdObject_MapObject( o_Status.i_Target_CastleId );
 
 		// Holds in place when the target castle is missing, dead or on the unit's own side.
-		if( obj == null || obj.Status.getLife() <= 0 || obj.Status.getisEnemy() == o_Status.getisEnemy() )
+		if( targetCastle == null || targetCastle.Status.getLife() <= 0 || targetCastle.Status.getisEnemy() == o_Status.getisEnemy() )
 		{
 			o_Status.setmoveType(charaStatics.MOVESTYPE_CASTLE); // 移動しない
 			return;
 		}
 
 		string castleTag = "";
-		bool flag = false;
+		bool ownSide = false;
 
 		// 城が敵かを取得する。
-		if (this.gameObject.tag == "Player" && !obj.get_o_charaStatus().getisEnemy()) {
-			flag = true;
+		if (this.gameObject.tag == "Player" && !targetCastle.get_o_charaStatus().getisEnemy()) {
+			ownSide = true;
 			castleTag = "PlayerCastle";
-		} else if (this.gameObject.tag == "enemy" && obj.get_o_charaStatus().getisEnemy()) {
-			flag = true;
+		} else if (this.gameObject.tag == "enemy" && targetCastle.get_o_charaStatus().getisEnemy()) {
+			ownSide = true;
 			castleTag = "EnemyCastle";
 		}
 
 		// 見方として、
-		if(flag)
+		if(ownSide)
 		{
-			var go = getNearCastle(castleTag);
+			var nearCastle = getNearCastle(castleTag);
 
 			// 城を守る処理
-			if( go == null )
+			if( nearCastle == null )
 			{
 				o_Status.setmoveType(charaStatics.MOVESTYPE_CASTLE); // 移動しない
 				return;
 			}
 		
-			MapObject setMapObj = obj;
 			// 場所を取得する。
 			MapRouteGuid.SearchFilter searchFilter = MapRouteGuid.SearchFilter.None;
 			
@@ -696,7 +694,7 @@ public class charaBase : moveBase
 				searchFilter = MapRouteGuid.SearchFilter.EnemyBase;
 			}		
 			
-			MapRoute[] routes = moveBase.getRoutes( setMapObj , searchFilter );
+			MapRoute[] routes = moveBase.getRoutes( targetCastle , searchFilter );
 			
 			// 経路が見つからない場合、停止する。
 			if( routes == null )
@@ -737,11 +735,11 @@ public class charaBase : moveBase
 		// ターゲットの決定
 		targetMoveUpdate = targetMoveUpdate + Time.deltaTime;
 
-		float DD = getDestans(base.transform.localPosition,targetNow);
+		float waypointDistance = getDestans(base.transform.localPosition,targetNow);
 
 		// Picks a new waypoint when within 10 units of the old one or every 0.3 s, whichever comes
 		// first.
-		if (DD <= 10 || targetMoveUpdate >= TARGET_MOVE_TIME ) {
+		if (waypointDistance <= 10 || targetMoveUpdate >= TARGET_MOVE_TIME ) {
 			targetMoveUpdate = 0;
 
 			MapData.Cell cell = o_Status.getchara_route().GetTheNearestNextCell (gameObject.transform.localPosition);
@@ -1178,31 +1176,30 @@ public class charaBase : moveBase
 		// 取得したオブジェクト情報に書き換え
 		if (target_Object != null) {
 			
-			charaStatus D_o_Status = target_Object;
 			
-			if( D_o_Status == null )
+			if( target_Object == null )
 			{
 				return false;
 			}
 			
-			if( D_o_Status.getLife() >= 1 )
+			if( target_Object.getLife() >= 1 )
 			{
 				
-				Vector3 setVectTrd = new Vector3( target_Object.transform.localPosition.x + D_o_Status.pointCenterX ,
-				                                 target_Object.transform.localPosition.y + D_o_Status.pointCenterY ,
+				Vector3 targetCenter = new Vector3( target_Object.transform.localPosition.x + target_Object.pointCenterX ,
+				                                 target_Object.transform.localPosition.y + target_Object.pointCenterY ,
 				                                 target_Object.transform.localPosition.z );
 				
 				
-				o_Status.set_move_Attack_TargetEnemy( setVectTrd );	// 目的位置登録
+				o_Status.set_move_Attack_TargetEnemy( targetCenter );	// 目的位置登録
 
 				// 城の場合、ユニットの場所にターゲットを置く処理
-				MapObject mapObj = (MapObject)D_o_Status.GetComponent(typeof(MapObject));
+				MapObject mapObj = (MapObject)target_Object.GetComponent(typeof(MapObject));
 				// A castle target is recorded by its MapObject ID; any other unit uses its status
 				// ID.
 				if( mapObj == null )
 				{
 
-					o_Status.set_attack_TargetId( (int)D_o_Status.get_i_ID() );
+					o_Status.set_attack_TargetId( target_Object.get_i_ID() );
 				}
 				else
 				{
@@ -1248,14 +1245,13 @@ public class charaBase : moveBase
 			return;
 		}
 
-		string TAG = gameObject.tag;
-		GameObject targetObj = getNearObjectTag(TAG,o_Status.get_i_ID(),true,true);
+		GameObject targetObj = getNearObjectTag(gameObject.tag,o_Status.get_i_ID(),true,true);
 		if( targetObj == null )
 					return;
-		float D =  moveBase.getDestans( targetObj.transform.position, base.transform.position );
+		float distance =  moveBase.getDestans( targetObj.transform.position, base.transform.position );
 		
 		// Pushes only when the unit lies within this unit's width.
-		if( D > o_Status.get_f_chara_Width() ) 
+		if( distance > o_Status.get_f_chara_Width() ) 
 		{
 			return;
 		}
