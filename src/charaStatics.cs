@@ -259,12 +259,12 @@ public class charaStatics : charaStatus
 
         int objMax = charaStatus.Length + mapobject.Length;
 
-        // Sized for the worst case. Only the first poin entries are filled. The rest stay null and
+        // Sized for the worst case. Only the first sortCount entries are filled. The rest stay null and
         // are skipped.
-        float[] point = new float[objMax];//キャラのレイヤーを調べる
+        float[] sortKey = new float[objMax];//キャラのレイヤーを調べる
         charaStatus[] charaS = new charaStatus[objMax];//ソートに使う
 
-        int poin = 0;
+        int sortCount = 0;
 
         //調べるデータを用意
         objMax = 0;
@@ -314,19 +314,19 @@ public class charaStatics : charaStatus
                 }
             }
 
-            poin = 0;
+            sortCount = 0;
             foreach (charaStatus o_Status in charaS)
             {
                 if (o_Status == null) continue;
 
                 if (o_Status.getmbPreviewMode()) continue;
 
-                point[poin] = o_Status.getsort_yPoint();
+                sortKey[sortCount] = o_Status.getsort_yPoint();
                 // Half the centre Y offset plus a per-object bias approximates the feet rather
                 // than the pivot. For example, a sort Y of 100, pointCenterY of 40 and a bias of 5
                 // give a key of 125.
-                point[poin] += o_Status.pointCenterY / 2 + o_Status.poindDrawZPluse;//敵の大きさ基準のY位置で足元を見る
-                poin++;
+                sortKey[sortCount] += o_Status.pointCenterY / 2 + o_Status.poindDrawZPluse;//敵の大きさ基準のY位置で足元を見る
+                sortCount++;
             }
         }
         else
@@ -335,21 +335,21 @@ public class charaStatics : charaStatus
         }
 
         //ソート処理
-        for (int i = 0; i < poin - 1; i++)
+        for (int i = 0; i < sortCount - 1; i++)
         {
 
-            for (int g = 0; g < poin - 1; g++)
+            for (int g = 0; g < sortCount - 1; g++)
             {
-                if (point[g] < point[g + 1])
+                if (sortKey[g] < sortKey[g + 1])
                 {
 
-                    charaStatus cs = charaS[g];
+                    charaStatus status = charaS[g];
                     charaS[g] = charaS[g + 1];
-                    charaS[g + 1] = cs;
+                    charaS[g + 1] = status;
 
-                    float po = point[g];
-                    point[g] = point[g + 1];
-                    point[g + 1] = po;
+                    float key = sortKey[g];
+                    sortKey[g] = sortKey[g + 1];
+                    sortKey[g + 1] = key;
 
                 }
 
@@ -357,7 +357,7 @@ public class charaStatics : charaStatus
         }
 
         //ソートが終わってるので順番に代入
-        for (int i = 0; i < poin; i++)
+        for (int i = 0; i < sortCount; i++)
         {
             // Steps of 10 apart: index 0 gets -2, index 1 gets -12, index 3 gets -32. Anything at
             // or below PRI_OBJECT is clamped to it, so very deep entries can share one z.
@@ -409,10 +409,10 @@ public class charaStatics : charaStatus
     public static GameObject createCharaBasic(string name,int level, MapObject baseMapObj, MapRouteGuid.RouteType route, bool mainuManey, MapRoute routeData,bool deffence)
     {
         GameObject chara = null;
-        string str = "chara/" + name;
+        string path = "chara/" + name;
         // A missing prefab makes chara null, and Instantiate then throws. The prefab must also
         // carry a charaStatus component.
-        chara = (GameObject)Resources.Load(str);
+        chara = (GameObject)Resources.Load(path);
 
         GameObject obj = (GameObject)GameObject.Instantiate(chara);
         charaStatus o_charaStatus = (charaStatus)obj.GetComponent(typeof(charaStatus));
@@ -472,9 +472,7 @@ public class charaStatics : charaStatus
     /// </summary>
     public static charaStatus getIdObject_charaStatus(int Id)
     {
-        charaStatus obj = StageCasher.Instance.SearchObject<charaStatus>(Id);
-
-        return obj;
+        return StageCasher.Instance.SearchObject<charaStatus>(Id);
     }
 
     /// <summary>
@@ -502,9 +500,7 @@ public class charaStatics : charaStatus
     /// </summary>
     public static MapObject getIdObject_MapObject(int Id)
     {
-        MapObject obj = StageCasher.Instance.SearchObject<MapObject>(Id);
-
-        return obj;
+        return StageCasher.Instance.SearchObject<MapObject>(Id);
 
     }
 
@@ -813,7 +809,7 @@ public class charaStatics : charaStatus
     //範囲内長さでオブジェクトを取る
     public static charaStatus[] nearObjLarge(bool EnemyFlag, Vector3 point, int notId, float range,bool allGet,bool noCastle,bool addNoLife)
     {
-        int num = 0;
+        int foundCount = 0;
 
         charaStatus[] charaStatus = StageCasher.Instance.SearchObjects<charaStatus>();
         MapObject[] mapobject = StageCasher.Instance.SearchObjects<MapObject>();
@@ -842,7 +838,7 @@ public class charaStatics : charaStatus
         if (all_count == 0) return null;
 
         charaStatus[] charaS = new charaStatus[all_count];
-        num = 0;
+        foundCount = 0;
 
         foreach (charaStatus obj in all)
         {
@@ -891,8 +887,8 @@ public class charaStatics : charaStatus
             float dis = moveBase.getDestans(objPoin, point);
             if (range > dis)
             {
-                charaS[num] = obj;
-                num++;
+                charaS[foundCount] = obj;
+                foundCount++;
             }
 
         }
@@ -980,15 +976,15 @@ public class charaStatics : charaStatus
         if ( enemyNum >= 1 )
         {
             //ソート処理
-            float pos = 10000f;
+            float nearestDistance = 10000f;
             for (int i = 0; i < enemyNum; i++)
             {
                 Vector2 vec_s = new Vector2(enemy[i].getPoint().x + enemy[i].pointCenterX, enemy[i].getPoint().y + enemy[i].pointCenterY);
                 float dis = moveBase.getDestans(vec_s, point);
 
-                if (pos > dis)
+                if (nearestDistance > dis)
                 {
-                    pos = dis;
+                    nearestDistance = dis;
                     search = enemy[i];
                 }
             }
@@ -1016,8 +1012,6 @@ public class charaStatics : charaStatus
                 // Units with TargetType 1 do not take attack orders.
                 if (clickCharaStatus[i].get_TargetType() == 1) continue;
 
-                bool SeOk = false;
-
                 // Re-issuing the same order to a unit already in move type 9 leaves its state
                 // untouched. Clearing attack_TargetId makes it pick the ordered target afresh.
                 if (clickCharaStatus[i].get_orderAttack_TargetId() != search.get_i_ID() || clickCharaStatus[i].getmoveType() != MOVE_ORDER_ATTACK)
@@ -1029,8 +1023,6 @@ public class charaStatics : charaStatus
 
                     clickCharaStatus[i].set_orderAttack(true);
                     clickCharaStatus[i].set_orderStop(false);
-
-                    SeOk = true;
                 }
 
                 // The check runs before the increment, so up to 9 units (counts 0 to 8) get a
@@ -1069,10 +1061,6 @@ public class charaStatics : charaStatus
         {
             //攻撃命令状態にしない
             clickChara_Type = 2;
-            //なにもいなかったらスレ違いで出てくる新しい奴人数枠を取る座標を設定
-            int ts = 4;
-            float space = 30;//入り乱れ計算してちゃんと入れ替える
-            float TsPos = point.x - space * (ts - 1) / 2;
             Library.soundPlay("sound_sel");
             //paturnの場合は情報を入れ替える
             for (int i = 0; i < clickCharaStatusNum; i++)
@@ -1118,7 +1106,7 @@ public class charaStatics : charaStatus
             GameObject.Destroy(effect_Obj);
         }
 
-        // flag true skips the load throttle, so the marker always appears.
+        // alwaysCreate true skips the load throttle, so the marker always appears.
         GameObject clickEfObj = createEffect("selectIcon" + clickChara_Type, vec, true);
         clickEfObj.name = "Arrow";
         //キャラにくっつける
@@ -1523,8 +1511,7 @@ public class charaStatics : charaStatus
     /// </summary>
     public static charaStatus[] getCharaStatus()
     {
-        charaStatus[] o_charaStatus = StageCasher.Instance.SearchObjects<charaStatus>();
-        return o_charaStatus;
+        return StageCasher.Instance.SearchObjects<charaStatus>();
     }
 
     /// <summary>
@@ -1534,15 +1521,15 @@ public class charaStatics : charaStatus
 	public static bool createEffectOk()
     {
         // The player count comes from the last CharaNumChange, so this lags actual spawns.
-        int num = charaStatics.getCharacterNum() + nowEnemyNum;
+        int unitCount = charaStatics.getCharacterNum() + nowEnemyNum;
         int per = 0;
 
-        if (num >= 30)
+        if (unitCount >= 30)
         {
             per = 40;
         }
 
-        if (num >= 50)
+        if (unitCount >= 50)
         {
             per = 80;
         }
@@ -1567,7 +1554,7 @@ public class charaStatics : charaStatus
 	/// <summary>
 	/// 指定エフェクト生成
 	/// </summary>
-	public static GameObject createEffect(string name, Vector3 point, bool flag)
+	public static GameObject createEffect(string name, Vector3 point, bool alwaysCreate)
     {
         if (name == "target_Enemy")
         {
@@ -1575,7 +1562,7 @@ public class charaStatics : charaStatus
         }
 
         //重すぎる場合を考慮(フラグonで敵以外)
-        if (!flag && (!createEffectOk()))
+        if (!alwaysCreate && (!createEffectOk()))
         {
             return null;
         }
@@ -1649,13 +1636,11 @@ public class charaStatics : charaStatus
     public static GameObject createTouchMe(string name)
     {
 
-        string str = "UI/Effect/" + name;
+        string path = "UI/Effect/" + name;
 
-        GameObject reObj = (GameObject)Resources.Load(str);
+        GameObject prefab = (GameObject)Resources.Load(path);
 
-        GameObject obj = (GameObject)GameObject.Instantiate(reObj);
-
-        return obj;
+        return (GameObject)GameObject.Instantiate(prefab);
     }
 
 
@@ -1665,7 +1650,7 @@ public class charaStatics : charaStatus
     public static void createShot(charaStatus o_Status, string name, GameObject gameObject, charaStatus target)
     {
 
-        Transform ts = gameObject.transform;
+        Transform shooter = gameObject.transform;
 
         string str = "shot/" + name;
         StatusBox shot = o_Status.get_SpecalAttack();
@@ -1683,8 +1668,8 @@ public class charaStatics : charaStatus
         if (searchID == -1) return;
 
 
-        GameObject reObj = ShotObj[searchID];
-        GameObject obj = (GameObject)GameObject.Instantiate(reObj);
+        GameObject prefab = ShotObj[searchID];
+        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
 
         //位置設定は親と揃える。親が画面外に行けるようになってるため　　
 
@@ -1692,21 +1677,18 @@ public class charaStatics : charaStatus
         float setY = o_Status.get_pointShotY();
 
         //攻撃座標が逆になるときは逆にする
-        if ((ts.localPosition.x + o_Status.pointCenterX) >
+        if ((shooter.localPosition.x + o_Status.pointCenterX) >
             (target.getPoint().x + target.pointCenterX))
         {
             setX *= -1.0f;  //左
         }
 
-        Vector3 vec = new Vector3(ts.localPosition.x + o_Status.pointCenterX + setX,
-                                  ts.localPosition.y + o_Status.pointCenterY + setY,
-                                  ts.localPosition.z);
+        Vector3 vec = new Vector3(shooter.localPosition.x + o_Status.pointCenterX + setX,
+                                  shooter.localPosition.y + o_Status.pointCenterY + setY,
+                                  shooter.localPosition.z);
 
         obj.transform.localPosition = vec;
 
-
-        // 自分のタグ用
-        string my_tag = gameObject.tag;
 
         if (o_Status.getisEnemy())
         {
@@ -1754,22 +1736,21 @@ public class charaStatics : charaStatus
         //武器のときは武器と相手をマッチングさせる
         if (sh.type == shotmove.ShotType.TYPE_WEPON)
         {
-            charaStatus setObj = target;
-            Vector3 targetVec = new Vector3(target.transform.localPosition.x + setObj.pointCenterX,
-                                            target.transform.localPosition.y + setObj.pointCenterY,
+            Vector3 targetVec = new Vector3(target.transform.localPosition.x + target.pointCenterX,
+                                            target.transform.localPosition.y + target.pointCenterY,
                                             target.transform.localPosition.z);
-            float rv = 0;
-            if (ts.localPosition.x < targetVec.x)
+            float sideOffset = 0;
+            if (shooter.localPosition.x < targetVec.x)
             {
-                rv = -10;
+                sideOffset = -10;
             }
             else
             {
-                rv = 10;
+                sideOffset = 10;
             }
 
-            targetVec = new Vector3(target.transform.localPosition.x + setObj.pointCenterX + rv,
-                                    target.transform.localPosition.y + setObj.pointCenterY,
+            targetVec = new Vector3(target.transform.localPosition.x + target.pointCenterX + sideOffset,
+                                    target.transform.localPosition.y + target.pointCenterY,
                                     target.transform.localPosition.z);
             obj.transform.localPosition = targetVec;
 
@@ -1821,8 +1802,8 @@ public class charaStatics : charaStatus
         for (int i = 0; i < objs.Length; i++)
         {
 
-            charaStatus obj = (charaStatus)objs[i].GetComponent(typeof(charaStatus));
-            if (obj.getLife() <= 0)
+            charaStatus status = (charaStatus)objs[i].GetComponent(typeof(charaStatus));
+            if (status.getLife() <= 0)
             {
                 continue;
             }
@@ -1889,8 +1870,6 @@ public class charaStatics : charaStatus
     /// </summary>
 	public static void deadCharacterAll(bool EnemyFlag)
     {
-        int num = 0;
-
         charaStatus[] charaStatus = StageCasher.Instance.SearchObjects<charaStatus>();
         MapObject[] mapobject = StageCasher.Instance.SearchObjects<MapObject>();
 
@@ -1983,9 +1962,9 @@ public class charaStatics : charaStatus
 
             if (o_Status.get_armObj() != null)
             {
-                GameObject ts_obj = o_Status.get_armObj();
-                tk2dAnimatedSprite ts_anime = (tk2dAnimatedSprite)ts_obj.GetComponent(typeof(tk2dAnimatedSprite));
-                animeBase.AnimeStop(ts_anime);
+                GameObject arm = o_Status.get_armObj();
+                tk2dAnimatedSprite armAnime = (tk2dAnimatedSprite)arm.GetComponent(typeof(tk2dAnimatedSprite));
+                animeBase.AnimeStop(armAnime);
             }
         }
 
@@ -2003,9 +1982,9 @@ public class charaStatics : charaStatus
 
             if (o_Status.get_armObj() != null)
             {
-                GameObject ts_obj = o_Status.get_armObj();
-                tk2dAnimatedSprite ts_anime = (tk2dAnimatedSprite)ts_obj.GetComponent(typeof(tk2dAnimatedSprite));
-                animeBase.AnimeStart(ts_anime);
+                GameObject arm = o_Status.get_armObj();
+                tk2dAnimatedSprite armAnime = (tk2dAnimatedSprite)arm.GetComponent(typeof(tk2dAnimatedSprite));
+                animeBase.AnimeStart(armAnime);
             }
         }
 
