@@ -605,7 +605,7 @@ public class charaStatus : IDUser
 						// Player characters without the princess attribute regenerate 1/125 of max
 						// life every 2 s, capped at max. Integer division gives 0 for max life
 						// under 125.
-						setLife(getLife() + (int)(this.getLifeMAX()/125));
+						setLife(getLife() + this.getLifeMAX()/125);
 						if(getLife() >= this.getLifeMAX()){
 							setLife(this.getLifeMAX());
 						}
@@ -627,8 +627,8 @@ public class charaStatus : IDUser
 		
 		// The z position is forced every late update to the value set from outside. This keeps
 		// draw order correct after any movement code changes z.
-		Vector3 pointA2 = new Vector3(this.gameObject.transform.localPosition.x, this.gameObject.transform.localPosition.y, sort_get_zPoint);
-		this.gameObject.transform.localPosition = pointA2;				//無理やりsort処理　大事
+		Vector3 sortedPosition = new Vector3(this.gameObject.transform.localPosition.x, this.gameObject.transform.localPosition.y, sort_get_zPoint);
+		this.gameObject.transform.localPosition = sortedPosition;				//無理やりsort処理　大事
 	}
 	
 	
@@ -661,9 +661,9 @@ public class charaStatus : IDUser
 			return;
 		}
 
-		Vector2 pointXX = new Vector2(this.transform.transform.localPosition.x + pointCenterX , this.transform.transform.localPosition.y + pointCenterY);
+		Vector2 center = new Vector2(this.transform.transform.localPosition.x + pointCenterX , this.transform.transform.localPosition.y + pointCenterY);
 		//２つのTUCHが出なくするようにクリアしとこう
-		if(charaStatics.getTouchEnemyBuilding(pointXX)){
+		if(charaStatics.getTouchEnemyBuilding(center)){
 			if(get_touchBuildeing() == false){
 				Library.soundPlay("sound_ok");
 				set_touchBuildeing(true);
@@ -791,11 +791,11 @@ public class charaStatus : IDUser
 	//色を設定
 	public void setColor (Color baseColor){
 		
-		tk2dAnimatedSprite spri = (tk2dAnimatedSprite)this.gameObject.GetComponent(typeof (tk2dAnimatedSprite));
-		spri.color = baseColor;
+		tk2dAnimatedSprite bodySprite = (tk2dAnimatedSprite)this.gameObject.GetComponent(typeof (tk2dAnimatedSprite));
+		bodySprite.color = baseColor;
 		if(armObj != null){
-			tk2dAnimatedSprite sprii = (tk2dAnimatedSprite)armObj.GetComponent(typeof (tk2dAnimatedSprite));
-			sprii.color = baseColor;
+			tk2dAnimatedSprite armSprite = (tk2dAnimatedSprite)armObj.GetComponent(typeof (tk2dAnimatedSprite));
+			armSprite.color = baseColor;
 		}
 	}
 	//色を赤くする
@@ -957,124 +957,124 @@ public class charaStatus : IDUser
 	
 	//属性相性を計算
 	private float WeekSaport(int week){
-		float valxx = 1;
+		float rate = 1;
 		
-		int asd;
-		asd = (week & ATTR_LONG_RENG);
-		if(asd >= 1){
+		int attackBit;
+		attackBit = (week & ATTR_LONG_RENG);
+		if(attackBit >= 1){
 			if((mCharaAttr & ATTR_LONG_RENG) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			if((mCharaAttr & ATTR_BUILDING) >= 1){
-				valxx *= RAT_VAL_DOWN;
+				rate *= RAT_VAL_DOWN;
 			}
 			if((mCharaAttr & ATTR_BOSS) >= 1){
-				valxx *= RAT_VAL_DOWN;
+				rate *= RAT_VAL_DOWN;
 			}
 		}
-		asd = (week & ATTR_RARGE);
-		if(asd >= 1){
+		attackBit = (week & ATTR_RARGE);
+		if(attackBit >= 1){
 			if((mCharaAttr & ATTR_BUILDING) >= 1){
-				valxx *= RAT_VAL_DOWN;
+				rate *= RAT_VAL_DOWN;
 			}
 		}
-		asd = (week & ATTR_SLASH);
-		if(asd >= 1){
+		attackBit = (week & ATTR_SLASH);
+		if(attackBit >= 1){
 			if((mCharaAttr & ATTR_GOBU) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			if((mCharaAttr& ATTR_SKL) >= 1){
-				valxx *= RAT_VAL_DOWN;
+				rate *= RAT_VAL_DOWN;
 			}
 			if((mCharaAttr & ATTR_BUILDING) >= 1){
-				valxx *= RAT_VAL_DOWN;
+				rate *= RAT_VAL_DOWN;
 			}
 			if((mCharaAttr & ATTR_RARGE) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			if((mCharaAttr & ATTR_MAGIC_RENG) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			
 		}
-		asd = (week & ATTR_IMPUCT);
-		if(asd >= 1){
+		attackBit = (week & ATTR_IMPUCT);
+		if(attackBit >= 1){
 			if((mCharaAttr & ATTR_SKL) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			if((mCharaAttr& ATTR_SHIELD) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			if((mCharaAttr & ATTR_SLASH) >= 1){
-				valxx *= RAT_VAL_DOWN;
+				rate *= RAT_VAL_DOWN;
 			}
 		}
-		asd = (week & ATTR_MAGIC_RENG);
-		if(asd >= 1){
+		attackBit = (week & ATTR_MAGIC_RENG);
+		if(attackBit >= 1){
 			if((mCharaAttr & ATTR_SHIELD) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			if((mCharaAttr & ATTR_BUILDING) >= 1){
-				valxx *= RAT_VAL_DOWN;
+				rate *= RAT_VAL_DOWN;
 			}
 		}
-		asd = (week & ATTR_FLAME);
-		if(asd >= 1){
+		attackBit = (week & ATTR_FLAME);
+		if(attackBit >= 1){
 			if((mCharaAttr & ATTR_SKL) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			if((mCharaAttr & ATTR_SHIELD) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 		}
-		asd = (week & ATTR_FREEZE);
-		if(asd >= 1){
+		attackBit = (week & ATTR_FREEZE);
+		if(attackBit >= 1){
 			if((mCharaAttr & ATTR_WLF) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			if((mCharaAttr & ATTR_SLASH) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			if((mCharaAttr & ATTR_SKL) >= 1){
-				valxx *= RAT_VAL_DOWN;
+				rate *= RAT_VAL_DOWN;
 			}
 		}
-		asd = (week & ATTR_WING);
-		if(asd >= 1){
+		attackBit = (week & ATTR_WING);
+		if(attackBit >= 1){
 			if((mCharaAttr & ATTR_GOBU) >= 1){
-				valxx *= RAT_VAL_ST;
+				rate *= RAT_VAL_ST;
 			}
 			if((mCharaAttr & ATTR_IMPUCT) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 		}
-		asd = (week & ATTR_THUNDER);
-		if(asd >= 1){
+		attackBit = (week & ATTR_THUNDER);
+		if(attackBit >= 1){
 			if((mCharaAttr & ATTR_BOSS) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 			if((mCharaAttr & ATTR_STRONG) >= 1){
-				valxx *= RAT_VAL;
+				rate *= RAT_VAL;
 			}
 		}
 
-		return valxx;
+		return rate;
 	}
 	//バーの情報の生成
 	private void CheckbarCreate(){
 		CheckbarCreate(false, false);
 	}
 	//バーの情報の生成
-	private void  CheckbarCreate (bool flag, bool manPower){
+	private void  CheckbarCreate (bool noDamage, bool manPower){
 		if(barObj == null){
-			createBar(flag, manPower);
+			createBar(noDamage, manPower);
 		}else{
-			updateBar(flag, manPower);
+			updateBar(noDamage, manPower);
 		}
 	}
 	
 	//HPバーを作成する関数
-	public void createBar(bool flag, bool manPower){
+	public void createBar(bool noDamage, bool manPower){
 
 
 		if(charaType == CHARATYPE.Chara){
@@ -1085,21 +1085,21 @@ public class charaStatus : IDUser
 			mainusuBarY = 35;
 		}
 		
-		GameObject barObAA;
+		GameObject barPrefab;
 		if(getisEnemy()){
 			if(manPower){
-				barObAA = (GameObject)Resources.Load("effect/bar_enemyManPower");
+				barPrefab = (GameObject)Resources.Load("effect/bar_enemyManPower");
 			}else{
-				barObAA = (GameObject)Resources.Load("effect/bar_enemy");
+				barPrefab = (GameObject)Resources.Load("effect/bar_enemy");
 			}
 			
 		}else{
-			barObAA = (GameObject)Resources.Load("effect/bar");
+			barPrefab = (GameObject)Resources.Load("effect/bar");
 		}
 
-		GameObject barObjAA = (GameObject)GameObject.Instantiate(barObAA);
+		GameObject bar = (GameObject)GameObject.Instantiate(barPrefab);
 		///親子関係の樹立
-		barObjAA.transform.parent = this.gameObject.transform;
+		bar.transform.parent = this.gameObject.transform;
 		//バーの座標設定
 		Vector3 point2 = new Vector3(0, 40, 0);
 		if(manPower){
@@ -1108,29 +1108,27 @@ public class charaStatus : IDUser
 		point2.x += barX;
 		point2.y += barY;
 		
-		float changeA = barChangeY;
-		
 		// Units placed high on screen (y at or above 390 for characters, 320 otherwise) get their
 		// bar below them, so it stays visible.
-		if(this.gameObject.transform.localPosition.y >= changeA){
+		if(this.gameObject.transform.localPosition.y >= barChangeY){
 			point2.y = -mainusuBarY;
 		}
 		
-		barObjAA.transform.localPosition = point2;
+		bar.transform.localPosition = point2;
 		
 		if(manPower){
-			barObjManPower = barObjAA;
+			barObjManPower = bar;
 		}else{
-			barObj = barObjAA;
+			barObj = bar;
 		}
-		updateBar(flag, manPower);
+		updateBar(noDamage, manPower);
 	}
 	
 	private int barChangeY   = 320;
 	private int mainusuBarY   = 60;
 			
 	//HPバーの更新
-	public void updateBar(bool flag, bool manPower){
+	public void updateBar(bool noDamage, bool manPower){
 	
 		if(barObj == null){
 			return;
@@ -1160,16 +1158,14 @@ public class charaStatus : IDUser
 			hpBar.statusType = STATUS_ICE_DOWN;
 		}
 		
-		hpBar.noDamege = flag;
+		hpBar.noDamege = noDamage;
 		if(manPower){
 			hpBar.statusType = 0;
 		}else{
 			hpBar.statusType = get_StatusIcon();
 		}
 		
-		float changeA = barChangeY;
-		
-		if(this.gameObject.transform.localPosition.y >= changeA){
+		if(this.gameObject.transform.localPosition.y >= barChangeY){
 			if(manPower){
 				barObjManPower.transform.localPosition = new Vector3(barObjManPower.transform.localPosition.x, -mainusuBarY, barObjManPower.transform.localPosition.z);	
 			}else{
@@ -1408,62 +1404,62 @@ public class charaStatus : IDUser
 		// The drop budget is scaled by the integer bonus rate of 1, 2 or 3. The integer cast
 		// truncates, so with dropRate 10 and clear level 3, 10 + 30/8 = 13.75 becomes 13, and then
 		// 13 * bonus.
-		int rateAA = (int)(getdropRate() * 1.0f + StageData.getClearLv() * getdropRate() / 8 )* (int)Bunus_rate;
+		int dropBudget = (int)(getdropRate() * 1.0f + StageData.getClearLv() * getdropRate() / 8 )* (int)Bunus_rate;
 		float boxSpeed = 5;
 		bool soundPlay = false;
-		Library.LogTrade("baseRate" + rateAA);
+		Library.LogTrade("baseRate" + dropBudget);
 		int i = 0;
 		// Each pass rolls for a treasure box, then gold, then coin. A successful roll spends 700,
 		// 150 or 25 of the budget, and the budget then decays by 7/8 minus 30. The loop stops once
 		// the budget reaches 0 or after 15 passes, so one kill drops at most 15 items.
-		while(rateAA >= 1){
+		while(dropBudget >= 1){
 			
 			boxObj = null;
 			
-			int ramdom = UnityEngine.Random.Range(0, 20000);
-			if(rateAA > ramdom){
-				Library.LogTrade("Cristal  rate" + ramdom);
+			int roll = UnityEngine.Random.Range(0, 20000);
+			if(dropBudget > roll){
+				Library.LogTrade("Cristal  rate" + roll);
 				boxObj = StageManager.CreateBonusItem(StageManager.BonusType.TreasureBox);
 				boxSpeed = 5;
 				
-				rateAA -= 700;
+				dropBudget -= 700;
 			}
 			
 			if(boxObj == null){	
-				ramdom = UnityEngine.Random.Range(0, 600);
-				if(rateAA > ramdom){
-					Library.LogTrade("Kane  rate" + ramdom);
+				roll = UnityEngine.Random.Range(0, 600);
+				if(dropBudget > roll){
+					Library.LogTrade("Kane  rate" + roll);
 					boxObj = StageManager.CreateBonusItem(StageManager.BonusType.Gold);
 					boxSpeed = 3;
 					
-					rateAA -= 150;
+					dropBudget -= 150;
 					
 				}
 			}
 			
 			if(boxObj == null){	
-				ramdom = UnityEngine.Random.Range(0, 150);
-				if(rateAA > ramdom){
-					Library.LogTrade("Coin  rate" + ramdom);
+				roll = UnityEngine.Random.Range(0, 150);
+				if(dropBudget > roll){
+					Library.LogTrade("Coin  rate" + roll);
 					boxObj = StageManager.CreateBonusItem(StageManager.BonusType.Coin);
 					boxSpeed = 1;
 					
-					rateAA -= 25;
+					dropBudget -= 25;
 				}
 			}
 			
 			if(boxObj != null){
 				Vector3 cristalPoint = new Vector3(this.gameObject.transform.localPosition.x + pointCenterX + UnityEngine.Random.Range(16, -16), this.gameObject.transform.localPosition.y + pointCenterY + UnityEngine.Random.Range(16, -16), this.gameObject.transform.localPosition.z);
 				boxObj.transform.localPosition = cristalPoint;
-				BonusItem bSp = boxObj.GetComponent<BonusItem>();
-				bSp.speed = boxSpeed;
+				BonusItem bonusItem = boxObj.GetComponent<BonusItem>();
+				bonusItem.speed = boxSpeed;
 				soundPlay = true;
 			}	
 			
 			// Decay example: a budget of 200 becomes 200*7/8-30 = 145, then 96, then 54, then 17,
 			// then -16, which ends the loop.
-			rateAA = rateAA * 7/8 - 30;
-			if(rateAA <= 0){
+			dropBudget = dropBudget * 7/8 - 30;
+			if(dropBudget <= 0){
 				break;
 			}
 			
@@ -1522,10 +1518,10 @@ public class charaStatus : IDUser
 	public void nockBackMainus(float moveSpeed){
 		
 		// 大体12でゼロになる計算値
-		float AA = f_nockBack_Max/12;
+		float step = f_nockBack_Max/12;
 		f_nockBack -= moveSpeed;
 		
-		f_nockBack_Value = AA;
+		f_nockBack_Value = step;
 		
 		
 		if(f_nockBack <= 0){
@@ -2107,17 +2103,17 @@ public class charaStatus : IDUser
 	//ターゲットを捕らえる範囲
 	public float get_Watch_Range (){
 		
-		float CasalPoint = BaseTable.GetRange(get_Level());
+		float range = BaseTable.GetRange(get_Level());
 		
 		// Short-range units still watch at least 175 units away, widened to 275 while they are
 		// tinted red from a hit, so they can find who is damaging them.
-		if(CasalPoint < 175){
+		if(range < 175){
 			if(colorDamageRed > 0){
 				return 275;
 			}
 			return 175;
 		}else{
-			return CasalPoint;
+			return range;
 		}
 	}
 	
@@ -2129,14 +2125,14 @@ public class charaStatus : IDUser
 	
 	//攻撃するまでの時間　だんだんと加算　あらかじめセットしてる値以上で攻撃
 	public float get_f_attack_wait_Max (){
-		float valAA = f_attack_wait_Max + f_attack_wait_Max_Change;
+		float waitMax = f_attack_wait_Max + f_attack_wait_Max_Change;
 		
 		// The attack interval never drops below 0.3 s, however large a negative change is applied.
-		if(valAA <= 0.3f){
-			valAA = 0.3f;
+		if(waitMax <= 0.3f){
+			waitMax = 0.3f;
 		}
 		
-		return valAA;
+		return waitMax;
 	}
 	
 	public void set_f_attack_wait_Max_Change(float f_value){
@@ -2185,28 +2181,28 @@ public class charaStatus : IDUser
 	//
 	
 	public int get_attack(int Attr){
-		int AA = BaseTable.GetAttack(get_LevelNature());
+		int attack = BaseTable.GetAttack(get_LevelNature());
 		
 		if(getisEnemy() == false){
-			AA += AA * GetBaseValue(StageManager.DomesticStatus.Traning)/100;
-			AA = (int)PlayerPowerUp(AA);
+			attack += attack * GetBaseValue(StageManager.DomesticStatus.Traning)/100;
+			attack = (int)PlayerPowerUp(attack);
 		}else{
-			AA = (int)EnemyPowerUp(AA);
+			attack = (int)EnemyPowerUp(attack);
 		}
 
 		charaStatus cc = (charaStatus)this.gameObject.GetComponent(typeof (charaStatus));
 		//弱点属性値取得
 		
-		AA = (int)(AA*Get_virtualClass().getAttackWeak(cc, Attr));
+		attack = (int)(attack*Get_virtualClass().getAttackWeak(cc, Attr));
 		
 		//状態変化
 		if(get_now_status() == STATUS_ICE_DOWN){
-			AA = AA*2/3;
+			attack = attack*2/3;
 		}
 		
 		// The rate multipliers apply after the ice-down cut to two thirds, and the flat attack
 		// change is added last, so it is never scaled.
-		return (int)((float)AA*get_attackChange_Rate() * get_f_attack_Change_Rate_Add()) + get_attackChange();
+		return (int)((float)attack*get_attackChange_Rate() * get_f_attack_Change_Rate_Add()) + get_attackChange();
 	}
 	public int get_attackChange(){
 		return i_attack_Change;
@@ -2232,11 +2228,11 @@ public class charaStatus : IDUser
 		return f_deffence_Change;
 	}
 	public float get_attack_Large(){
-		int cac = 0;
+		int largeBonus = 0;
 		if(BaseTable.LVUP_TYPE == StatusTable.StatusType.Large){
-			cac = BaseTable.GetValue(StatusTable.StatusType.Large, get_Level());
+			largeBonus = BaseTable.GetValue(StatusTable.StatusType.Large, get_Level());
 		}
-		return attack_Large + cac;
+		return attack_Large + largeBonus;
 	}
 	public float get_attack_Blow(){
 		
@@ -2411,19 +2407,19 @@ public class charaStatus : IDUser
 	
 	//キャラ生産の必要時間	Generatorによって各LVで変化
 	public float get_f_CreateDelay(){
-		float resuylt = f_CreateDelay;
+		float delay = f_CreateDelay;
 		// The tag is re-read here because this can be called on a prefab before Start has run.
 		CheckIsEnemy();
 		if(getisEnemy() == false){
-			resuylt -= GetBaseValue(StageManager.DomesticStatus.Factory);
+			delay -= GetBaseValue(StageManager.DomesticStatus.Factory);
 		}
 		
 		// The domestic factory level subtracts whole seconds from the player's creation delay. The
 		// result is floored at 0.01 so creation never becomes instant or negative.
-		if(resuylt <= 0.01f){
-			resuylt = 0.01f;
+		if(delay <= 0.01f){
+			delay = 0.01f;
 		}
-		return resuylt;
+		return delay;
 	}
 	public CHARATYPE get_charaType(){
 		return charaType;
