@@ -23,14 +23,14 @@ public class DropData
 	{
 		get
 		{
-			int num = 0;
+			int count = 0;
 			// Only checks that the array is non-empty, so all three counts need DropNum to have
 			// three slots, as Reset creates.
 			if(DropNum.Length > 0)
 			{
-				num = DropNum[0];
+				count = DropNum[DROP_COIN];
 			}
-			return num;
+			return count;
 		}
 	}
 	
@@ -38,12 +38,12 @@ public class DropData
 	{
 		get
 		{
-			int num = 0;
+			int count = 0;
 			if(DropNum.Length > 0)
 			{
-				num = DropNum[1];
+				count = DropNum[DROP_GOLD];
 			}
-			return num;
+			return count;
 		}
 	}
 	
@@ -51,12 +51,12 @@ public class DropData
 	{
 		get
 		{
-			int num = 0;
+			int count = 0;
 			if(DropNum.Length > 0)
 			{
-				num = DropNum[2];
+				count = DropNum[DROP_CURI];
 			}
-			return num;
+			return count;
 		}
 	}
 	
@@ -65,19 +65,18 @@ public class DropData
 	 ======================================*/
 	public void Reset()
 	{
-		DropMaxNum = new int[(int)DROP_KIND_MAX];
-		DropNum = new int[(int)DROP_KIND_MAX];
+		DropMaxNum = new int[DROP_KIND_MAX];
+		DropNum = new int[DROP_KIND_MAX];
 		
-		StageSetting setting = null;
-		setting = StageManager.Instance.Setting;
+		StageSetting setting = StageManager.Instance.Setting;
 		
 		// Reads the current stage's tables; the stage number must be in 0..39.
 		DropRate = setting.get_stageManeyRate(UserData.Instance.getnowStage());
 		// Caps rise with the stage crystal count, e.g. 4 crystals allow 22 coins, 13 gold and 4
 		// treasures.
-		DropMaxNum[0] = setting.get_clistalNums(UserData.Instance.getnowStage()) * 3 + 10;
-		DropMaxNum[1] = setting.get_clistalNums(UserData.Instance.getnowStage()) * 2 + 5;
-		DropMaxNum[2] = setting.get_clistalNums(UserData.Instance.getnowStage()) * 1;
+		DropMaxNum[DROP_COIN] = setting.get_clistalNums(UserData.Instance.getnowStage()) * 3 + 10;
+		DropMaxNum[DROP_GOLD] = setting.get_clistalNums(UserData.Instance.getnowStage()) * 2 + 5;
+		DropMaxNum[DROP_CURI] = setting.get_clistalNums(UserData.Instance.getnowStage()) * 1;
 	}
 	
 	/*=====================================
