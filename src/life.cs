@@ -29,16 +29,16 @@ public class life : MonoBehaviour
 
         // The fill may be a plain or a sliced sprite; whichever is present supplies the mesh whose
         // original UVs are kept.
-        tk2dSprite temp = (tk2dSprite)obj.GetComponent(typeof(tk2dSprite));
+        tk2dSprite plainSprite = (tk2dSprite)obj.GetComponent(typeof(tk2dSprite));
         Mesh mesh = null;
-        if (temp == null)
+        if (plainSprite == null)
         {
             tk2dSlicedSprite sliced = (tk2dSlicedSprite)obj.GetComponent(typeof(tk2dSlicedSprite));
             mesh = sliced.getMesh();
         }
         else
         {
-            mesh = temp.getMesh();
+            mesh = plainSprite.getMesh();
         }
         // These UVs are captured once so every later frame crops from the untouched texture rather
         // than from an already cropped one.
@@ -109,24 +109,24 @@ public class life : MonoBehaviour
 
         // par and down_par are percentages, so 0.01 turns 100 into a full scale of 1 and 30 into
         // 0.3.
-        Vector3 val = new Vector3(0.01f * par, transform.localScale.y, transform.localScale.z);
-        obj.transform.localScale = val;
-        val = new Vector3(0.01f * down_par, transform.localScale.y, transform.localScale.z);
-        down_obj.transform.localScale = val;
+        Vector3 scale = new Vector3(0.01f * par, transform.localScale.y, transform.localScale.z);
+        obj.transform.localScale = scale;
+        scale = new Vector3(0.01f * down_par, transform.localScale.y, transform.localScale.z);
+        down_obj.transform.localScale = scale;
 
         if (LineType == LINE_TYPE.Chara)
         {
             //体力値バー
-            tk2dSprite temp = (tk2dSprite)obj.GetComponent(typeof(tk2dSprite));
+            tk2dSprite plainSprite = (tk2dSprite)obj.GetComponent(typeof(tk2dSprite));
             Mesh mesh = null;
-            if (temp == null)
+            if (plainSprite == null)
             {
                 tk2dSlicedSprite sliced = (tk2dSlicedSprite)obj.GetComponent(typeof(tk2dSlicedSprite));
                 mesh = sliced.getMesh();
             }
             else
             {
-                mesh = temp.getMesh();
+                mesh = plainSprite.getMesh();
             }
 
             // Only corners 1 and 3 move; corners 0 and 2 stay on the saved UVs so the crop eats

@@ -297,27 +297,27 @@ public class moveBase : IDUser
 	public void setLeftRight(bool isLeft){
 		charaStatus charaStatus = (charaStatus)gameObject.GetComponent(typeof(charaStatus));
 		tk2dAnimatedSprite sp = (tk2dAnimatedSprite)gameObject.GetComponent(typeof(tk2dAnimatedSprite));
-			float f = 0;
-			bool b = false;
+			float scaleX = 0;
+			bool flip = false;
 			if(isLeft){
 				if(sp.scale.x>0){
-					f = -1;
-					b = true;
+					scaleX = -1;
+					flip = true;
 				}
 			}else{
 				if(sp.scale.x<0){
-					f = 1;
-					b = true;
+					scaleX = 1;
+					flip = true;
 				}
 			}
 			
 			// Nothing changes when the sign already matches. The weapon animation refresh runs
 			// only on an actual flip.
-			if(!b){
+			if(!flip){
 				return;
 			}
 			
-			Vector3 vec = new Vector3(f,sp.scale.y,sp.scale.z);
+			Vector3 vec = new Vector3(scaleX,sp.scale.y,sp.scale.z);
 			sp.scale = vec;
 			
 			if( charaStatus == null ){
@@ -369,9 +369,9 @@ public class moveBase : IDUser
 			if (!MapArea.Instance.isExistInCurrentArea(o_MapObject)) {
 				continue;
 			}
-			float f_Num = getDestans(o_obj.transform.position , transform.position);//と自陣地チームで近くにいる他キャラの距離を取る
-			if(f_Nears > f_Num){
-				f_Nears = f_Num;
+			float f_Distance = getDestans(o_obj.transform.position , transform.position);//と自陣地チームで近くにいる他キャラの距離を取る
+			if(f_Nears > f_Distance){
+				f_Nears = f_Distance;
 				o_Target = o_obj;
 				b_Near = true;
 			}
@@ -397,9 +397,9 @@ public class moveBase : IDUser
 			if(c_CheckChara.get_i_ID() == myId) //自分か判定する
 				continue;
 			
-			float f_Num = getDestans(o_obj.transform.position , transform.position);//と自陣地チームで近くにいる他キャラの距離を取る
-			if(f_Nears > f_Num){
-				f_Nears = f_Num;
+			float f_Distance = getDestans(o_obj.transform.position , transform.position);//と自陣地チームで近くにいる他キャラの距離を取る
+			if(f_Nears > f_Distance){
+				f_Nears = f_Distance;
 				o_Target = o_obj;
 				b_Near = true;
 			}
@@ -440,9 +440,9 @@ public class moveBase : IDUser
 				continue;
 			}			
 			
-			float f_Num = getDestans(o_obj.transform.position , transform.position);//と自陣地チームで近くにいる他キャラの距離を取る
-			if(f_Nears > f_Num){
-				f_Nears = f_Num;
+			float f_Distance = getDestans(o_obj.transform.position , transform.position);//と自陣地チームで近くにいる他キャラの距離を取る
+			if(f_Nears > f_Distance){
+				f_Nears = f_Distance;
 				o_Target = o_obj;
 				b_Near = true;
 			}
@@ -466,9 +466,9 @@ public class moveBase : IDUser
 				continue;
 			}
 			
-			float f_Num = getDestans(o_obj.transform.position , transform.position);//と自陣地チームで近くにいる他キャラの距離を取る
-			if(f_Nears > f_Num){
-				f_Nears = f_Num;
+			float f_Distance = getDestans(o_obj.transform.position , transform.position);//と自陣地チームで近くにいる他キャラの距離を取る
+			if(f_Nears > f_Distance){
+				f_Nears = f_Distance;
 				o_Target = o_obj;
 				b_Near = true;
 			}
@@ -530,9 +530,7 @@ public class moveBase : IDUser
 	public static float getTargetAngle(Vector3 my , Vector3 target)	{
 
 		float Rot = Mathf.Atan2 (target.y - my.y , target.x - my.x);
-		float Rot2 = Rot * 180/Mathf.PI;
-		
-		return Rot2;
+		return Rot * 180/Mathf.PI;
 	}
 	
 	public float RotMove(float Rot,float speed){

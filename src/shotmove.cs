@@ -353,8 +353,8 @@ public class shotmove : moveBase
             return;
         }
             
-        Vector3 a = new Vector3(hitData.getPoint().x + hitData.pointCenterX, hitData.getPoint().y + hitData.pointCenterY, hitData.getPoint().z);
-        base.gotoTarget(base.transform.localPosition, a, this.speed, true);
+        Vector3 targetPos = new Vector3(hitData.getPoint().x + hitData.pointCenterX, hitData.getPoint().y + hitData.pointCenterY, hitData.getPoint().z);
+        base.gotoTarget(base.transform.localPosition, targetPos, this.speed, true);
 
         if (this.noChangeAngle)
         {
@@ -370,9 +370,9 @@ public class shotmove : moveBase
         {
             // Flips the angle by 180 when the target is to the right so that the sprite faces its
             // direction of travel.
-            float tangle = 180.0f + moveBase.getTargetAngle(base.transform.localPosition, a);
+            float tangle = 180.0f + moveBase.getTargetAngle(base.transform.localPosition, targetPos);
 
-            if (base.transform.localPosition.x < a.x)
+            if (base.transform.localPosition.x < targetPos.x)
             {
                 tangle -= 180.0f;
             }
@@ -380,7 +380,7 @@ public class shotmove : moveBase
             moveBase.setAngleZ(base.gameObject.transform, tangle);
         }
 
-        float targetDesitans = moveBase.getDestans(base.transform.localPosition, a);
+        float targetDesitans = moveBase.getDestans(base.transform.localPosition, targetPos);
 
         // Counts as a hit within two frames' travel, so a fast shot cannot overshoot and circle
         // the target.
@@ -424,13 +424,11 @@ public class shotmove : moveBase
             return;
         }
 
-        float tangle = moveBase.getTargetAngle(base.gameObject.transform.localPosition, obj.getPoint());
-
 
         obj.Damage(this.attack, this.attack_Type, this.shock, this.BadStatus, this.attackElementWeekType, this.attackElementWeekTypeRate);
 
 
-        // Knockback uses the shot's stored Angle, not the impact angle computed above.
+        // Knockback uses the shot's stored Angle, not the angle from the shot to the target.
         obj.setNockBack(this.nockPower, this.Angle);
 
         if (this.hitEffect != null && noEffect == false)
@@ -512,7 +510,7 @@ public class shotmove : moveBase
             return;
         }
 
-        bool critic = false;
+        bool hitsEnemies = false;
 
         // A negative attack, such as healing, flips the side that is affected, so that it reaches
         // the shooter's allies instead of its foes.
@@ -520,36 +518,36 @@ public class shotmove : moveBase
         {
             if (base.gameObject.tag == "enemy_attack")
             {
-                critic = false;
+                hitsEnemies = false;
             }
             else if (base.gameObject.tag == "player_attack")
             {
-                critic = true;
+                hitsEnemies = true;
             }
         }
         else
         {
             if (base.gameObject.tag == "enemy_attack")
             {
-                critic = true;
+                hitsEnemies = true;
             }
             else if (base.gameObject.tag == "player_attack")
             {
-                critic = false;
+                hitsEnemies = false;
 
             }
         }
 
-        int pointid = this.Target_Id;
+        int excludeId = this.Target_Id;
 
         // With no primary target, an id of -1 is passed, so no unit is excluded from the search.
         if (obj == null)
         {
-            pointid = -1;
+            excludeId = -1;
         }
 
 
-        charaStatus[] topChara = charaStatics.nearObjLarge(critic, base.transform.localPosition, pointid, this.Large);
+        charaStatus[] topChara = charaStatics.nearObjLarge(hitsEnemies, base.transform.localPosition, excludeId, this.Large);
 
         for (int topChara_index = 0; topChara_index < topChara.Length; topChara_index++)
         {
