@@ -53,17 +53,13 @@ public class AreaDirecter : Directer
     
 	public StageManager.BonusType GetRandomBonus(charaBase character)
 	{
-		StageManager.BonusType Bonus = StageManager.BonusType.None;
-
-		return Bonus;
+		return StageManager.BonusType.None;
 
 	}
 
 	public StageManager.BonusType GetRandomBonus(MapObject obj)
 	{
-		StageManager.BonusType Bonus = StageManager.BonusType.None;
-
-		return Bonus;
+		return StageManager.BonusType.None;
 	}
 
     

@@ -27,10 +27,8 @@ public class AreaInfo
 	
 	public void Reset()
 	{
-		StageSetting setting = null;
-		StatusTable base_status = null;
-		setting = StageManager.Instance.Setting;
-		base_status = StageManager.Instance.BaseTable;
+		StageSetting setting = StageManager.Instance.Setting;
+		StatusTable base_status = StageManager.Instance.BaseTable;
 		
 		int lv_farm = setting.GetDomesticLevels(StageManager.DomesticStatus.Farming);
 		int def_farm = base_status.GetValue(StageManager.DomesticStatus.Farming, (StatusTable.BaseIndex)lv_farm);
@@ -69,8 +67,7 @@ public class AreaInfo
 	{
 		// Routed through AddManpower as a difference so the clamp and the running total still
 		// apply.
-		int set = (-(mNowManpower - manpower));
-		AddManpower( set );
+		AddManpower( -(mNowManpower - manpower) );
 	}
 	
 	/*=====================================
@@ -94,13 +91,13 @@ public class AreaInfo
 	 ======================================*/
 	public bool TryUseManpower(int manpower)
 	{
-		bool bBility = false;
+		bool usable = false;
 		if(mNowManpower >= manpower)
 		{
-			bBility = true;
+			usable = true;
 		}
 		
-		return bBility;
+		return usable;
 	}
 	
 	public void AddBrokenBuidling(BuildingInfo info)

@@ -84,7 +84,7 @@ public abstract class Directer : MonoBehaviour {
 		//自分にかかる命令かわかります。
 		public bool isPermissionOrder(Directer man)
 		{
-			if ( (int)man.level >= (int)Level)
+			if ( man.level >= Level)
 			{
 				return true;
 			}

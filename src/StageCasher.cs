@@ -209,9 +209,9 @@ public class StageCasher : MonoBehaviour
 		foreach (IDNetwork idn in idnIdle) {
 
 			//ゲームオブジェクト回収
-			GameObject roots = idn.gameObject;
-			if (roots != null) {
-				listGameObject.Add(roots);
+			GameObject found = idn.gameObject;
+			if (found != null) {
+				listGameObject.Add(found);
 			}
 		}
 
@@ -230,8 +230,7 @@ public class StageCasher : MonoBehaviour
 		foreach (IDNetwork idn in idnIdle) {
 			// Every entry passing TypeCheck is added, so the array can hold as many results as
 			// matches.
-			T conv = idn.GetObject<T>();
-			list.Add(conv);
+			list.Add(idn.GetObject<T>());
 		}
 		
 		return list.ToArray();
@@ -249,8 +248,7 @@ public class StageCasher : MonoBehaviour
 		foreach (IDNetwork idn in idnIdle) {
 			// Entries of the category whose object is not a T still add GetObject's result, which
 			// may be a default value.
-			T conv = idn.GetObject<T>();
-			list.Add(conv);
+			list.Add(idn.GetObject<T>());
 		}
 
 
@@ -267,8 +265,7 @@ public class StageCasher : MonoBehaviour
 		
 		var idnIdle	= from IDNetwork idn in mHashtableID.Values where idn.Key == key select idn;
 		foreach (IDNetwork idn in idnIdle) {
-			T conv = idn.GetObject<T>();
-			list.Add(conv);
+			list.Add(idn.GetObject<T>());
 		}
 
 		return list.ToArray();
@@ -284,8 +281,7 @@ public class StageCasher : MonoBehaviour
 		
 		var idnIdle	= from IDNetwork idn in mHashtableID.Values where (idn.Category == category && idn.Key == key) select idn;
 		foreach (IDNetwork idn in idnIdle) {
-			T conv = idn.GetObject<T>();
-			list.Add(conv);
+			list.Add(idn.GetObject<T>());
 		}
 
 		return list.ToArray();
