@@ -27,8 +27,7 @@ public class L_Sword : charaVirtual
 			if(c==null)break;
 			string cname = c.get_charaName();
 			// Matches by name, so only units named exactly "L_Sword" count.
-			int num = cname.CompareTo("L_Sword");
-			if(num == 0)
+			if(cname.CompareTo("L_Sword") == 0)
 			{
 				// The first five add 10 each, the next five add 5 each, and later ones add 3 each,
 				// e.g. 7 swords give 60.
@@ -49,14 +48,14 @@ public class L_Sword : charaVirtual
 			
 		if(IDPoint >=1)
 		{
-			float kekka = ReData;
+			float bonus = ReData;
 
 			// With base 40 and 60 collected, the bonus is 40%, giving ×1.4.
-			if(kekka >= baseVal)//基本値より値が大きくならない
+			if(bonus >= baseVal)//基本値より値が大きくならない
 			{
-				kekka = baseVal;
+				bonus = baseVal;
 			}
-			status.set_f_attack_Change_Rate((kekka + 100) / 100);
+			status.set_f_attack_Change_Rate((bonus + 100) / 100);
 		}
 		else//自分以外いない
 		{

@@ -16,23 +16,23 @@ public class M_Brimos : charaVirtual
 		float baseVal	= status.BaseTable.specialPowerValue[level];
 		charaStatus[] nearObj = charaStatics.nearObjLarge(isEnemy,pos,status.get_i_ID(),wide);//大きい判定用 
 		
-		int ReData = 0;
+		int nearCount = 0;
 		foreach(charaStatus c in nearObj)
 		{
 			if(c==null)break;
 			//効果処理
-			ReData ++;
+			nearCount ++;
 		}
 
-		if(ReData >=1)
+		if(nearCount >=1)
 		{
 			// Four neighbours at 10 each give 40, so defence becomes 100/140 ≈ 0.71.
-			float dat = ReData * baseVal;
-			if( dat >= maxval)//維持できる値より大きくならない
+			float bonus = nearCount * baseVal;
+			if( bonus >= maxval)//維持できる値より大きくならない
 			{
-				dat = maxval;
+				bonus = maxval;
 			}
-			status.set_f_deffence_Change(100.0f / (100 + dat));
+			status.set_f_deffence_Change(100.0f / (100 + bonus));
 		}
 		else//自分以外いない
 		{
