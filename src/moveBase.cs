@@ -134,7 +134,6 @@ public class moveBase : IDUser
 					int n_my_c_y = 0;
 					int n_wall_c_x = 0;
 					int n_wall_c_y = 0;
-					bool b_Check = false;
 					switch (my.getmoveType ()) {
 					// CASTLE_MODE has no body and falls through to CASTLE_START_MODE.
 					case (int)charaStatus.MOVETYPE.CASTLE_MODE: //拠点攻撃モード→壁
@@ -150,9 +149,8 @@ public class moveBase : IDUser
 						n_wall_c_y = nextCell.y;
 						n_my_c_x = (int)(transform.localPosition.x / Niwatower.CellSize);
 						n_my_c_y = (int)(transform.localPosition.y / Niwatower.CellSize);
-						b_Check = true;
 						float f_hit_move = 0;
-						bool b_check = false;
+						bool b_sameColumn = false;
 						// The escape angle is axis-aligned. Left of the wall and below it gives
 						// 180+90 = 270. Right and below gives 0-90 = -90, the same heading. Same
 						// column gives 90 or 270. Same cell stays 0.
@@ -161,10 +159,10 @@ public class moveBase : IDUser
 						} else if (n_my_c_x > cellColl.x) {
 							f_hit_move = 0;
 						} else {
-							b_check = true;
+							b_sameColumn = true;
 						}
 						float f_yoko = 90;
-						if (b_check == false) {
+						if (b_sameColumn == false) {
 							if (n_my_c_y > cellColl.y) {
 								//下側に移動
 								if (f_hit_move == 180) {
@@ -191,7 +189,7 @@ public class moveBase : IDUser
 						my.setwallMoving (true);
 						break;
 					case (int)charaStatus.MOVETYPE.ORDER:
-						float f_random = 0;
+						float f_escapeAngle = 0;
 						// After 40 hits an ORDER unit gives up and switches to FORAGING with a 2
 						// timer.
 						if (my.get_wallHitNum () >= 40) {
@@ -199,18 +197,17 @@ public class moveBase : IDUser
 							my.setnoTargetTimer (2);
 						} else {
 							//移動不可能な場合隣の位置で可能な方向を目指す
-							b_Check = false;
 							MapData.Cell cell_my = MapGrid.Instance.getCellFromCellPos ((uint)(transform.localPosition.x / Niwatower.CellSize), (uint)(transform.localPosition.y / Niwatower.CellSize));
 							MapData.Cell cell = null;
 							if (transform.localPosition.x > my.get_OrderMovePoint ().x) {
 								cell = MapGrid.Instance.getCellFromCellPos ((uint)(cell_my.x - 1), (uint)cell_my.y);
 								if (cell != null && !cell.isKeepout ()) {	
-									f_random = 180;
+									f_escapeAngle = 180;
 								}
 							} else if (transform.localPosition.x < my.get_OrderMovePoint ().x) {
 								cell = MapGrid.Instance.getCellFromCellPos ((uint)(cell_my.x + 1), (uint)cell_my.y);
 								if (cell != null && !cell.isKeepout ()) {
-									f_random = 0;
+									f_escapeAngle = 0;
 								}
 							}
 							// The vertical neighbour is checked after the horizontal one, so a
@@ -219,15 +216,15 @@ public class moveBase : IDUser
 							if (transform.localPosition.y > my.get_OrderMovePoint ().y) {
 								cell = MapGrid.Instance.getCellFromCellPos ((uint)cell_my.x, (uint)(cell_my.y - 1));
 								if (cell != null && !cell.isKeepout ()) {
-									f_random = 270;
+									f_escapeAngle = 270;
 								}
 							} else if (transform.localPosition.y < my.get_OrderMovePoint ().y) {
 								cell = MapGrid.Instance.getCellFromCellPos ((uint)cell_my.x, (uint)(cell_my.y + 1));
 								if (cell != null && !cell.isKeepout ()) {
-									f_random = 90;
+									f_escapeAngle = 90;
 								}
 							}
-							my.setWallHitMove (f_random);
+							my.setWallHitMove (f_escapeAngle);
 							my.setwallMoving (true);
 							break;
 						}
