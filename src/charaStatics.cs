@@ -599,16 +599,13 @@ public class charaStatics : charaStatus
         charaStatus o_return = null;
 
         bool isGetPriority = false;
-        int i_count = -1;
 
         //廻してキャラ達のステータスを得る
         foreach (charaStatus obj in all)
         {
-            i_count++;
-
             if (obj == null) continue;
 
-            float dent = moveBase.getDestans(obj.getPoint(), point);
+            float distance = moveBase.getDestans(obj.getPoint(), point);
 
             //自分だったらNGだよ
             if (obj.get_i_ID() == notId) continue;
@@ -646,8 +643,8 @@ public class charaStatics : charaStatus
                     int attr_C = obj.get_mCharaAttr();
                     if ((attr_C & PriorityCharaBit) >= 1)
                     {
-                        dent = moveBase.getDestans(obj.getPoint(), point);
-                        if (range > dent)
+                        distance = moveBase.getDestans(obj.getPoint(), point);
+                        if (range > distance)
                         {
                             o_return = obj;
 
@@ -666,9 +663,9 @@ public class charaStatics : charaStatus
             //通常キャラ以外は近くにいるものだけ見る
             if (obj.get_charaType() != CHARATYPE.Chara)
             {
-                dent = moveBase.getDestans(obj.getPoint(), point);
+                distance = moveBase.getDestans(obj.getPoint(), point);
 
-                if (dent >= 115f)
+                if (distance >= 115f)
                 {
                     continue;
                 }
@@ -688,9 +685,9 @@ public class charaStatics : charaStatus
                 }
                 else
                 {
-                    if (search_destans_poin > dent && search_destans_Chara_poin > dent)
+                    if (search_destans_poin > distance && search_destans_Chara_poin > distance)
                     {
-                        search_destans_Chara_poin = dent;
+                        search_destans_Chara_poin = distance;
                         search_lifeChara = obj;
                     }
 
@@ -698,9 +695,9 @@ public class charaStatics : charaStatus
                 }
             }
 
-            if (search_destans_poin > dent)
+            if (search_destans_poin > distance)
             {
-                search_destans_poin = dent;
+                search_destans_poin = distance;
                 o_return = obj;
             }
 
@@ -718,17 +715,17 @@ public class charaStatics : charaStatus
         {
             foreach (MapObject obj in mapobject)
             {
-                float dent = moveBase.getDestans(obj.Status.getPoint(), point);
+                float distance = moveBase.getDestans(obj.Status.getPoint(), point);
 
                 if (!okSearch(obj.Status, EnemyFlag))
                 {
                     continue;
                 }
 
-                if (search_destans_poin > dent)
+                if (search_destans_poin > distance)
                 {
 
-                    search_destans_poin = dent;
+                    search_destans_poin = distance;
                     o_return = obj.Status;
 
                 }
@@ -934,9 +931,9 @@ public class charaStatics : charaStatus
     {
         if (TouchCharaTimer >= 0f) return;
         TouchCharaTimer = 1f;
-        Vector3 TouchT = new Vector3(point.x, point.y, 0);
+        Vector3 touch = new Vector3(point.x, point.y, 0);
         //クリックしたキャラを探す
-        charaStatus[] clickCharaStatus = nearObjLarge(false, TouchT, -1, TOUCH_RARGE, false, true);
+        charaStatus[] clickCharaStatus = nearObjLarge(false, touch, -1, TOUCH_RARGE, false, true);
         if (clickCharaStatus == null) return;
 
         //クリックされたキャラの数
@@ -956,7 +953,7 @@ public class charaStatics : charaStatus
         if (clickCharaStatusNum == 0) return;
         targetIconDel();
         //敵建物を見る
-        charaStatus[] enemy = nearObjLarge(true, TouchT, -1, TOUCH_RARGE_ENEMY);
+        charaStatus[] enemy = nearObjLarge(true, touch, -1, TOUCH_RARGE_ENEMY);
         int enemyNum = 0;
         for ( int i = 0; i < enemy.Length; i ++)
         {

@@ -706,16 +706,16 @@ public class charaStatus : IDUser
 	//Arrow作成
 	public void arrowCreate(){
 		if(ArrowObj == null){
-			GameObject arrow = (GameObject)Resources.Load("effect/selectIcon");
-			GameObject arrowO = (GameObject)GameObject.Instantiate(arrow);
+			GameObject markerPrefab = (GameObject)Resources.Load("effect/selectIcon");
+			GameObject marker = (GameObject)GameObject.Instantiate(markerPrefab);
 			///親子関係の樹立
-			arrowO.transform.parent = this.gameObject.transform;
+			marker.transform.parent = this.gameObject.transform;
 			//バーの座標設定
 			Vector3 point2 = new Vector3(0, 50, -40);
 			point2.x += barX;
 			point2.y += barY;
-			arrowO.transform.localPosition = point2;
-			ArrowObj = arrowO;
+			marker.transform.localPosition = point2;
+			ArrowObj = marker;
 		}
 	}
 	
@@ -922,11 +922,11 @@ public class charaStatus : IDUser
 				// The enemy castle's AI gains manpower when it is hit. With a clear level above
 				// zero, it gains clearLv*10 at or below half life and clearLv above it. With a
 				// clear level of zero, half the hits add 1 and then either 5 or 1 more.
-				float lifeVal2 = (float)getLife() / (float)getLifeMAX();
+				float lifeRatio = (float)getLife() / (float)getLifeMAX();
 				
 				if(StageData.getClearLv() >= 1){
 					AIMapEnemy AI = (AIMapEnemy)this.gameObject.GetComponent(typeof (AIMapEnemy));
-					if(lifeVal2 <= 0.5f){
+					if(lifeRatio <= 0.5f){
 						AI.setManPower(AI.getManPower() + StageData.getClearLv() * 10);
 					}else{
 						AI.setManPower(AI.getManPower() + StageData.getClearLv());
@@ -937,7 +937,7 @@ public class charaStatus : IDUser
 					//加算pointは他と違って1/2
 					AIMapEnemy AI = (AIMapEnemy)this.gameObject.GetComponent(typeof (AIMapEnemy));
 					AI.setManPower(AI.getManPower() + 1);
-					if(lifeVal2 <= 0.5f){
+					if(lifeRatio <= 0.5f){
 						AI.setManPower(AI.getManPower() + 5);
 					}else{
 						AI.setManPower(AI.getManPower() + 1);
@@ -1937,19 +1937,19 @@ public class charaStatus : IDUser
 		// Otherwise, player units add a defence-level percentage of their base life, and enemies
 		// gain -20% plus 15% per clear level. For example, with a base of 1000 at clear level 2,
 		// an enemy gets 1000 + 1000*0.10 = 1100.
-		float BoddyUp = 0;
+		float lifeBonus = 0;
 		if(i_lifeMax >= 1){
 			return i_lifeMax;
 		}
 		
 		if(!getisEnemy()){
-			BoddyUp = (BaseTable.GetLife(get_LevelNature()) * GetBaseValue(StageManager.DomesticStatus.Defense) / 100);
-			BoddyUp = PlayerPowerUp(BoddyUp);
+			lifeBonus = (BaseTable.GetLife(get_LevelNature()) * GetBaseValue(StageManager.DomesticStatus.Defense) / 100);
+			lifeBonus = PlayerPowerUp(lifeBonus);
 		}else{
-			BoddyUp = (int)EnemyPowerUp(BaseTable.GetLife(get_LevelNature())) - BaseTable.GetLife(get_LevelNature());
+			lifeBonus = (int)EnemyPowerUp(BaseTable.GetLife(get_LevelNature())) - BaseTable.GetLife(get_LevelNature());
 		}
 			
-		return (BaseTable.GetLife(get_LevelNature()) + (int)BoddyUp);
+		return (BaseTable.GetLife(get_LevelNature()) + (int)lifeBonus);
 	}
 	
 	public int getdropRate(){
