@@ -1141,7 +1141,7 @@ public class charaBase : moveBase
 		charaStatus target_Object;
 
 		// ボスだったら別の処理  targettype １はメガトリ
-		if( o_Status.get_TargetType() == 1 )
+		if( o_Status.get_TargetType() == charaStatus.TARGET_RECOVERY )
 		{
 			// ニワトリ
 			if (o_Status.getisEnemy ()) {

@@ -1007,7 +1007,7 @@ public class charaStatics : charaStatus
             for (int i = 0; i < clickCharaStatusNum; i++)
             {
                 // Units with TargetType 1 do not take attack orders.
-                if (clickCharaStatus[i].get_TargetType() == 1) continue;
+                if (clickCharaStatus[i].get_TargetType() == TARGET_RECOVERY) continue;
 
                 // Re-issuing the same order to a unit already in move type 9 leaves its state
                 // untouched. Clearing attack_TargetId makes it pick the ordered target afresh.

@@ -1577,7 +1577,7 @@ public class charaStatus : IDUser
 			//タイマーはじめから
 			f_attack_wait = 0;
 			attack_anime_wait_time = 0;
-			animeBase.ChangeAnimeation (this.gameObject, 3, this);
+			animeBase.ChangeAnimeation (this.gameObject, ANIME_ATTACK, this);
 				
 			if(getmoveType() == MOVE_ATTACK){
 				setmoveType(MOVE_ATTACK_WAIT);		//攻撃中のロック処理
@@ -1597,14 +1597,14 @@ public class charaStatus : IDUser
 		//弾発射
 		if(shotEnd == false && attack_anime_wait_time >= ANIME_ATTACK_TIME/2){
 			shotEnd = true;
-			return 1;
+			return ATTACK_START;
 		//消える
 	
 		}else if(attack_anime_wait_time >= ANIME_ATTACK_TIME){ 
 			//値初期化
-			animeBase.ChangeAnimeation (this.gameObject, 0, this);
+			animeBase.ChangeAnimeation (this.gameObject, ANIME_NORMAL, this);
 			shotEnd = false;
-			return 2;
+			return ATTACK_END;
 		}
 		return 0;
 	}
