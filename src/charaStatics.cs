@@ -68,13 +68,13 @@ public class charaStatics : charaStatus
     private static bool EnemyBaseTouchCheck = false;
 
     //停止判定可能距離
-    private static float TOUCH_RARGE = (float)Niwatower.CellSize * 2.75f;
+    private static float TOUCH_RARGE = Niwatower.CellSize * 2.75f;
 
     //停止判定可能距離[敵建物]
-    private static float TOUCH_RARGE_ENEMY = (float)Niwatower.CellSize * 1.25f;
+    private static float TOUCH_RARGE_ENEMY = Niwatower.CellSize * 1.25f;
 
     //移動判定可能距離
-    private static float TOUCH_RARGE_MOVE = (float)Niwatower.CellSize * 1.25f;
+    private static float TOUCH_RARGE_MOVE = Niwatower.CellSize * 1.25f;
 
     //キャラクターを触ったときに、邪魔するタイマー
     public static float TouchCharaTimer = 0f;
