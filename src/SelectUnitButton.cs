@@ -80,7 +80,7 @@ public class SelectUnitButton : MonoBehaviour
 	private void Awake()
 	{
 		MyButton = GetComponent<tk2dButton>();
-		if ((bool)MyButton)
+		if (MyButton)
 		{
 			MyButton.ButtonDownEvent += OnBegin;
 		}
@@ -112,14 +112,14 @@ public class SelectUnitButton : MonoBehaviour
 		{
 			SetLocked(!UserData.Instance.isUnlockCharacter(Type));
 		}
-		bool flag = isSelected();
-		if (flag && !Selected)
+		bool nowSelected = isSelected();
+		if (nowSelected && !Selected)
 		{
 			Selected = true;
 		}
 		if (Selected)
 		{
-			if (!SelectedObject || !flag)
+			if (!SelectedObject || !nowSelected)
 			{
 				Selected = false;
 			}
@@ -129,11 +129,11 @@ public class SelectUnitButton : MonoBehaviour
 				{
 					if (Input.GetMouseButton(0))
 					{
-						Vector3 vector = Input.mousePosition - mDragBasePoint;
+						Vector3 dragOffset = Input.mousePosition - mDragBasePoint;
 						// The drag starts only once the pointer has moved 22 pixels
 						// (ConstDragLength) from where it was pressed. Releasing the button first
 						// cancels it, so a plain tap only selects.
-						if (vector.magnitude >= 22f)
+						if (dragOffset.magnitude >= ConstDragLength)
 						{
 							BeginDragMode();
 							mDirectDragEnable = false;
@@ -145,7 +145,7 @@ public class SelectUnitButton : MonoBehaviour
 					}
 				}
 				ShowCursor();
-				if ((bool)LinkedDesc)
+				if (LinkedDesc)
 				{
 					LinkedDesc.Pop(Type, Locked || LockedEx, Shop.Instance.GetCost(MyShopID));
 				}
@@ -178,7 +178,7 @@ public class SelectUnitButton : MonoBehaviour
 					SetEnableColor(false);
 				}
 			}
-			else if ((bool)UIBody)
+			else if (UIBody)
 			{
 				SetEnableButton(true);
 			}
@@ -251,7 +251,7 @@ public class SelectUnitButton : MonoBehaviour
 	{
 		if (Input.GetMouseButton(0))
 		{
-			if ((bool)mCopyObject)
+			if (mCopyObject)
 			{
 				Ray ray = Camera.mainCamera.ScreenPointToRay(Input.mousePosition);
 				// The clone keeps this button's depth and is then pushed to local z -1 so it draws
@@ -262,7 +262,7 @@ public class SelectUnitButton : MonoBehaviour
 				localPosition.z = -1f;
 				mCopyObject.transform.localPosition = localPosition;
 			}
-			if ((bool)UIBody)
+			if (UIBody)
 			{
 				UIBody.OverTestUnit(this, Input.mousePosition);
 			}
@@ -277,15 +277,15 @@ public class SelectUnitButton : MonoBehaviour
 	{
 		// Awake clears LinkedSelected on the clone. It is non-null here only if something assigned
 		// it during the drag, and then that slot receives this Type.
-		SelectUnitButton component = mCopyObject.GetComponent<SelectUnitButton>();
-		if ((bool)component)
+		SelectUnitButton copyButton = mCopyObject.GetComponent<SelectUnitButton>();
+		if (copyButton)
 		{
-			if ((bool)component.LinkedSelected)
+			if (copyButton.LinkedSelected)
 			{
-				component.LinkedSelected.Setup(Type);
-				component.LinkedSelected.Commit();
+				copyButton.LinkedSelected.Setup(Type);
+				copyButton.LinkedSelected.Commit();
 			}
-			if ((bool)UIBody)
+			if (UIBody)
 			{
 				UIBody.PushTestUnit(this, Input.mousePosition);
 			}
@@ -324,16 +324,16 @@ public class SelectUnitButton : MonoBehaviour
 			// The copy carries this script, so its Awake resets it. SetCloneMode then sets Clone,
 			// which makes its LateUpdate only set its transparency instead of handling drags.
 			mCopyObject = (GameObject)UnityEngine.Object.Instantiate(base.gameObject);
-			if ((bool)mCopyObject)
+			if (mCopyObject)
 			{
 				mCopyObject.transform.parent = MyAnchor.transform;
 				Vector3 localPosition = mCopyObject.transform.localPosition;
 				localPosition.z = -1f;
 				mCopyObject.transform.localPosition = localPosition;
-				SelectUnitButton componentInChildren = mCopyObject.GetComponentInChildren<SelectUnitButton>();
-				if ((bool)componentInChildren)
+				SelectUnitButton copyButton = mCopyObject.GetComponentInChildren<SelectUnitButton>();
+				if (copyButton)
 				{
-					componentInChildren.SetCloneMode(this);
+					copyButton.SetCloneMode(this);
 				}
 				DragMode = true;
 				AnyDrag = true;
@@ -343,29 +343,29 @@ public class SelectUnitButton : MonoBehaviour
 
 	public void Setup(UICharacter body, charaBase.NiwatoriType type)
 	{
-		bool flag = false;
+		bool firstSetup = false;
 		// UpdateSpriteIds is skipped on the first Setup, when no UICharacter has been set yet.
 		if (UIBody == null)
 		{
-			flag = true;
+			firstSetup = true;
 		}
 		UIBody = body;
 		Type = type;
-		if ((bool)MyButton)
+		if (MyButton)
 		{
 			MyButton.messageName = type.ToString();
 			MyButton.buttonDownSprite = UICreateSlide.GetSpriteNameByNiwatoriType(type);
 			MyButton.buttonUpSprite = UICreateSlide.GetSpriteNameByNiwatoriType(type);
 			MyButton.buttonPressedSprite = UICreateSlide.GetSpriteNameByNiwatoriType(type);
 			MyButton.name = type.ToString();
-			if (!flag)
+			if (!firstSetup)
 			{
 				MyButton.UpdateSpriteIds();
 			}
-			tk2dSprite component = MyButton.GetComponent<tk2dSprite>();
-			if ((bool)component)
+			tk2dSprite sprite = MyButton.GetComponent<tk2dSprite>();
+			if (sprite)
 			{
-				component.spriteId = UICreateSlide.GetSpriteIdByNiwatoriType(component, type);
+				sprite.spriteId = UICreateSlide.GetSpriteIdByNiwatoriType(sprite, type);
 			}
 		}
 		ChangeDisplayMode(DisplayType);
@@ -380,7 +380,7 @@ public class SelectUnitButton : MonoBehaviour
 	{
 		bool result = false;
 		// This never reports a hit while the left mouse button is held. The ray is 10 units long.
-		if ((bool)MyButton && !Input.GetMouseButton(0) && (bool)MyButton.viewCamera)
+		if (MyButton && !Input.GetMouseButton(0) && MyButton.viewCamera)
 		{
 			Ray ray = MyButton.viewCamera.ScreenPointToRay(pos);
 			RaycastHit hitInfo;
@@ -396,7 +396,7 @@ public class SelectUnitButton : MonoBehaviour
 	{
 		// This does nothing while locked, so the grey lock colour stays. ButtonEnable is also not
 		// recorded then.
-		if (!Locked && (bool)MySprite)
+		if (!Locked && MySprite)
 		{
 			if (v)
 			{
@@ -421,7 +421,7 @@ public class SelectUnitButton : MonoBehaviour
 
 	private void SetEnableColor(bool v)
 	{
-		if (!Locked && (bool)MySprite)
+		if (!Locked && MySprite)
 		{
 			if (v)
 			{
@@ -443,7 +443,7 @@ public class SelectUnitButton : MonoBehaviour
 
 	private void SetEnableDragIcon(bool v)
 	{
-		if ((bool)MyDragIcon)
+		if (MyDragIcon)
 		{
 			if (!Decided)
 			{
@@ -459,11 +459,11 @@ public class SelectUnitButton : MonoBehaviour
 
 	private void SetLocked(bool v)
 	{
-		if ((bool)LockIcon)
+		if (LockIcon)
 		{
 			LockIcon.gameObject.active = v;
 			Locked = v;
-			if (v && (bool)MySprite)
+			if (v && MySprite)
 			{
 				MySprite.color = Color.grey;
 			}
@@ -478,12 +478,12 @@ public class SelectUnitButton : MonoBehaviour
 	private void SetCloneMode(SelectUnitButton origin)
 	{
 		Clone = true;
-		if ((bool)MySprite)
+		if (MySprite)
 		{
 			MySprite.color = new Color(1f, 1f, 1f, 0.5f);
 			MySprite.scale = Vector3.one;
 		}
-		if ((bool)mCopyCollider)
+		if (mCopyCollider)
 		{
 			mCopyCollider.isTrigger = true;
 			mCopyCollider.center = Vector3.zero;
@@ -494,7 +494,7 @@ public class SelectUnitButton : MonoBehaviour
 
 	private void SetDecidedColor()
 	{
-		if ((bool)MySprite)
+		if (MySprite)
 		{
 			MySprite.color = new Color(1f, 0.75f, 0.75f);
 		}
@@ -535,7 +535,7 @@ public class SelectUnitButton : MonoBehaviour
 		{
 			text = string.Empty;
 		}
-		if ((bool)TextDetail)
+		if (TextDetail)
 		{
 			TextDetail.text = text;
 			TextDetail.Commit();
@@ -560,8 +560,8 @@ public class SelectUnitButton : MonoBehaviour
 		if (type != charaBase.NiwatoriType.Num)
 		{
 			// The stored level is zero-based, so a stored 0 shows as "Lv1".
-			int num = StageManager.Instance.Setting.GetNiwatoriLevel(Type) + 1;
-			result = "Lv" + num.ToString();
+			int level = StageManager.Instance.Setting.GetNiwatoriLevel(Type) + 1;
+			result = "Lv" + level.ToString();
 		}
 		return result;
 	}
@@ -588,7 +588,7 @@ public class SelectUnitButton : MonoBehaviour
 
 	public void ShowCursor()
 	{
-		if ((bool)CursorIcon)
+		if (CursorIcon)
 		{
 			CursorIcon.transform.position = base.gameObject.transform.position;
 			CursorIcon.SetActiveRecursively(true);
@@ -597,7 +597,7 @@ public class SelectUnitButton : MonoBehaviour
 
 	public void HideCursor()
 	{
-		if ((bool)CursorIcon)
+		if (CursorIcon)
 		{
 			CursorIcon.SetActiveRecursively(false);
 		}
