@@ -502,10 +502,10 @@ public class UIUpgrade : AGUI
 			GameObject ret = (GameObject)Instantiate(prefab);
 			if(ret)
 			{
-				charaBase nw = ret.GetComponent<charaBase>();
-				if(nw)
+				charaBase chara = ret.GetComponent<charaBase>();
+				if(chara)
 				{
-					nw.mbPreviewMode = true;
+					chara.mbPreviewMode = true;
 				}
 				return ret;
 			}
@@ -699,21 +699,21 @@ public class UIUpgrade : AGUI
 			break;
 		}
 
-		string task290 = string.Empty;
+		string valueText = string.Empty;
 
 		//***　追加　最大レベル取得
-		int MAXLV = 9;					//施設タイプ
+		int maxLevel = 9;					//施設タイプ
 		if(Domeype != StageManager.DomesticStatus.Num){
-			int aaa = (int)Domeype;
-			MAXLV = StatusTable.MAX_STATUS_LV[aaa]+1;
+			int domesticIndex = (int)Domeype;
+			maxLevel = StatusTable.MAX_STATUS_LV[domesticIndex]+1;
 		}
 		
 		float value1 = 0.0f;		//変動前の値
 		float value2 = 0.0f;		//変動後の値
 		float value3 = 0.0f;		//基準値
 
-		// Turns the 1-based displayed level into the table index; aary+1 is the next level.
-		int aary = level - 1;
+		// Turns the 1-based displayed level into the table index; levelIndex+1 is the next level.
+		int levelIndex = level - 1;
 		
 		// From level 9 on, a chicken's stat type falls through to the attack figures; a facility
 		// has no chicken status to read (its figures come from DrawDomesticBaseStatus).
@@ -728,56 +728,56 @@ public class UIUpgrade : AGUI
 		switch( type ){
 		case StatusTable.StatusType.Attack:
 			value1 = status.BaseTable.GetValue(StatusTable.StatusType.Attack,0);
-			value2 = status.BaseTable.GetAttack(aary);
-			value3 = status.BaseTable.GetAttack(aary+1);
+			value2 = status.BaseTable.GetAttack(levelIndex);
+			value3 = status.BaseTable.GetAttack(levelIndex+1);
 			break;
 		case StatusTable.StatusType.Large:
 			value1 = status.attack_Large;
-			value2 = value1 + status.BaseTable.GetValue( StatusTable.StatusType.Large , aary );
-			value3 = value1 + status.BaseTable.GetValue( StatusTable.StatusType.Large , aary+1 );
+			value2 = value1 + status.BaseTable.GetValue( StatusTable.StatusType.Large , levelIndex );
+			value3 = value1 + status.BaseTable.GetValue( StatusTable.StatusType.Large , levelIndex+1 );
 		
 			break;
 		case StatusTable.StatusType.Range:
 			value1 = status.BaseTable.GetValue( StatusTable.StatusType.Range ,0);
-			value2 = status.BaseTable.GetRange( aary );
-			value3 = status.BaseTable.GetRange( aary+1 );
+			value2 = status.BaseTable.GetRange( levelIndex );
+			value3 = status.BaseTable.GetRange( levelIndex+1 );
 			break;
 		case StatusTable.StatusType.Speed:
 			value1 = status.BaseTable.GetValue( StatusTable.StatusType.Speed ,0);
 			// Speed is scaled by 100 so it is on a similar percent scale to the other stats.
-			value2 = status.BaseTable.GetSpeed( aary )*100;
-			value3 = status.BaseTable.GetSpeed( aary+1 )*100;
+			value2 = status.BaseTable.GetSpeed( levelIndex )*100;
+			value3 = status.BaseTable.GetSpeed( levelIndex+1 )*100;
 			break;
 		case StatusTable.StatusType.Life:
 			value1 = status.BaseTable.GetValue( StatusTable.StatusType.Life ,0);
-			value2 = status.BaseTable.GetLife( aary );
-			value3 = status.BaseTable.GetLife( aary+1 );
+			value2 = status.BaseTable.GetLife( levelIndex );
+			value3 = status.BaseTable.GetLife( levelIndex+1 );
 			break;
 		// Recovery is shown as negated attack values.
 		case StatusTable.StatusType.Recovery:		//HP回復　レベル０で -1％
 			value1 = status.BaseTable.GetValue( StatusTable.StatusType.Attack ,0);
-			value2 = -1 * status.BaseTable.GetAttack( aary );
-			value3 = -1 * status.BaseTable.GetAttack( aary+1 );
+			value2 = -1 * status.BaseTable.GetAttack( levelIndex );
+			value3 = -1 * status.BaseTable.GetAttack( levelIndex+1 );
 			break;
 		case StatusTable.StatusType.specal:			//レベルアップタイプ保管場所
 			// specal shows the table's percentages as they are; the ratio line below skips this
 			// type.
-			task290 = ( status.BaseTable.specialPowerValue[ aary ]) + "% > " + status.BaseTable.specialPowerValue[ aary +1] + "%";
+			valueText = ( status.BaseTable.specialPowerValue[ levelIndex ]) + "% > " + status.BaseTable.specialPowerValue[ levelIndex +1] + "%";
 			break;
 		}
 
-		if(level >= MAXLV )			//レベルがマックスはラ
+		if(level >= maxLevel )			//レベルがマックスはラ
 		{
 			
-			task290 = "MAX";
+			valueText = "MAX";
 
 			switch( Datatype ){
 			case DetailData.DataType.Character:
 				// At the cap, chickens show the life ratio in yellow. The ratio line below
 				// replaces the "MAX" text set just above.
 				value1 = status.BaseTable.GetValue( StatusTable.StatusType.Life ,0);
-				value2 = status.BaseTable.GetLife( aary );
-				value3 = status.BaseTable.GetLife( aary+1 );
+				value2 = status.BaseTable.GetLife( levelIndex );
+				value3 = status.BaseTable.GetLife( levelIndex+1 );
 				TextDomesticValueIcon.spriteId = TextDomesticValueIcon.GetSpriteIdByName("IconVitality");
 				TextDomesticValue.color = new Color(1.0f,1.0f,0.0f,1.0f);		//MAX時黄色にする。
 				break;
@@ -791,22 +791,22 @@ public class UIUpgrade : AGUI
 		}
 
 		
-		if((int)type != (int)StatusTable.StatusType.specal)
+		if(type != StatusTable.StatusType.specal)
 		{
 			// Integer truncation: 1.259 shows as 125%.
-			task290 = (int)((value2 / value1) * 100 ) + "% > " + (int)( (value3 / value1)*100 ) + "%";
+			valueText = (int)((value2 / value1) * 100 ) + "% > " + (int)( (value3 / value1)*100 ) + "%";
 		}
 		
 		//***　追加　内政物のMAXレベルだけ再チェック
-		if(level >= MAXLV && Datatype == DetailData.DataType.Domestic)
+		if(level >= maxLevel && Datatype == DetailData.DataType.Domestic)
 		{
 			
 			
 			
-			task290 = "MAX";
+			valueText = "MAX";
 		}
 
-		TextDomesticValue.text = task290;
+		TextDomesticValue.text = valueText;
 		TextDomesticValue.Commit();
 	}
 	
@@ -840,50 +840,50 @@ public class UIUpgrade : AGUI
 		int bonus_cur	= dat.table.GetValue(dat.Domeype, (StatusTable.BaseIndex)(dat.Level - 1));
 		int bonus_next	= dat.table.GetValue(dat.Domeype, (StatusTable.BaseIndex)(dat.Level - 0));
 		
-		string ccc = string.Empty;
+		string valueText = string.Empty;
 		
 		switch(dat.Domeype)
 		{
 		case StageManager.DomesticStatus.Traning:
 			TextDomesticValueIcon.spriteId = TextDomesticValueIcon.GetSpriteIdByName("IconPower");
-			ccc = "+" + bonus_cur + "% > +" + bonus_next + "%";
+			valueText = "+" + bonus_cur + "% > +" + bonus_next + "%";
 			break;
 		case StageManager.DomesticStatus.Factory:
 			TextDomesticValueIcon.spriteId = TextDomesticValueIcon.GetSpriteIdByName("IconSpeed");
-			ccc = string.Empty + bonus_cur + "% > " + bonus_next + "%";
+			valueText = string.Empty + bonus_cur + "% > " + bonus_next + "%";
 			
 			break;
 		case StageManager.DomesticStatus.Defense:
 			TextDomesticValueIcon.spriteId = TextDomesticValueIcon.GetSpriteIdByName("IconVitality");
-			ccc = "+" + bonus_cur + "% > +" + bonus_next + "%";
+			valueText = "+" + bonus_cur + "% > +" + bonus_next + "%";
 			
 			break;
 		case StageManager.DomesticStatus.Farming:
 			TextDomesticValueIcon.spriteId = TextDomesticValueIcon.GetSpriteIdByName("IConBag");
 			// Farming and Soldier show bonus + 6 as a plain count. For example, 2 then 4 show "+8
 			// > +10".
-			ccc = "+" + (bonus_cur + 6) + " > +" + (bonus_next + 6) + string.Empty;
+			valueText = "+" + (bonus_cur + 6) + " > +" + (bonus_next + 6) + string.Empty;
 			break;
 		case StageManager.DomesticStatus.Soldier:
 			TextDomesticValueIcon.spriteId = TextDomesticValueIcon.GetSpriteIdByName("IconAccuracy");
-			ccc = string.Empty + (bonus_cur + 6) + " > " + (bonus_next + 6) + string.Empty;
+			valueText = string.Empty + (bonus_cur + 6) + " > " + (bonus_next + 6) + string.Empty;
 			break;
 		}
 
 
 		//***　追加　Max確認
-		int cid = (int)dat.Domeype;
+		int domesticIndex = (int)dat.Domeype;
 		
-		int task290_Max = StatusTable.MAX_STATUS_LV[cid] + 1;
+		int maxLevel = StatusTable.MAX_STATUS_LV[domesticIndex] + 1;
 		// At the cap, the next-level text is replaced by a yellow "MAX".
-		if(dat.Level >= task290_Max)
+		if(dat.Level >= maxLevel)
 		{
-			ccc = "MAX";
+			valueText = "MAX";
 			TextDomesticValue.color = new Color(1.0f , 1.0f , 0.0f , 1.0f);
 		}
 
 		// 変更.
-		TextDomesticValue.text = ccc;
+		TextDomesticValue.text = valueText;
 		TextDomesticValue.Commit();
 		
 	}
@@ -965,10 +965,10 @@ public class UIUpgrade : AGUI
 	/// </summary>
 	private void updateManeyButton()
 	{
-		int ccc = 0;
+		int cost = 0;
 
 		// お金.
-		if(int.TryParse(TextMoneyCost.text, out ccc))
+		if(int.TryParse(TextMoneyCost.text, out cost))
 		{
 
 			if(StageData.getMoney()<int.Parse(TextMoneyCost.text))
@@ -986,7 +986,7 @@ public class UIUpgrade : AGUI
 		}
 		
 		// クリスタル.
-		if(int.TryParse(TextCristalCost.text, out ccc))
+		if(int.TryParse(TextCristalCost.text, out cost))
 		{
 			if(UserData.Cristal<int.Parse(TextCristalCost.text))
 			{
