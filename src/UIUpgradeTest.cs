@@ -268,28 +268,28 @@ public class UIUpgradeTest : AGUI
 			}
 		} else if (CurrentScene == SceneType.Domestic) {
 			Debug.Log(" Dome = " + source.messageName);
-			DetailData dete = null;
+			DetailData detail = null;
 			switch (source.messageName) {
 			case "Traning":
-				dete = GetDomesticData(StageManager.DomesticStatus.Traning);
+				detail = GetDomesticData(StageManager.DomesticStatus.Traning);
 				break;
 			case "Factory":
-				dete = GetDomesticData(StageManager.DomesticStatus.Factory);
+				detail = GetDomesticData(StageManager.DomesticStatus.Factory);
 				break;
 			case "Defense":
-				dete = GetDomesticData(StageManager.DomesticStatus.Defense);
+				detail = GetDomesticData(StageManager.DomesticStatus.Defense);
 				break;
 			case "Farming":
-				dete = GetDomesticData(StageManager.DomesticStatus.Farming);
+				detail = GetDomesticData(StageManager.DomesticStatus.Farming);
 				break;
 			case "Barracks":
-				dete = GetDomesticData(StageManager.DomesticStatus.Soldier);
+				detail = GetDomesticData(StageManager.DomesticStatus.Soldier);
 				break;
 			}
-			// An unknown building name leaves dete null, so the Domestic buttons must use only the
+			// An unknown building name leaves detail null, so the Domestic buttons must use only the
 			// five names matched here.
-			if (dete != null) mLastSelectDomesticIndex = dete.Domeype;
-			UpdateDetail(dete);
+			if (detail != null) mLastSelectDomesticIndex = detail.Domeype;
+			UpdateDetail(detail);
 		}
 		if(seCancell) Library.soundPlay("sound_cancell");
 	}
@@ -497,51 +497,51 @@ public class UIUpgradeTest : AGUI
 			TextDomesticValue.color = new Color(1.0f, 1.0f, 0.0f);
 		}else{
 			// The caller passes a one-based display level, so this turns it back into the
-			// zero-based table index; the next level is read at novelLv + 1.
-			int novelLv = level - 1;
-			float prevValue = 0f;
+			// zero-based table index; the next level is read at levelIndex + 1.
+			int levelIndex = level - 1;
+			float baseValue = 0f;
 			float value1 = 0f;
 			float value2 = 0f;
 			switch (type) {
 			case StatusTable.StatusType.Attack:
-				prevValue = status.BaseTable.GetValue(StatusTable.StatusType.Attack, 0);
-				value1 = status.BaseTable.GetAttack(novelLv);
-				value2 = status.BaseTable.GetAttack(novelLv + 1);
+				baseValue = status.BaseTable.GetValue(StatusTable.StatusType.Attack, 0);
+				value1 = status.BaseTable.GetAttack(levelIndex);
+				value2 = status.BaseTable.GetAttack(levelIndex + 1);
 				break;
 			case StatusTable.StatusType.Large:
-				prevValue = status.attack_Large;
-				value1 = prevValue + status.BaseTable.GetValue(StatusTable.StatusType.Large, novelLv);
-				value2 = prevValue + status.BaseTable.GetValue(StatusTable.StatusType.Large, novelLv + 1);
+				baseValue = status.attack_Large;
+				value1 = baseValue + status.BaseTable.GetValue(StatusTable.StatusType.Large, levelIndex);
+				value2 = baseValue + status.BaseTable.GetValue(StatusTable.StatusType.Large, levelIndex + 1);
 				break;
 			case StatusTable.StatusType.Range:
-				prevValue = status.BaseTable.GetValue(StatusTable.StatusType.Range, 0);
-				value1 = status.BaseTable.GetRange(novelLv);
-				value2 = status.BaseTable.GetRange(novelLv + 1);
+				baseValue = status.BaseTable.GetValue(StatusTable.StatusType.Range, 0);
+				value1 = status.BaseTable.GetRange(levelIndex);
+				value2 = status.BaseTable.GetRange(levelIndex + 1);
 				break;
 			case StatusTable.StatusType.Speed:
-				prevValue = status.BaseTable.GetValue(StatusTable.StatusType.Speed, 0);
+				baseValue = status.BaseTable.GetValue(StatusTable.StatusType.Speed, 0);
 				// Speed is scaled by 100 before dividing by the raw base value, so this ratio
 				// carries an extra factor of 100 unlike the other stats.
-				value1 = status.BaseTable.GetSpeed(novelLv) * 100f;
-				value2 = status.BaseTable.GetSpeed(novelLv + 1) * 100f;
+				value1 = status.BaseTable.GetSpeed(levelIndex) * 100f;
+				value2 = status.BaseTable.GetSpeed(levelIndex + 1) * 100f;
 				break;
 			case StatusTable.StatusType.Recovery:
-				prevValue = status.BaseTable.GetValue(StatusTable.StatusType.Attack, 0);
+				baseValue = status.BaseTable.GetValue(StatusTable.StatusType.Attack, 0);
 				// Recovery reads the attack table negated, so its percentages keep the sign of
 				// those values; with the attack base of 20 and a current attack of -24 it reads
 				// "120%".
-				value1 = -1 * status.BaseTable.GetAttack(novelLv);
-				value2 = -1 * status.BaseTable.GetAttack(novelLv + 1);
+				value1 = -1 * status.BaseTable.GetAttack(levelIndex);
+				value2 = -1 * status.BaseTable.GetAttack(levelIndex + 1);
 				break;
 			case StatusTable.StatusType.specal:
 				// The special stat reads its own percentage array directly and skips the ratio
 				// below.
-				str = status.BaseTable.specialPowerValue[novelLv] +"% > "+ status.BaseTable.specialPowerValue[novelLv+1] +"%";
+				str = status.BaseTable.specialPowerValue[levelIndex] +"% > "+ status.BaseTable.specialPowerValue[levelIndex+1] +"%";
 				break;
 			}
 			
 			if(type != StatusTable.StatusType.specal)
-				str = ((int)(value1/prevValue*100f)) + "% > " + ((int)(value2/prevValue*100f)) +"%";
+				str = ((int)(value1/baseValue*100f)) + "% > " + ((int)(value2/baseValue*100f)) +"%";
 			TextDomesticValue.color = new Color(0.0f, 1.0f, 1.0f);
 		}
 		
@@ -569,32 +569,32 @@ public class UIUpgradeTest : AGUI
 	{
 		// dat.Level is one-based, so Level-1 is the current table row and Level is the next,
 		// giving the "current > next" pair.
-		int prev = dat.table.GetValue(dat.Domeype, (StatusTable.BaseIndex)dat.Level-1);
-		int now = dat.table.GetValue(dat.Domeype, (StatusTable.BaseIndex)dat.Level);
+		int current = dat.table.GetValue(dat.Domeype, (StatusTable.BaseIndex)dat.Level-1);
+		int next = dat.table.GetValue(dat.Domeype, (StatusTable.BaseIndex)dat.Level);
 		string msg = string.Empty;
 
 		switch (dat.Domeype) {
 		case StageManager.DomesticStatus.Traning:
 			this.TextDomesticValueIcon.spriteId =  this.TextDomesticValueIcon.GetSpriteIdByName("IconPower");
-			msg = "+" + prev + "% > +" + now + "%";
+			msg = "+" + current + "% > +" + next + "%";
 			break;
 		case StageManager.DomesticStatus.Factory:
 			this.TextDomesticValueIcon.spriteId =  this.TextDomesticValueIcon.GetSpriteIdByName("IconSpeed");
-			msg = string.Empty + prev + "% > " + now + "%";
+			msg = string.Empty + current + "% > " + next + "%";
 			break;
 		case StageManager.DomesticStatus.Defense:
 			this.TextDomesticValueIcon.spriteId =  this.TextDomesticValueIcon.GetSpriteIdByName("IconVitality");
-			msg= "+" + prev + "% > +" + now + "%";
+			msg= "+" + current + "% > +" + next + "%";
 			break;
 		case StageManager.DomesticStatus.Farming:
 			this.TextDomesticValueIcon.spriteId =  this.TextDomesticValueIcon.GetSpriteIdByName("IConBag");
 			// Farming and Soldier show the table value plus a fixed offset of 6; a table value of
 			// 2 displays as 8.
-			msg = "+" + (prev + 6) + " > +" + (now + 6) + string.Empty;
+			msg = "+" + (current + 6) + " > +" + (next + 6) + string.Empty;
 			break;
 		case StageManager.DomesticStatus.Soldier:
 			this.TextDomesticValueIcon.spriteId =  this.TextDomesticValueIcon.GetSpriteIdByName("IconAccuracy");
-			msg= string.Empty + (prev + 6) + " > " + (now + 6) + string.Empty;
+			msg= string.Empty + (current + 6) + " > " + (next + 6) + string.Empty;
 			break;
 		}
 
