@@ -94,25 +94,25 @@ public class CreateUI : MonoBehaviour {
 			{
 				noTouch[i] = -1f;
 				
-				GameObject schecObject = null;
+				GameObject switchObject = null;
 
 				switch ( i ) {
 				case 0:
-					schecObject = GameObject.Find( "Create_Swiche" );
+					switchObject = GameObject.Find( "Create_Swiche" );
 					break;
 					
 				case 1:
-					schecObject = GameObject.Find( "Left_Swiche" );
+					switchObject = GameObject.Find( "Left_Swiche" );
 					break;
 					
 				case 2:
-					schecObject = GameObject.Find( "Right_Swiche" );
+					switchObject = GameObject.Find( "Right_Swiche" );
 					break;
 				}
-				if(schecObject == null)continue;
+				if(switchObject == null)continue;
 				
-				tk2dSlicedSprite schecSprite = (tk2dSlicedSprite)schecObject.GetComponent(typeof(tk2dSlicedSprite));
-				schecSprite.color = Nocol_Un;
+				tk2dSlicedSprite switchSprite = (tk2dSlicedSprite)switchObject.GetComponent(typeof(tk2dSlicedSprite));
+				switchSprite.color = Nocol_Un;
 			}
 		}
 		
@@ -217,8 +217,8 @@ public class CreateUI : MonoBehaviour {
 		if(UI_type == UI_BUILDING) path_name = "UI/Build/" + charaStatus.obj_name[Niwatower.nowSelect_Create_chara[UI_type]];
 		else if(UI_type == UI_CHARA) path_name = "UI/chara/" + charaStatus.obj_name[Niwatower.nowSelect_Create_chara[UI_type]];
 
-		GameObject Obj = (GameObject)Resources.Load( path_name );
-		GameObject charObj = (GameObject)Instantiate(Obj);
+		GameObject prefab = (GameObject)Resources.Load( path_name );
+		GameObject charObj = (GameObject)Instantiate(prefab);
 		charObj.transform.parent = baseObj.transform;
 		Vector3 vector3 = new Vector3( 1f, 1f, 1f );
 		charObj.transform.localScale = vector3;
@@ -285,7 +285,7 @@ public class CreateUI : MonoBehaviour {
 	{
 		// Once closing has started, touches are ignored so nothing is bought during the shrink.
 		if(change_type == CHANGE_END)return;
-		GameObject spriteObject = GameObject.Find( "Label_Swiche_1" );
+		GameObject label1Object = GameObject.Find( "Label_Swiche_1" );
 
 		tk2dSlicedSprite sc1 = null;
 		tk2dSlicedSprite sc2 = null;
@@ -296,48 +296,48 @@ public class CreateUI : MonoBehaviour {
 		float touch_Swiche_XP1 = 0f;
 		float touch_Swiche_YP1 = 0f;
 		
-		if( spriteObject != null ){
+		if( label1Object != null ){
 
-			sc1 = (tk2dSlicedSprite)spriteObject.GetComponent(typeof(tk2dSlicedSprite));
+			sc1 = (tk2dSlicedSprite)label1Object.GetComponent(typeof(tk2dSlicedSprite));
 			touch_Swiche_X1 = sc1.dimensions.x;
 			touch_Swiche_Y1 = sc1.dimensions.y;
 
-			touch_Swiche_XP1 = spriteObject.transform.localPosition.x + nowPointX;
-			touch_Swiche_YP1 = spriteObject.transform.localPosition.y + nowPointY;
+			touch_Swiche_XP1 = label1Object.transform.localPosition.x + nowPointX;
+			touch_Swiche_YP1 = label1Object.transform.localPosition.y + nowPointY;
 		}
 
-		GameObject Object2 = GameObject.Find( "Label_Swiche_2" );
+		GameObject label2Object = GameObject.Find( "Label_Swiche_2" );
 		
 		float touch_Swiche_X2 = 0f;
 		float touch_Swiche_Y2 = 0f;
 		float touch_Swiche_XP2 = 0f;
 		float touch_Swiche_YP2 = 0f;
 		
-		if( Object2 != null ){
+		if( label2Object != null ){
 			
-			sc2 = (tk2dSlicedSprite)Object2.GetComponent(typeof(tk2dSlicedSprite));
+			sc2 = (tk2dSlicedSprite)label2Object.GetComponent(typeof(tk2dSlicedSprite));
 			touch_Swiche_X2 = sc2.dimensions.x;
 			touch_Swiche_Y2 = sc2.dimensions.y;
 			
-			touch_Swiche_XP2 = Object2.transform.localPosition.x + nowPointX;
-			touch_Swiche_YP2 = Object2.transform.localPosition.y + nowPointY;
+			touch_Swiche_XP2 = label2Object.transform.localPosition.x + nowPointX;
+			touch_Swiche_YP2 = label2Object.transform.localPosition.y + nowPointY;
 		}
 		
-		GameObject Object3 = GameObject.Find( "Label_Swiche_3" );
+		GameObject label3Object = GameObject.Find( "Label_Swiche_3" );
 		
 		float touch_Swiche_X3 = 0f;
 		float touch_Swiche_Y3 = 0f;
 		float touch_Swiche_XP3 = 0f;
 		float touch_Swiche_YP3 = 0f;
 		
-		if( Object3 != null ){
+		if( label3Object != null ){
 			
-			sc3 = (tk2dSlicedSprite)Object3.GetComponent(typeof(tk2dSlicedSprite));
+			sc3 = (tk2dSlicedSprite)label3Object.GetComponent(typeof(tk2dSlicedSprite));
 			touch_Swiche_X3 = sc3.dimensions.x;
 			touch_Swiche_Y3 = sc3.dimensions.y;
 			
-			touch_Swiche_XP3 = Object3.transform.localPosition.x + nowPointX;
-			touch_Swiche_YP3 = Object3.transform.localPosition.y + nowPointY;
+			touch_Swiche_XP3 = label3Object.transform.localPosition.x + nowPointX;
+			touch_Swiche_YP3 = label3Object.transform.localPosition.y + nowPointY;
 		}
 
 		// The three route labels are mutually exclusive. The first hit wins, and the chosen index
@@ -375,9 +375,9 @@ public class CreateUI : MonoBehaviour {
 		GameObject CreateObject = GameObject.Find( "Create_Swiche" );
 		if( CreateObject != null ){
 			
-			tk2dSlicedSprite sc4c = (tk2dSlicedSprite)CreateObject.GetComponent(typeof(tk2dSlicedSprite));
-			float touch_CreateSwiche_X = sc4c.dimensions.x;
-			float touch_CreateSwiche_Y = sc4c.dimensions.y;
+			tk2dSlicedSprite createSprite = (tk2dSlicedSprite)CreateObject.GetComponent(typeof(tk2dSlicedSprite));
+			float touch_CreateSwiche_X = createSprite.dimensions.x;
+			float touch_CreateSwiche_Y = createSprite.dimensions.y;
 			
 			float touch_CreateSwiche_XP = CreateObject.transform.localPosition.x + nowPointX;
 			// Subtracting half the height lines this box up with okTouch, which tests from y2 -
@@ -390,7 +390,7 @@ public class CreateUI : MonoBehaviour {
 				// within 0.3 s.
 				if(noTouch[0] == -1f)
 				{
-					sc4c.color = Okcol_Un;
+					createSprite.color = Okcol_Un;
 					noTouch[0] = 0f;
 					createCharacter();
 				}
@@ -401,7 +401,7 @@ public class CreateUI : MonoBehaviour {
 			}
 			else
 			{
-				sc4c.color = Nocol_Un;
+				createSprite.color = Nocol_Un;
 			}
 		}
 
@@ -409,9 +409,9 @@ public class CreateUI : MonoBehaviour {
 		GameObject LeftObject = GameObject.Find( "Left_Swiche" );
 		if( LeftObject != null ){
 			
-			tk2dSlicedSprite sc4l = (tk2dSlicedSprite)LeftObject.GetComponent(typeof(tk2dSlicedSprite));
-			float touch_LeftSwiche_X = sc4l.dimensions.x;
-			float touch_LeftSwiche_Y = sc4l.dimensions.y;
+			tk2dSlicedSprite leftSprite = (tk2dSlicedSprite)LeftObject.GetComponent(typeof(tk2dSlicedSprite));
+			float touch_LeftSwiche_X = leftSprite.dimensions.x;
+			float touch_LeftSwiche_Y = leftSprite.dimensions.y;
 			
 			float touch_LeftSwiche_XP = LeftObject.transform.localPosition.x + nowPointX;
 			float touch_LeftSwiche_YP = LeftObject.transform.localPosition.y + nowPointY - ( touch_LeftSwiche_Y/2);
@@ -420,7 +420,7 @@ public class CreateUI : MonoBehaviour {
 			{
 				if(noTouch[1] == -1f)
 				{
-					sc4l.color = Okcol_Un;
+					leftSprite.color = Okcol_Un;
 					noTouch[1] = 0f;
 					// Steps back through the list, wrapping from 0 to the last entry. For example,
 					// with 4 entries, 0 becomes 3.
@@ -439,7 +439,7 @@ public class CreateUI : MonoBehaviour {
 			}
 			else
 			{
-				sc4l.color = Nocol_Un;
+				leftSprite.color = Nocol_Un;
 			}
 		}
 
@@ -447,9 +447,9 @@ public class CreateUI : MonoBehaviour {
 		GameObject RightObject = GameObject.Find( "Right_Swiche" );
 		if( RightObject != null ){
 			
-			tk2dSlicedSprite sc4r = (tk2dSlicedSprite)RightObject.GetComponent(typeof(tk2dSlicedSprite));
-			float touch_RightSwiche_X = sc4r.dimensions.x;
-			float touch_RightSwiche_Y = sc4r.dimensions.y;
+			tk2dSlicedSprite rightSprite = (tk2dSlicedSprite)RightObject.GetComponent(typeof(tk2dSlicedSprite));
+			float touch_RightSwiche_X = rightSprite.dimensions.x;
+			float touch_RightSwiche_Y = rightSprite.dimensions.y;
 			
 			float touch_RightSwiche_XP = RightObject.transform.localPosition.x + nowPointX;
 			float touch_RightSwiche_YP = RightObject.transform.localPosition.y + nowPointY - ( touch_RightSwiche_Y/2);
@@ -458,7 +458,7 @@ public class CreateUI : MonoBehaviour {
 			{
 				if(noTouch[2] == -1f)
 				{
-					sc4r.color = Okcol_Un;
+					rightSprite.color = Okcol_Un;
 					noTouch[2] = 0f;
 					// Steps forward through the list, wrapping from the last entry to 0.
 					Niwatower.nowSelect_Create_chara[UI_type]++;
@@ -476,7 +476,7 @@ public class CreateUI : MonoBehaviour {
 			}
 			else
 			{
-				sc4r.color = Nocol_Un;
+				rightSprite.color = Nocol_Un;
 			}
 		}
 
@@ -484,9 +484,9 @@ public class CreateUI : MonoBehaviour {
 		GameObject CancelObject = GameObject.Find( "Cancel_Swiche" );
 		if( CancelObject != null ){
 			
-			tk2dSlicedSprite sc4Cl = (tk2dSlicedSprite)CancelObject.GetComponent(typeof(tk2dSlicedSprite));
-			float touch_CancelSwiche_X = sc4Cl.dimensions.x;
-			float touch_CancelSwiche_Y = sc4Cl.dimensions.y;
+			tk2dSlicedSprite cancelSprite = (tk2dSlicedSprite)CancelObject.GetComponent(typeof(tk2dSlicedSprite));
+			float touch_CancelSwiche_X = cancelSprite.dimensions.x;
+			float touch_CancelSwiche_Y = cancelSprite.dimensions.y;
 			
 			float touch_CancelSwiche_XP = CancelObject.transform.localPosition.x + nowPointX;
 			float touch_CancelSwiche_YP = CancelObject.transform.localPosition.y + nowPointY - ( touch_CancelSwiche_Y/2);
@@ -506,9 +506,9 @@ public class CreateUI : MonoBehaviour {
 		GameObject DeleteObject = GameObject.Find( "Delete_Swiche" );
 		if( DeleteObject != null ){
 			
-			tk2dSlicedSprite sc4dl = (tk2dSlicedSprite)DeleteObject.GetComponent(typeof(tk2dSlicedSprite));
-			float touch_DeleteSwiche_X = sc4dl.dimensions.x;
-			float touch_DeleteSwiche_Y = sc4dl.dimensions.y;
+			tk2dSlicedSprite deleteSprite = (tk2dSlicedSprite)DeleteObject.GetComponent(typeof(tk2dSlicedSprite));
+			float touch_DeleteSwiche_X = deleteSprite.dimensions.x;
+			float touch_DeleteSwiche_Y = deleteSprite.dimensions.y;
 			
 			float touch_DeleteSwiche_XP = DeleteObject.transform.localPosition.x + nowPointX;
 			float touch_DeleteSwiche_YP = DeleteObject.transform.localPosition.y + nowPointY - ( touch_DeleteSwiche_Y/2);
@@ -528,9 +528,9 @@ public class CreateUI : MonoBehaviour {
 		// Any touch outside the panel's own sprite closes the pop-up, once openTime has passed
 		// MAX_OPEN.
 		if( openTime >= MAX_OPEN ){
-			tk2dSlicedSprite outsc4dl = (tk2dSlicedSprite)this.gameObject.GetComponent(typeof(tk2dSlicedSprite));
-			float touch_RangeSwiche_X = outsc4dl.dimensions.x;
-			float touch_RangeSwiche_Y = outsc4dl.dimensions.y;
+			tk2dSlicedSprite panelSprite = (tk2dSlicedSprite)this.gameObject.GetComponent(typeof(tk2dSlicedSprite));
+			float touch_RangeSwiche_X = panelSprite.dimensions.x;
+			float touch_RangeSwiche_Y = panelSprite.dimensions.y;
 			
 			float touch_RangeSwiche_XP = 0f + nowPointX;
 			float touch_RangeSwiche_YP = 0f + nowPointY - ( touch_RangeSwiche_Y/2);
@@ -591,8 +591,8 @@ public class CreateUI : MonoBehaviour {
 			if(UI_type == UI_CHARA) path_name = "chara/" + objName;
 			else if(UI_type == UI_BUILDING) path_name = "Stage/Map/" + objName;
 
-			GameObject square = (GameObject)Resources.Load( path_name );
-			obj = (GameObject)Instantiate(square);
+			GameObject prefab = (GameObject)Resources.Load( path_name );
+			obj = (GameObject)Instantiate(prefab);
 			global::charaStatus charObj = (global::charaStatus)obj.GetComponent(typeof(global::charaStatus));
 			charObj.s_name = objName;
 			if(UI_type == UI_CHARA)
