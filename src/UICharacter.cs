@@ -326,12 +326,12 @@ public class UICharacter : AGUI {
 				list.Add(type);
 			}
 		}
-		int[] array = new int[list.Count];
+		int[] savedTypes = new int[list.Count];
 		for(int i=0; i<list.Count; i++) {
-			array[i] = (int)list[i];
+			savedTypes[i] = (int)list[i];
 		}
 		
-		StageData.SelectedCharacter = array;
+		StageData.SelectedCharacter = savedTypes;
 		
 		mSetting.mListUseNiwatori = list;
 	}
@@ -433,13 +433,13 @@ public class UICharacter : AGUI {
 			}
 		}
 		
-		int[] array = StageData.SelectedCharacter;
-		if(array != null) {
-			for(int i=0; i<array.Length; i++) {
+		int[] savedTypes = StageData.SelectedCharacter;
+		if(savedTypes != null) {
+			for(int i=0; i<savedTypes.Length; i++) {
 				// The saved selection is copied straight in. SaveSelected stores only non-empty
 				// types packed to the front, so empty slots are not restored in place, and more
 				// than UnitMax entries would overflow.
-				mListSelectedType[i] = (NiwatoriType)array[i];
+				mListSelectedType[i] = (NiwatoriType)savedTypes[i];
 			}
 		}
 		
@@ -481,7 +481,7 @@ public class UICharacter : AGUI {
 		CharacterDescription desc = StageManager.Instance.CharaDesc;
 		// Types 0..22 are scanned. Each goes into the category given by its formtype, and each
 		// category holds at most 12 entries; any beyond that are dropped.
-		for(int i=0; i<23; i++) {
+		for(int i=0; i<(int)NiwatoriType.Num; i++) {
 			CharacterDescription.Description d = desc.GetDesc((NiwatoriType)i);
 			if(d != null) {
 				int x = (int)d.formtype;
@@ -645,9 +645,7 @@ public class UICharacter : AGUI {
 	
 	// リストに表示するアイテムの数
 	public int GetListItemNum() {
-		int num = 0;
-		num = mListCategory[mCategoryCursor].Count;
-		return num;
+		return mListCategory[mCategoryCursor].Count;
 	}
 	
 	private Vector3 GetListPosition(int index) {
@@ -675,7 +673,7 @@ public class UICharacter : AGUI {
 			// Wraps both ways: -1 becomes 3 and 4 becomes 0. Every change clears the description
 			// and rebuilds the whole list.
 			if(mCategoryCursor < 0) {
-				mCategoryCursor = (int)(4) - 1;
+				mCategoryCursor = 4 - 1;
 			}
 			else if(mCategoryCursor >= 4) {
 				mCategoryCursor = 0;
@@ -912,9 +910,9 @@ public class UICharacter : AGUI {
 				mListSelected[x] = button;
 				mListSelected[i] = t;
 				
-				NiwatoriType tme = mListSelectedType[x];
+				NiwatoriType swappedType = mListSelectedType[x];
 				mListSelectedType[x] = button.Type;
-				mListSelectedType[i] = tme;
+				mListSelectedType[i] = swappedType;
 			}
 			else {
 				mListSelected[x].gameObject.SetActiveRecursively(false);
