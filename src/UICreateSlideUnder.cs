@@ -11,7 +11,7 @@ public class UICreateSlideUnder : AGUI
 	public const int mManpowerAddDevide = 1;
 
 	/// <summary>
-	/// Not read by the hide/show tweens, which use a literal 150 for the same distance.
+	/// Distance the hide/show tweens slide the bar down.
 	/// </summary>
 	private const float ScrollLength = 150.0f;
 	private const float ScrollTime = 0.6f;
@@ -475,7 +475,7 @@ public class UICreateSlideUnder : AGUI
 	//リソースからキャラクターのステータスを取得
 	charaStatus GetCharaStatus(charaBase.NiwatoriType type)
 	{
-		GameObject paramGameObj =  (GameObject)Resources.Load("chara/" + type.ToString()) as GameObject;
+		GameObject paramGameObj =  (GameObject)Resources.Load("chara/" + type.ToString());
 
 		if (paramGameObj)
 		{
@@ -586,11 +586,7 @@ public class UICreateSlideUnder : AGUI
 
 	bool isHideState()
 	{
-		bool Flag = false;
-
-		Flag = Niwatower.Get_BattleEnd();
-
-		return Flag; 
+		return Niwatower.Get_BattleEnd();
 	}
 
 	private void MoveHideAnimation()
@@ -603,7 +599,7 @@ public class UICreateSlideUnder : AGUI
 			// frame lands exactly at -150.
 			float rate = mHideTimer / ScrollTime;
 			
-			Vector3 Pos = Vector3.Lerp(Vector3.zero, new Vector3(0, -150.0f, 0), rate);
+			Vector3 Pos = Vector3.Lerp(Vector3.zero, new Vector3(0, -ScrollLength, 0), rate);
 			
 			ScrollRootObject.transform.localPosition = Pos;
 			if (rate >= 1.0f)
@@ -621,7 +617,7 @@ public class UICreateSlideUnder : AGUI
 			
 			float rate = mHideTimer / ScrollTime;
 			
-			Vector3 Pos = Vector3.Lerp(new Vector3(0, -150.0f, 0), Vector3.zero, rate);
+			Vector3 Pos = Vector3.Lerp(new Vector3(0, -ScrollLength, 0), Vector3.zero, rate);
 			
 			ScrollRootObject.transform.localPosition = Pos;
 			if (rate >= 1.0f)
