@@ -265,12 +265,12 @@ public class UICreateSlide : AGUI {
             GameObject newObj = charaStatics.createPlayerBasic(type, mRouteStart, mCurrentRouteType, true);
             if (newObj)
             {
-                charaStatus statusRandom = newObj.GetComponent<charaStatus>();
-                if (statusRandom)
+                charaStatus status = newObj.GetComponent<charaStatus>();
+                if (status)
                 {
                     int index = mSetting.GetNiwatoriTypeIndex(type);
                     // The cooldown for this type's slot comes from the spawned unit's own status.
-                    mDelayTimer.SetDelay(index, statusRandom.get_f_CreateDelay());
+                    mDelayTimer.SetDelay(index, status.get_f_CreateDelay());
                 }
             }
         }
@@ -337,10 +337,10 @@ public class UICreateSlide : AGUI {
 
      private charaStatus GetCharaStatus(NiwatoriType type)
      {
-         GameObject obj = (GameObject)Resources.Load("chara/" + type.ToString());
-         if (obj)
+         GameObject prefab = (GameObject)Resources.Load("chara/" + type.ToString());
+         if (prefab)
          {
-             return obj.GetComponent<charaStatus>();
+             return prefab.GetComponent<charaStatus>();
          }
 
          return null;
