@@ -139,10 +139,10 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	GameObject CommonInitiate(GameObject prefab, bool addStack)
 	{
-		GameObject gameObject = (GameObject)Object.Instantiate(prefab);
-		if(gameObject)
+		GameObject uiObject = (GameObject)Object.Instantiate(prefab);
+		if(uiObject)
 		{
-			AGUI ui = gameObject.GetComponent<AGUI>();
+			AGUI ui = uiObject.GetComponent<AGUI>();
 			if(ui)
 			{
 				if(AnchorObject && ui.Anchor)
@@ -164,7 +164,7 @@ public class UIManager : MonoBehaviour
 				}
 			}
 		}
-		return gameObject;
+		return uiObject;
 	}
 	
 	public void CloseUIAll()
@@ -185,7 +185,7 @@ public class UIManager : MonoBehaviour
 			Debug.Log ("ULIST = "+Ulist.Length);
 			foreach(AGUI u in Ulist)
 			{
-				AGUI ui = u as AGUI;
+				AGUI ui = u;
 				if(ui)
 				{
 					ui.ForceClose ();
@@ -259,17 +259,17 @@ public class UIManager : MonoBehaviour
         GameObject prefab = (GameObject)Resources.Load("UI/UICreateCharacter");
         if(prefab)
         {
-            GameObject gameObject;
-            gameObject = this.CommonInitiate(prefab);
-            if(gameObject)
+            GameObject uiObject;
+            uiObject = this.CommonInitiate(prefab);
+            if(uiObject)
             {
-                AGUI ui = gameObject.GetComponent<AGUI>();
+                AGUI ui = uiObject.GetComponent<AGUI>();
                 if(ui)
                 {
                     ui.OpenTriggerResult = result;
                 }
             }
-            return gameObject;
+            return uiObject;
         }
         return null;
     }	
@@ -343,17 +343,17 @@ public class UIManager : MonoBehaviour
 		GameObject prefab = (GameObject)Resources.Load("UI/UIYesNo");
 		if(prefab)
 		{
-			GameObject gameObject = this.CommonInitiate(prefab, true);
-			if(gameObject)
+			GameObject uiObject = this.CommonInitiate(prefab, true);
+			if(uiObject)
 			{
-				UIYesNo yn = gameObject.GetComponent<UIYesNo>();
+				UIYesNo yn = uiObject.GetComponent<UIYesNo>();
 				if(yn)
 				{
 					yn.comment = comment;
 					yn.UI_Type = type;
 				}
 			}
-			return gameObject;
+			return uiObject;
 		}
 		return null;
 	}
@@ -635,10 +635,10 @@ public class UIManager : MonoBehaviour
 		GameObject prefab = (GameObject)Resources.Load("UI/Stage/FlickArrowGuid");
 		if(prefab)
 		{
-			GameObject gameObject = (GameObject)Object.Instantiate(prefab);
-			if(gameObject)
+			GameObject arrowObject = (GameObject)Object.Instantiate(prefab);
+			if(arrowObject)
 			{
-				FlickArrowGuid arrow = gameObject.GetComponent<FlickArrowGuid>();
+				FlickArrowGuid arrow = arrowObject.GetComponent<FlickArrowGuid>();
 				if(arrow)
 				{
 					// The arrow starts hidden and is shown only between BeginArrowGuid and
