@@ -227,9 +227,9 @@ public class AGUI : IDUser {
 
     protected GameObject CreateCloseButton ()
     {
-        GameObject go = (GameObject)Resources.Load("UI/Common/CloseButton");
-        if( go ) {
-            GameObject obj = (GameObject)Instantiate(go);
+        GameObject prefab = (GameObject)Resources.Load("UI/Common/CloseButton");
+        if( prefab ) {
+            GameObject obj = (GameObject)Instantiate(prefab);
             if( obj ) {
                 obj.transform.parent = this.transform;
                 CloseButton = obj.GetComponent<tk2dButton>();

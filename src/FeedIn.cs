@@ -24,10 +24,10 @@ public class FeedIn : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		GameObject  lowGameVal = GameObject.Find("LowerLeft");//画面の左下の位置
+		GameObject  lowerLeft = GameObject.Find("LowerLeft");//画面の左下の位置
 		
 		// Throws if "LowerLeft" does not exist in the scene.
-		gameObject.transform.parent = lowGameVal.transform;
+		gameObject.transform.parent = lowerLeft.transform;
 		
 		//画面上に表示させるための座標
 		transform.localPosition = new Vector3(0, 0, -696);

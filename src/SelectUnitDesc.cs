@@ -166,14 +166,14 @@ public class SelectUnitDesc : MonoBehaviour {
                 HideUnlockButton();
 
                 // Locked units get no preview, only the unlock button.
-                GameObject newgame = UIUpgrade.CreateCharacterPreview( type );
-                if( newgame ){
-                    newgame.transform.parent        = PreviewRoot.transform;
-                    newgame.transform.localPosition = new Vector3( 0.0f, 0.0f, 0.0f );
+                GameObject preview = UIUpgrade.CreateCharacterPreview( type );
+                if( preview ){
+                    preview.transform.parent        = PreviewRoot.transform;
+                    preview.transform.localPosition = new Vector3( 0.0f, 0.0f, 0.0f );
                     // Retagged so the preview is not picked up by code that looks for characters
                     // by their tag.
-                    newgame.tag = "Untagged";
-                    mPreviewCharacter = newgame;
+                    preview.tag = "Untagged";
+                    mPreviewCharacter = preview;
                 }
             }
         }

@@ -106,9 +106,9 @@ public class StageSelInfo : MonoBehaviour {
 		GameObject ret = null;
 		GameObject star_pf= Resources.Load("UI/Common/Star") as GameObject;
 		if (star_pf) {
-			GameObject newgame = Instantiate( star_pf ) as GameObject;
-			if(newgame){
-				newgame.transform.parent = StarRoot.transform;
+			GameObject star = Instantiate( star_pf ) as GameObject;
+			if(star){
+				star.transform.parent = StarRoot.transform;
 			}
 		}
 		
@@ -121,15 +121,15 @@ public class StageSelInfo : MonoBehaviour {
 		return new Vector3(15.0f*index, 0.0f, 0.0f );
 	}
 	
-	/// <param name="num">Number.</param>
-	private void CountinueCheck (int num){
+	/// <param name="stageNo">Stage number.</param>
+	private void CountinueCheck (int stageNo){
 		bool bLoadSkip=false;
-		if (num == 0) {
+		if (stageNo == 0) {
 			// Stage 0 loads its save first; area 0 there counts as no save to continue.
 			StageData.Instance.LoadStage(0);
 			if(StageData.nowArea==0)bLoadSkip=true;
 		}
-		if ( !bLoadSkip && StageData.Instance.ExistStage (num)) {
+		if ( !bLoadSkip && StageData.Instance.ExistStage (stageNo)) {
 			// z is moved to -1 so the continue button sits in front.
 			ButtonContinue.transform.localPosition = new Vector3 (ButtonContinue.transform.localPosition.x, ButtonContinue.transform.localPosition.y, -1.0f);
 		} else {

@@ -116,14 +116,14 @@ public class UICharacterSelect2 : AGUI {
 
     void setUpCharacter() {
 
-        List<NiwatoriType> mUseTypeList = new List<NiwatoriType>(mListSelected.Count);
+        List<NiwatoriType> useTypeList = new List<NiwatoriType>(mListSelected.Count);
         foreach (SelectUnitSelected controller in mListSelected)
         {
-            mUseTypeList.Add(controller.UnitType);
+            useTypeList.Add(controller.UnitType);
         }
 
         // Replaces the stage's use list, which the spawn screens read, in slot order.
-        mSetting.mListUseNiwatori = mUseTypeList;
+        mSetting.mListUseNiwatori = useTypeList;
 
         GameManager.setGameStop(false);
 
@@ -137,7 +137,7 @@ public class UICharacterSelect2 : AGUI {
     protected override void Move()
     {
         int restCount = 0;
-        bool starBtnEnable = true;
+        bool startBtnEnable = true;
 
         // ユニットカウント処理
         foreach (SelectUnitSelected controller in mListSelected)
@@ -145,12 +145,12 @@ public class UICharacterSelect2 : AGUI {
             if ( ! controller.ValidData())
             {
                 ++restCount;
-                starBtnEnable = false;
+                startBtnEnable = false;
             }
         }
 
         // スタートボタンの切り替え
-        SetEnableStartButton(starBtnEnable);
+        SetEnableStartButton(startBtnEnable);
 
         UnitRestCount = restCount;
 

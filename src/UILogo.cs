@@ -94,10 +94,10 @@ public class UILogo : AGUI
 			Timer += Time.deltaTime;
 			if (Timer > DisplayTime)
 			{
-				GameObject u_Window = UIManager.Instance.CreateUIFadeIn();
-				if (u_Window)
+				GameObject fadeWindow = UIManager.Instance.CreateUIFadeIn();
+				if (fadeWindow)
 				{
-					mFade = u_Window.GetComponent<UIFade>();
+					mFade = fadeWindow.GetComponent<UIFade>();
 				}
 				ExitWait = true;
 			}

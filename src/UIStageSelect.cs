@@ -41,7 +41,7 @@ public class UIStageSelect	: AGUI
 		Library.BgmPlay("bgm_Menu");
 
 		Vector3 pos = new Vector3(0, 0, 0);
-		GameObject	g = charaStatics.createEffect ("FeedOut",pos,true);		//エフェクトのブラックアウトを見るためのタイムラグ生成
+		charaStatics.createEffect ("FeedOut",pos,true);		//エフェクトのブラックアウトを見るためのタイムラグ生成
 		base.Open();
 		SetupStagePage();
 		StageData.setnowStage(0);
@@ -147,18 +147,18 @@ public class UIStageSelect	: AGUI
         int count = Setting.stageNumbers.Length;
         for (int i = 0; i < count; i++)
         {
-            GameObject go = CreateStagePage();
-            if (go)
+            GameObject pageObject = CreateStagePage();
+            if (pageObject)
             {
-                StagePage s = go.GetComponent<StagePage>();
-                if (s)
+                StagePage page = pageObject.GetComponent<StagePage>();
+                if (page)
                 {
-                    s.StageNo = i;
-                    s.RealStageNo = Setting.stageNumbers[i];
-                    ListStagePage.Add(s);
+                    page.StageNo = i;
+                    page.RealStageNo = Setting.stageNumbers[i];
+                    ListStagePage.Add(page);
                 }
-                go.transform.parent = RootPage.transform;
-                go.transform.localPosition = new Vector3(800 * i, 0, 0);
+                pageObject.transform.parent = RootPage.transform;
+                pageObject.transform.localPosition = new Vector3(800 * i, 0, 0);
             }
         }
     }

@@ -77,10 +77,10 @@ public class UIStory	: AGUI
 	
 	void erase()
 	{
-		tk2dSprite tmp = (tk2dSprite)StoryObj[now_Len-1].GetComponent<tk2dSprite>();
+		tk2dSprite sprite = StoryObj[now_Len-1].GetComponent<tk2dSprite>();
 		
-		tmp.color = new Color(1,1,1,tmp.color.a-(Time.deltaTime));
-		if (tmp.color.a <= 0){
+		sprite.color = new Color(1,1,1,sprite.color.a-(Time.deltaTime));
+		if (sprite.color.a <= 0){
 			Close();
 		}
 	}

@@ -153,15 +153,15 @@ public class UI_TutoWindow : AGUI {
 					Destroy(moji);
 				
 					
-						tutoMessageClose b = (tutoMessageClose)realObject.GetComponent(typeof(tutoMessageClose));
+						tutoMessageClose messageClose = (tutoMessageClose)realObject.GetComponent(typeof(tutoMessageClose));
 							
-						if (b != null)
+						if (messageClose != null)
 						{
 							
-							for(int a=0; a < b.messageObj.Length; a++)
+							for(int i=0; i < messageClose.messageObj.Length; i++)
 							{
 								
-								DestroyObject(b.messageObj[a]);
+								DestroyObject(messageClose.messageObj[i]);
 							}
 						}
 					
@@ -190,9 +190,9 @@ public class UI_TutoWindow : AGUI {
 		
 		Library.soundPlay("sound_create");
 		// TextuerName must name a prefab under a Resources/Tuto folder.
-		var a = (GameObject)Resources.Load("Tuto/"+TextuerName);
+		var prefab = (GameObject)Resources.Load("Tuto/"+TextuerName);
  
-		realObject = (GameObject)Instantiate(a);	
+		realObject = (GameObject)Instantiate(prefab);	
 	
 		
 		realObject.transform.parent =  gameObject.transform;
