@@ -20,7 +20,7 @@ public class UIAreaResult : AGUI {
 	{
 		if(Niwatower.tutoClass.Result_Tuto == 0)
 		{
-			GameObject _tut = UIManager.Instance.CreateUI_Tutowindow("Tuto_Result");
+			UIManager.Instance.CreateUI_Tutowindow("Tuto_Result");
 			
 			Niwatower.tutoClass.Result_Tuto++;
 		}
