@@ -796,21 +796,21 @@ public class UICharacter : AGUI {
 
 		
 		if(button) {
-			int x = 0;
-			bool b_hitSel = HitCheckSelected(vMousePosition, out x);
+			int slot = 0;
+			bool b_hitSel = HitCheckSelected(vMousePosition, out slot);
 			if(b_hitSel) {
 				if(CursorObject) {
 					
 					// Locked slots get hover emphasis but no cursor.
-					if(mListSelected[x].LockedEx) {
+					if(mListSelected[slot].LockedEx) {
 						CursorObject.SetActiveRecursively(false);
 					}
 					else {
-						Vector3 vpos = mListSelected[x].transform.position;
+						Vector3 vpos = mListSelected[slot].transform.position;
 						CursorObject.SetActiveRecursively(true);
 						CursorObject.transform.position = vpos;
 					}
-					mListSelected[x].SetMouseOverEmp(true);
+					mListSelected[slot].SetMouseOverEmp(true);
 				}
 			}
 			else {
@@ -818,10 +818,10 @@ public class UICharacter : AGUI {
 					CursorObject.SetActiveRecursively(false);
 				}
 				if(isSelected(button)) {
-					int y = 0;
-					bool b_hitList = HitCheckList(vMousePosition, out y);
+					int listIndex = 0;
+					bool b_hitList = HitCheckList(vMousePosition, out listIndex);
 					if(b_hitList) {
-						mListUnit[y].SetMouseOverEmp(true);
+						mListUnit[listIndex].SetMouseOverEmp(true);
 					}
 				}
 			}
@@ -844,30 +844,30 @@ public class UICharacter : AGUI {
 		Shop.ShopItemID extendID = Shop.ShopItemID.Error;
 		bool b_set = false;
 		if(button) {
-			int x = 0;
-			bool b_hitSel = HitCheckSelected(vMousePosition, out x);
+			int slot = 0;
+			bool b_hitSel = HitCheckSelected(vMousePosition, out slot);
 			if(b_hitSel) {
 				// Tapping a locked slot only records its shop id; the purchase prompt opens below
 				// after the rebuild.
-				if(mListSelected[x].LockedEx) {
+				if(mListSelected[slot].LockedEx) {
 					// クリック
 					b_hit = true;
-					extendID = mListSelected[x].MyShopID;
+					extendID = mListSelected[slot].MyShopID;
 				}
 				else {
-					HitSelected (button, x);
+					HitSelected (button, slot);
 					
 					b_set = true;
 					
-					Debug.Log("PushTest x"+x +"vMousePosition"+vMousePosition+"loc"+SelectBlock.transform.position);
+					Debug.Log("PushTest x"+slot +"vMousePosition"+vMousePosition+"loc"+SelectBlock.transform.position);
 				}
 			}
-			else if(isSelected(button, out x)) {
-				int y = 0;
-				b_hitSel = HitCheckList(vMousePosition, out y);
+			else if(isSelected(button, out slot)) {
+				int listIndex = 0;
+				b_hitSel = HitCheckList(vMousePosition, out listIndex);
 				if(b_hitSel) {
 					// 交換できる
-					HitListItem(button, x, y);
+					HitListItem(button, slot, listIndex);
 				}
 			}
 
@@ -898,25 +898,25 @@ public class UICharacter : AGUI {
 	/// <summary>
 	/// 上部の選択しているキャラが押されたときの処理
 	/// </summary>
-	/// <param name='x'></param>
-	private void HitSelected(SelectUnitButton button, int x) {
+	/// <param name='slot'></param>
+	private void HitSelected(SelectUnitButton button, int slot) {
 		// Dropping onto an empty slot either moves the unit from its old slot, swapping the types,
 		// or fills the slot and deactivates its placeholder.
-		if(mListSelected[x].Type == NiwatoriType.Num) {
+		if(mListSelected[slot].Type == NiwatoriType.Num) {
 			// 空いているロックもされていないボタンに
 			int i = 0;
 			if(isSelected(button, out i)) {
-				SelectUnitButton t = mListSelected[x];
-				mListSelected[x] = button;
+				SelectUnitButton t = mListSelected[slot];
+				mListSelected[slot] = button;
 				mListSelected[i] = t;
 				
-				NiwatoriType swappedType = mListSelectedType[x];
-				mListSelectedType[x] = button.Type;
+				NiwatoriType swappedType = mListSelectedType[slot];
+				mListSelectedType[slot] = button.Type;
 				mListSelectedType[i] = swappedType;
 			}
 			else {
-				mListSelected[x].gameObject.SetActiveRecursively(false);
-				mListSelectedType[x] = button.Type;
+				mListSelected[slot].gameObject.SetActiveRecursively(false);
+				mListSelectedType[slot] = button.Type;
 			}
 		}
 		else {
@@ -925,16 +925,16 @@ public class UICharacter : AGUI {
 			// If the unit is already in another slot, the two slots trade types.
 			if(isSelected(button, out index)) {
 				// すでにどこかにセットされてたら
-				SelectUnitButton t = mListSelected[x];
+				SelectUnitButton t = mListSelected[slot];
 				mListSelected[index] = t;
 				
-				NiwatoriType type = mListSelectedType[x];
-				mListSelectedType[x] = button.Type;
+				NiwatoriType type = mListSelectedType[slot];
+				mListSelectedType[slot] = button.Type;
 				mListSelectedType[index] = type;
 			}
 			else {
 				// 選択したら
-				mListSelectedType[x] = button.Type;
+				mListSelectedType[slot] = button.Type;
 			}
 		}
 	}
@@ -943,25 +943,25 @@ public class UICharacter : AGUI {
 	/// 下部の対象キャラクタが押されたときの処理
 	/// </summary>
 	/// <param name='button'></param>
-	private void HitListItem(SelectUnitButton button, int x, int index) {
+	private void HitListItem(SelectUnitButton button, int slot, int index) {
 		// Nothing changes when the target is locked or the dragged unit isn't in the lineup.
 		if(mListUnit[index].Locked || !isSelectedType(button.Type)) {
 			// ロックされてるか、同じ子を押したので何もしない
 		}
 		else {
-			Debug.Log("HitListItem x=" + x + " index=" + index);
+			Debug.Log("HitListItem x=" + slot + " index=" + index);
 			// その他を押したので交換
 			int i = 0;
-			// If the list unit is already in slot i, it trades places with slot x; otherwise it
-			// replaces slot x.
+			// If the list unit is already in slot i, it trades places with the given slot; otherwise it
+			// replaces the given slot.
 			if(isSelectedType(mListUnit[index].Type, out i)) {
-				NiwatoriType type = mListSelectedType[x];
-				mListSelectedType[x] = mListUnit[index].Type;
+				NiwatoriType type = mListSelectedType[slot];
+				mListSelectedType[slot] = mListUnit[index].Type;
 				mListSelectedType[i] = type;
 			}
 			else {
 				// してないので選択させる
-				mListSelectedType[x] = mListUnit[index].Type;
+				mListSelectedType[slot] = mListUnit[index].Type;
 			}
 		}
 	}
