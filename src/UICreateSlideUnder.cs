@@ -142,7 +142,7 @@ public class UICreateSlideUnder : AGUI
 
 		// Save flag 3 marks the spawn tutorial as done, so the hint object is removed on later
 		// visits.
-		if (UserData.Instance.getSaveFlagIdx (3)) {
+		if (UserData.Instance.getSaveFlagIdx (UserData.FLAG_CHARA_CLICK)) {
 			GameObject.DestroyObject(TutoTouchMe);
 			TutoTouchMe=null;		
 		}
@@ -334,7 +334,7 @@ public class UICreateSlideUnder : AGUI
 				if (TutoTouchMe) 
 				{
 					//->tutorialの終了
-					UserData.Instance.setSaveFlagIdx (3, true);
+					UserData.Instance.setSaveFlagIdx (UserData.FLAG_CHARA_CLICK, true);
 					GameObject.DestroyObject(TutoTouchMe);
 					TutoTouchMe=null;
 				}

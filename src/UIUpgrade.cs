@@ -185,11 +185,11 @@ public class UIUpgrade : AGUI
 
 		// Save flags 5 and 6 record that the castle and shop hints were already used; their hint
 		// objects are removed so they never show again.
-		if(UserData.Instance.getSaveFlagIdx(5)) {
+		if(UserData.Instance.getSaveFlagIdx(UserData.FLAG_CASTLE_CLICK)) {
 			DestroyObject (Tuto_Castle);
 			Tuto_Castle = null;
 		}
-		if(UserData.Instance.getSaveFlagIdx(6)) {
+		if(UserData.Instance.getSaveFlagIdx(UserData.FLAG_SHOP_CLICK)) {
 			DestroyObject (Tuto_Shop);
 			Tuto_Shop = null;
 		}
@@ -339,7 +339,7 @@ public class UIUpgrade : AGUI
 			{
 				// Opening the facility tab counts as having seen the castle hint; the flag is
 				// saved so Open drops the hint next time too.
-				UserData.Instance.setSaveFlagIdx(5, true);
+				UserData.Instance.setSaveFlagIdx(UserData.FLAG_CASTLE_CLICK, true);
 				DestroyObject (Tuto_Castle);
 				Tuto_Castle = null;
 			}
@@ -353,7 +353,7 @@ public class UIUpgrade : AGUI
 			if(Tuto_Shop)
 			{
 				// Opening the shop counts as having seen the shop hint.
-				UserData.Instance.setSaveFlagIdx(6, true);
+				UserData.Instance.setSaveFlagIdx(UserData.FLAG_SHOP_CLICK, true);
 				DestroyObject (Tuto_Shop);
 				Tuto_Shop = null;
 			}
@@ -662,9 +662,9 @@ public class UIUpgrade : AGUI
 			mListText[dat.ListIndex].Commit();
 
 			//***　追加　ニワトリマックスレベルチュートリアル
-			if(dat.Level >= 9 && UserData.Instance.getSaveFlagIdx(1) == false)
+			if(dat.Level >= 9 && UserData.Instance.getSaveFlagIdx(UserData.FLAG_LV_10) == false)
 			{			//フラグが立っていなかったら
-				UserData.Instance.setSaveFlagIdx(1, true);
+				UserData.Instance.setSaveFlagIdx(UserData.FLAG_LV_10, true);
 
 				//チュートリアル
 				UIManager.Instance.CreateUI_Tutowindow("Tuto_LvMax");
