@@ -472,7 +472,7 @@ public class UICharacter : AGUI {
 	/// </summary>
 	private void SetupCategory() {
 		// The category count of 4 must match the wrap limit in CategoryCursor.
-		int categorys = 4;
+		int categorys = (int)CharacterDescription.Description.FormType.Num;
 		mListCategory = new List<List<NiwatoriType>>(categorys);
 		for(int i=0;i<categorys;i++) {
 			mListCategory.Add (new List<NiwatoriType>(12));
@@ -596,7 +596,7 @@ public class UICharacter : AGUI {
 				if (Niwatower.tutoClass.getNowTutoRialType() == Tutorial.Tutorial_CharaSelType.CHARASEL_SLIDE) {
 					// During the slide step, only placing unit type 0 advances the tutorial to the
 					// category step. Any other selected unit is marked like the rest of the list.
-					if ((int)mListUnit[i].Type ==0 ) {
+					if (mListUnit[i].Type == NiwatoriType.L_Sword) {
 						Niwatower.tutoClass.SetNowTutoRialType(Tutorial.Tutorial_CharaSelType.CHARASEL_CATEGORY);
 					}
 				}
@@ -673,9 +673,9 @@ public class UICharacter : AGUI {
 			// Wraps both ways: -1 becomes 3 and 4 becomes 0. Every change clears the description
 			// and rebuilds the whole list.
 			if(mCategoryCursor < 0) {
-				mCategoryCursor = 4 - 1;
+				mCategoryCursor = (int)CharacterDescription.Description.FormType.Num - 1;
 			}
-			else if(mCategoryCursor >= 4) {
+			else if(mCategoryCursor >= (int)CharacterDescription.Description.FormType.Num) {
 				mCategoryCursor = 0;
 			}
 			if(DescUnit) {
