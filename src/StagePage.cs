@@ -44,17 +44,17 @@ public class StagePage : MonoBehaviour {
 		if( Play ){
 			// At 60 fps a step is 10 * 1/60 ≈ 0.167 units.
 			float scrollvalue= ScrollSpeed * Time.deltaTime;
-			float newpos = 0.0f;
+			float offset = 0.0f;
 			switch(Direction){
 			case ScrollDirection.Left:
-				newpos = -scrollvalue;
+				offset = -scrollvalue;
 				break;
 			case ScrollDirection.Right:
-				newpos = scrollvalue;
+				offset = scrollvalue;
 				break;
 			}
 			
-			SetPositionX( Position.x + newpos );
+			SetPositionX( Position.x + offset );
 			
 			// ScrollValue is the distance left; motion stops once it reaches zero or below, so the
 			// last step may overshoot slightly.

@@ -27,11 +27,11 @@ public class TutoArrowMove : MonoBehaviour
         // The timer counts down in every step, but only the wait steps read it. The moving steps
         // end on position.
         nowTimer -= Time.deltaTime;
-        float SHIFT = Time.deltaTime * 135;
+        float shift = Time.deltaTime * 135;
         switch (step)
         {
             case STEP_LEFT:     //左
-                gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x - SHIFT, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
+                gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x - shift, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
                 // The end checks use <= and >=, so an overshoot of up to one frame's shift is
                 // kept, not clamped.
                 if (gameObject.transform.localPosition.x <= -150)
@@ -50,7 +50,7 @@ public class TutoArrowMove : MonoBehaviour
                 }
                 break;
             case STEP_RIGHT:        //右
-                gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x + SHIFT, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
+                gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x + shift, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
                 if (gameObject.transform.localPosition.x >= 0)
                 {
                     nowTimer = 0.25f;

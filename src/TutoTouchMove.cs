@@ -28,11 +28,11 @@ public class TutoTouchMove : MonoBehaviour
     void Update()
     {
         nowTimer -= Time.deltaTime;
-        float SHIFT = Time.deltaTime * 75;
+        float shift = Time.deltaTime * 75;
         switch (step)
         {
             case STEP_LEFT:     //下
-                gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y - SHIFT, gameObject.transform.localPosition.z);
+                gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y - shift, gameObject.transform.localPosition.z);
                 
                 // Every step here ends on time, not position, so down and up distances match only
                 // on even frame times. Drift is never corrected.
@@ -51,7 +51,7 @@ public class TutoTouchMove : MonoBehaviour
                 }
                 break;
             case STEP_RIGHT:        //上
-                gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + SHIFT, gameObject.transform.localPosition.z);
+                gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + shift, gameObject.transform.localPosition.z);
                 if (nowTimer <= 0)
                 {
 

@@ -72,7 +72,7 @@ public class UICharacterCreate : AGUI {
         if (touch.isSuccess())
         {
             // Only codes 0 to 2 are cast to a route type; other successful codes are ignored.
-            if (touch.code < 3)
+            if (touch.code < (int)MapRouteGuid.RouteType.Num)
             {
                 mCurrentRouteType = (MapRouteGuid.RouteType)touch.code;
                 mCurrentRouteData = touch.route;
@@ -82,14 +82,14 @@ public class UICharacterCreate : AGUI {
         }
         else
         {
-            Vector2 v = StageScroller.Instance.GetScroll();
+            Vector2 scroll = StageScroller.Instance.GetScroll();
 
             Vector3 vCenter = transform.position;
             vCenter.z = 0.0f;
 
             // Touch coordinates are screen-relative, so the current scroll offset is added before
             // comparing with the popup's world position.
-            Vector3 vTouch = new Vector3(touchX + v.x, touchY + v.y);
+            Vector3 vTouch = new Vector3(touchX + scroll.x, touchY + scroll.y);
 
             float distance = Vector3.Distance(vCenter, vTouch);
 

@@ -127,11 +127,11 @@ public class UI_TutoWindow : AGUI {
 				}
 				
 				
-				var s = Time.deltaTime;
+				var growth = Time.deltaTime;
 				// The scale grows by deltaTime each frame, so from 0 it reaches full size in about
 				// one second.
 				if( realObject.transform.localScale.x < 1.0 ){
-					realObject.transform.localScale = new Vector3(realObject.transform.localScale.x+s, realObject.transform.localScale.y+s,1);
+					realObject.transform.localScale = new Vector3(realObject.transform.localScale.x+growth, realObject.transform.localScale.y+growth,1);
 					isWindowMoving = true;
 				}else{
 					realObject.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
