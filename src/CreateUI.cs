@@ -139,65 +139,65 @@ public class CreateUI : MonoBehaviour {
 		{
 			Niwatower.nowSelect_Create_chara[UI_type] = 0;
 		}
-		GameObject colObject = GameObject.Find( "Unit_Status_str_Lv" );
-		tk2dTextMesh col_Text = (tk2dTextMesh)colObject.GetComponent(typeof(tk2dTextMesh));
-		int iText = 0;
-		if(UI_type == UI_CHARA) iText = StageData.getunit_lv(Niwatower.nowSelect_Create_chara[UI_type]);
-		else iText = StageData.getbuild_lv(Niwatower.nowSelect_Create_chara[UI_type]);
-		string uText = iText.ToString();
-		col_Text.text = uText;
-		col_Text.Commit();
+		GameObject textObject = GameObject.Find( "Unit_Status_str_Lv" );
+		tk2dTextMesh textMesh = (tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh));
+		int value = 0;
+		if(UI_type == UI_CHARA) value = StageData.getunit_lv(Niwatower.nowSelect_Create_chara[UI_type]);
+		else value = StageData.getbuild_lv(Niwatower.nowSelect_Create_chara[UI_type]);
+		string text = value.ToString();
+		textMesh.text = text;
+		textMesh.Commit();
 		
 		// Attack, life and range are shown only for units. Buildings show only level, price and
 		// name.
 		if(UI_type == UI_CHARA)
 		{
-			colObject = GameObject.Find( "Unit_Status_str_Attack" );
-			col_Text = (tk2dTextMesh)colObject.GetComponent(typeof(tk2dTextMesh));
-			iText = charaStatus.attack[Niwatower.nowSelect_Create_chara[UI_type]];
-			uText = iText.ToString();
-			col_Text.text = uText;
-			col_Text.Commit();
+			textObject = GameObject.Find( "Unit_Status_str_Attack" );
+			textMesh = (tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh));
+			value = charaStatus.attack[Niwatower.nowSelect_Create_chara[UI_type]];
+			text = value.ToString();
+			textMesh.text = text;
+			textMesh.Commit();
 		}
 		
 
 		if(UI_type == UI_CHARA)
 		{
-			colObject = GameObject.Find( "Unit_Status_str_Life" );
-			col_Text = (tk2dTextMesh)colObject.GetComponent(typeof(tk2dTextMesh));
-			iText = charaStatus.life[Niwatower.nowSelect_Create_chara[UI_type]];
-			uText = iText.ToString();
-			col_Text.text = uText;
-			col_Text.Commit();
+			textObject = GameObject.Find( "Unit_Status_str_Life" );
+			textMesh = (tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh));
+			value = charaStatus.life[Niwatower.nowSelect_Create_chara[UI_type]];
+			text = value.ToString();
+			textMesh.text = text;
+			textMesh.Commit();
 		}
 		
 		
 		if(UI_type == UI_CHARA)
 		{
-			colObject = GameObject.Find( "Unit_Status_str_Range" );
-			col_Text = (tk2dTextMesh)colObject.GetComponent(typeof(tk2dTextMesh));
-			iText = charaStatus.range[Niwatower.nowSelect_Create_chara[UI_type]];
-			uText = iText.ToString();
-			col_Text.text = uText;
-			col_Text.Commit();
+			textObject = GameObject.Find( "Unit_Status_str_Range" );
+			textMesh = (tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh));
+			value = charaStatus.range[Niwatower.nowSelect_Create_chara[UI_type]];
+			text = value.ToString();
+			textMesh.text = text;
+			textMesh.Commit();
 		}
 		
-		colObject = GameObject.Find( "Unit_Status_str_Gold" );
-		col_Text = (tk2dTextMesh)colObject.GetComponent(typeof(tk2dTextMesh));
+		textObject = GameObject.Find( "Unit_Status_str_Gold" );
+		textMesh = (tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh));
 		
-		iText = charaStatus.gold[Niwatower.nowSelect_Create_chara[UI_type]];
+		value = charaStatus.gold[Niwatower.nowSelect_Create_chara[UI_type]];
 		
-		uText = iText.ToString();
-		col_Text.text = uText;
-		col_Text.Commit();
+		text = value.ToString();
+		textMesh.text = text;
+		textMesh.Commit();
 		
 		
-		colObject = GameObject.Find( "Unit_Name" );
-		col_Text = (tk2dTextMesh)colObject.GetComponent(typeof(tk2dTextMesh));
+		textObject = GameObject.Find( "Unit_Name" );
+		textMesh = (tk2dTextMesh)textObject.GetComponent(typeof(tk2dTextMesh));
 		
-		uText = charaStatus.draw_name[Niwatower.nowSelect_Create_chara[UI_type]];
-		col_Text.text = uText;
-		col_Text.Commit();
+		text = charaStatus.draw_name[Niwatower.nowSelect_Create_chara[UI_type]];
+		textMesh.text = text;
+		textMesh.Commit();
 
 		GameObject baseObj = null;
 		
