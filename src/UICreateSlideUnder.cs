@@ -405,11 +405,11 @@ public class UICreateSlideUnder : AGUI
 	GameObject CreateCharacterButton()
 	{
 
-		GameObject button_obj = (GameObject)Resources.Load("UI/Stage/CreateCharacter");
+		GameObject prefab = (GameObject)Resources.Load("UI/Stage/CreateCharacter");
 
-		if (button_obj)
+		if (prefab)
 		{
-			GameObject dup_obj = (GameObject)Instantiate(button_obj);
+			GameObject dup_obj = (GameObject)Instantiate(prefab);
 
 			if (dup_obj)
 			{
@@ -475,11 +475,11 @@ public class UICreateSlideUnder : AGUI
 	//リソースからキャラクターのステータスを取得
 	charaStatus GetCharaStatus(charaBase.NiwatoriType type)
 	{
-		GameObject paramGameObj =  (GameObject)Resources.Load("chara/" + type.ToString());
+		GameObject prefab =  (GameObject)Resources.Load("chara/" + type.ToString());
 
-		if (paramGameObj)
+		if (prefab)
 		{
-			return paramGameObj.GetComponent<charaStatus>();
+			return prefab.GetComponent<charaStatus>();
 		}
 		else
 		{
